@@ -1,0 +1,8 @@
+/// <summary>
+/// Call directions.
+/// </summary>
+public enum albetecCallDirection
+{
+    Outgoing = 1,
+    Incoming = 0
+}

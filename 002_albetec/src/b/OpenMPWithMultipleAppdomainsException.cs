@@ -1,0 +1,23 @@
+using System;
+
+namespace b
+{
+    /*! @brief Exception thrown if using OpenMP with unloads of appdomains.
+     *
+     */
+    [Serializable]
+    internal class OpenMPWithMultipleAppdomainsException : Exception
+    {
+        /* @brief Constructor.
+         */
+        protected OpenMPWithMultipleAppdomainsException(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context) : base(info, context)
+        {
+        }
+
+        /*! @brief Constructor.
+        */
+        public OpenMPWithMultipleAppdomainsException() : base()
+        {
+        }
+    }
+}
