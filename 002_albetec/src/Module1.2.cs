@@ -71,7 +71,7 @@ internal partial class Module1
         *((int*)_this) = *((int*)_Right);
         // The handle is copied first and then passed to qe, so qe always gets the value that now
         // sits in _this.
-        qe(*((int*)_this));
+        qe((std.locale.facet*)*((int*)_this));
         return _this;
     }
 
@@ -243,7 +243,7 @@ internal partial class Module1
     internal static unsafe void consoleOutput(uint* chs, long chsLength) {
         unsafe {
             pb___sort_PB_STRING* pbString = pbStringCreateFromCharsCopy(chs, chsLength);
-            byte* cString = pbStringConvertToUtf8(pbString, 1, 0);
+            byte* cString = pbStringConvertToUtf8(pbString, 1, null);
             // cString has to be written before pbMemFree below, because after that call the buffer
             // is no longer valid.
             consoleOutput(cString);
@@ -1248,7 +1248,7 @@ internal partial class Module1
         if (pbString == null) {
             return "";
         }
-        byte* cString = pbStringConvertToUtf8(pbString, 1, 0);
+        byte* cString = pbStringConvertToUtf8(pbString, 1, null);
         byte* ptr4 = cString;
         if (*ptr4 != 0) {
             do {
@@ -1262,6 +1262,23 @@ internal partial class Module1
         pbMemFree(((void*)(cString)));
         return managedString;
     }
+    /// <summary>
+    /// Builds a native string (32-bit code points) from a managed one; null gives an empty string.
+    /// The caller owns the returned reference and releases it after use.
+    /// </summary>
+    internal static unsafe pb___sort_PB_STRING* managedStringToNativeString(String managedString) {
+        if (managedString == null) {
+            return pbStringCreate();
+        }
+        Int32[] codePoints = new Int32[managedString.Length];
+        Int32 length = 0;
+        for (Int32 i = 0; i < managedString.Length; i += Char.IsSurrogatePair(managedString, i) ? 2 : 1) {
+            codePoints[length++] = Char.ConvertToUtf32(managedString, i);
+        }
+        fixed (Int32* chars = codePoints) {
+            return pbStringCreateFromCharsCopy((uint*)chars, length);
+        }
+    }
     internal static unsafe albetec.albetecUtils* staticStart_albetecUtils(albetec.albetecUtils* _this) {
         return _this;
     }
@@ -1273,7 +1290,7 @@ internal partial class Module1
         unsafe {
             *((Byte*)_this) = (Byte)((pbThreadEncapsulated() == 0) ? 0 : 1);
             if (*((Byte*)_this) == 0) {
-                pb___ThreadEncapsulateBegin(0);
+                pb___ThreadEncapsulateBegin(null);
             }
             return _this;
         }

@@ -46,7 +46,7 @@ namespace albetec
 
             Console.WriteLine(state.ToString());
 
-            if (state == albetecCallCallState.TALKING)
+            if (state == albetecCallCallState.Active)
             {
                 // Runs after Dispose on a terminated call, but only for TALKING, so the sender is
                 // still live here.
@@ -261,11 +261,11 @@ namespace albetec
         {
             switch (state)
             {
-                case albetecCallCallState.TALKING:
+                case albetecCallCallState.Active:
                     // Playback starts only once the call is answered and talking.
                     this.sendAudio(this.fileName);
                     break;
-                case albetecCallCallState.TERMINATED:
+                case albetecCallCallState.Terminated:
                     // call terminated we end here also
                     inCall.Dispose();
                     inCall = null;

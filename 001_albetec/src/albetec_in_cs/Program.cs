@@ -114,7 +114,7 @@ namespace albetec_in_cs
 
 
             // initialize albetec and set the ApplicationID
-            system = albetecSystem.getInstance(albetecStartupFlags.NONE, APP_ID, "CALLANEX calling number detection", "0.1");
+            system = albetecSystem.getInstance(albetecStartupFlags.None, APP_ID, "CALLANEX calling number detection", "0.1");
 
             if (traceFile.Length > 0)
             {
@@ -163,8 +163,8 @@ namespace albetec_in_cs
             for (int i = 0; i < num_devices; i++)
             {
                 albetecAudioDeviceInfo info = infos[i];
-                if (info.getChannels(albetecAudioDeviceDirection.OUTPUT) > 0
-                    && info.getChannels(albetecAudioDeviceDirection.INPUT) > 0)
+                if (info.getChannels(albetecAudioDeviceDirection.Out) > 0
+                    && info.getChannels(albetecAudioDeviceDirection.In) > 0)
                 {
                     id = info.getId();
                     break;

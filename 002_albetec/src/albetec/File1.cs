@@ -21,7 +21,7 @@ namespace albetec
         // constructors
         public albetecConfigurationException(albetecConfigurationError errorCode,
         albetecConfigurationEndpoint? endpoint, albetecConfigurationCodec? codec,
-        albetecConfigurationParameter? parameter) : base(Module1.mu(errorCode))
+        albetecConfigurationParameter? parameter) : base(Module1.albetecConfigurationErrorToString(errorCode))
         
         {
             this.errorCode = errorCode;
@@ -32,7 +32,7 @@ namespace albetec
         /// <summary>
         /// With this constructor, endpoint, codec and parameter stay null.
         /// </summary>
-        public albetecConfigurationException(albetecConfigurationError errorCode) : base(Module1.mu(errorCode))
+        public albetecConfigurationException(albetecConfigurationError errorCode) : base(Module1.albetecConfigurationErrorToString(errorCode))
         {
             this.errorCode = errorCode;
         }
@@ -280,7 +280,7 @@ namespace albetec
         {
             this.errorCode = errorCode;
         }
-        public albetecException(albetecError errorCode) : base(Module1.mw(errorCode))
+        public albetecException(albetecError errorCode) : base(Module1.albetecErrorToString(errorCode))
         {
             this.errorCode = errorCode;
         }
@@ -384,7 +384,7 @@ namespace albetec
         protected albetecAudioFileError audioFileError;
         // constructors
         public albetecAudioFileException(albetecAudioFileError audioFileError)
-        : base(albetecError.FileOpen, Module1.mx(audioFileError))
+        : base(albetecError.FileOpen, Module1.albetecAudioFileErrorToString(audioFileError))
         {
 
             try
@@ -435,7 +435,7 @@ namespace albetec
         protected albetecAudioDeviceError audioDeviceError;
         // constructors
         public albetecAudioDeviceException(albetecAudioDeviceError audioDeviceError)
-        : base(albetecError.AudioDevice, Module1.my(audioDeviceError))
+        : base(albetecError.AudioDevice, Module1.albetecAudioDeviceErrorToString(audioDeviceError))
         {
 
             try

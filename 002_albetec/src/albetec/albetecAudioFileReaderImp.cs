@@ -20,6 +20,218 @@ namespace albetec
         {
             return "albetecAudioFileReader: " + _filename;
         }
+
+        /// <summary>
+        /// Opens the file in the format its header gives.
+        /// </summary>
+        unsafe internal albetecAudioFileReaderImp(albetecSystem system, String filename, bool loop)
+        {
+            albetec_native___sort_ALBETEC_NATIVE_AUDIO_FILE_READER* nativeReader = null;
+            long error = 0;
+            pb___sort_PB_STRING* nativeFilename = Module1.managedStringToNativeString(filename);
+            long result = Module1.albetecNativeAudioFileReaderCreate(nativeFilename, loop ? 1 : 0, &nativeReader, &error);
+            if (Module1.pb___RetainCountDecrement((int*) (((byte*) nativeFilename) + 24)) == 0) {
+                Module1.pb___ObjFree((pb___sort_PB_OBJ *) nativeFilename);
+            }
+            albetecAudioFileReaderInit(system, filename, result, error, nativeReader);
+        }
+
+        /// <summary>
+        /// Opens the file in the format given (a raw file has no header to read it from).
+        /// </summary>
+        unsafe internal albetecAudioFileReaderImp(albetecSystem system, String filename, long samplerate, long channels, albetecAudioFileEncoding encoding, bool loop)
+        {
+            albetec_native___sort_ALBETEC_NATIVE_AUDIO_FILE_READER* nativeReader = null;
+            long error = 0;
+            pb___sort_PB_STRING* nativeFilename = Module1.managedStringToNativeString(filename);
+            long result = Module1.albetecNativeAudioFileReaderCreateFormat(nativeFilename, samplerate, channels, (long)encoding, loop ? 1 : 0, &nativeReader, &error);
+            if (Module1.pb___RetainCountDecrement((int*) (((byte*) nativeFilename) + 24)) == 0) {
+                Module1.pb___ObjFree((pb___sort_PB_OBJ *) nativeFilename);
+            }
+            albetecAudioFileReaderInit(system, filename, result, error, nativeReader);
+        }
+
+        /// <summary>
+        /// Throws albetecAudioFileException when the engine could not open the file; otherwise
+        /// keeps the reader (the one reference creation handed over) and registers it with the
+        /// system, whose event loop then finds it for pushEnded.
+        /// </summary>
+        unsafe private void albetecAudioFileReaderInit(albetecSystem system, String filename, long result, long error, albetec_native___sort_ALBETEC_NATIVE_AUDIO_FILE_READER* nativeReader)
+        {
+            if (result != 0) {
+                throw new albetecAudioFileException(Module1.nativeAudioFileErrorToManagedType(error));
+            }
+            reader = nativeReader;
+            source = null;
+            sourceImp = null;
+            monitor = Module1.pbMonitorCreate();
+            endSignal = Module1.pbSignalCreate();
+            cbFileReaderEnded = null;
+            contextFileReaderEnded = null;
+            _filename = filename;
+            _system = system;
+            ((albetecSystemImp)_system).AddFileReader(reader, this);
+        }
+
+        /// <summary>
+        /// The native source is fetched once; the reader keeps that reference in source and hands
+        /// a retained extra one to the single albetecAudioSourceImp it returns every time.
+        /// </summary>
+        unsafe override public albetecAudioSource getAudioSource()
+        {
+            checkDisposed(true);
+            Module1.pbMonitorEnter(monitor);
+            try {
+                if (sourceImp == null) {
+                    if (source == null) {
+                        albetec_native___sort_ALBETEC_NATIVE_AUDIO_SOURCE* nativeSource = null;
+                        long result = Module1.albetecNativeAudioFileReaderSource(reader, &nativeSource);
+                        if (result != 0) {
+                            throw new albetecException(Module1.nativeErrorToManagedError(result));
+                        }
+                        source = nativeSource;
+                    }
+                    Module1.pb___RetainCountIncrement((int*) (((byte*) source) + 24));
+                    sourceImp = new albetecAudioSourceImp(_system, source);
+                }
+                return sourceImp;
+            }
+            finally {
+                Module1.pbMonitorLeave(monitor);
+            }
+        }
+
+        unsafe override public long getChannels()
+        {
+            checkDisposed(true);
+            long channels = 0;
+            long result = Module1.albetecNativeAudioFileReaderChannels(reader, &channels);
+            if (result != 0) {
+                throw new albetecException(Module1.nativeErrorToManagedError(result));
+            }
+            return channels;
+        }
+
+        unsafe override public long getSamplerate()
+        {
+            checkDisposed(true);
+            long samplerate = 0;
+            long result = Module1.albetecNativeAudioFileReaderSamplerate(reader, &samplerate);
+            if (result != 0) {
+                throw new albetecException(Module1.nativeErrorToManagedError(result));
+            }
+            return samplerate;
+        }
+
+        unsafe override public albetecAudioFileType getFileType()
+        {
+            checkDisposed(true);
+            long fileType = 0;
+            long result = Module1.albetecNativeAudioFileReaderFileType(reader, &fileType);
+            if (result != 0) {
+                throw new albetecException(Module1.nativeErrorToManagedError(result));
+            }
+            return Module1.nativeAudioFileTypeToManagedType(fileType);
+        }
+
+        unsafe override public long getPosition()
+        {
+            checkDisposed(true);
+            long position = 0;
+            long result = Module1.albetecNativeAudioFileReaderPosition(reader, &position);
+            if (result != 0) {
+                throw new albetecException(Module1.nativeErrorToManagedError(result));
+            }
+            return position;
+        }
+
+        unsafe override public albetecAudioFileError getError()
+        {
+            checkDisposed(true);
+            long error = 0;
+            long result = Module1.albetecNativeAudioFileReaderError(reader, &error);
+            if (result != 0) {
+                throw new albetecException(Module1.nativeErrorToManagedError(result));
+            }
+            return Module1.nativeAudioFileErrorToManagedType(error);
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        unsafe override public bool isEnded()
+        {
+            checkDisposed(true);
+            int ended = 0;
+            long result = Module1.albetecNativeAudioFileReaderEnd(reader, &ended);
+            if (result != 0) {
+                throw new albetecException(Module1.nativeErrorToManagedError(result));
+            }
+            return ended != 0;
+        }
+
+        /// <summary>
+        /// Waits on the end signal, which pushEnded asserts once the ended callback has returned.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        unsafe override public bool waitEnded(long timeout)
+        {
+            checkDisposed(true);
+            return Module1.pbSignalWaitTimed(endSignal, timeout) != 0;
+        }
+
+        unsafe override public void setEndedNotification(albetecOnFileReaderEnded ntf, object context)
+        {
+            checkDisposed(true);
+            Module1.pbMonitorEnter(monitor);
+            cbFileReaderEnded = ntf;
+            contextFileReaderEnded = context;
+            Module1.pbMonitorLeave(monitor);
+        }
+
+        /// <summary>
+        /// Explicit disposal: unregisters from the system (unless the system is already disposed),
+        /// terminates the native reader, disposes the source wrapper and releases the native
+        /// references. Streams made from the source keep their own references. A second call does
+        /// nothing.
+        /// </summary>
+        unsafe private void destroy()
+        {
+            if (reader == null) {
+                return;
+            }
+            if (!((albetecSystemImp)_system).checkDisposed(false)) {
+                ((albetecSystemImp)_system).RemoveFileReader(reader);
+            }
+            Module1.albetecNativeAudioFileReaderTerminate(reader);
+            if (sourceImp != null) {
+                sourceImp.Dispose();
+                sourceImp = null;
+            }
+            finalizeNative();
+            _system = null;
+        }
+
+        /// <summary>
+        /// Finalizer path: releases the native references only.
+        /// </summary>
+        unsafe private void finalizeNative()
+        {
+            if (source != null && Module1.pb___RetainCountDecrement((int*) (((byte*) source) + 24)) == 0) {
+                Module1.pb___ObjFree((pb___sort_PB_OBJ *) source);
+            }
+            source = null;
+            if (reader != null && Module1.pb___RetainCountDecrement((int*) (((byte*) reader) + 24)) == 0) {
+                Module1.pb___ObjFree((pb___sort_PB_OBJ *) reader);
+            }
+            reader = null;
+            if (endSignal != null && Module1.pb___RetainCountDecrement((int*) (((byte*) endSignal) + 24)) == 0) {
+                Module1.pb___ObjFree((pb___sort_PB_OBJ *) endSignal);
+            }
+            endSignal = null;
+            if (monitor != null && Module1.pb___RetainCountDecrement((int*) (((byte*) monitor) + 24)) == 0) {
+                Module1.pb___ObjFree((pb___sort_PB_OBJ *) monitor);
+            }
+            monitor = null;
+        }
     
         /// <summary>
         /// Raises the ended callback and then asserts the end signal. The signal is retained first

@@ -23,6 +23,165 @@ namespace albetec
         {
             return "albetecAudioFileWriter: " + _filename;
         }
+
+        /// <summary>
+        /// Creates (or, with append, extends) the file in the format given. Throws
+        /// albetecAudioFileException when the engine could not open it; otherwise keeps the writer
+        /// (the one reference creation handed over) and registers it with the system, whose event
+        /// loop then finds it for pushEnded.
+        /// </summary>
+        unsafe internal albetecAudioFileWriterImp(albetecSystem system, String filename, albetecAudioFileType fileType, long samplerate, long channels, albetecAudioFileEncoding encoding, long maxDuration, bool append)
+        {
+            albetec_native___sort_ALBETEC_NATIVE_AUDIO_FILE_WRITER* nativeWriter = null;
+            long error = 0;
+            pb___sort_PB_STRING* nativeFilename = Module1.managedStringToNativeString(filename);
+            long result = Module1.albetecNativeAudioFileWriterCreateFormat(nativeFilename, (long)fileType, samplerate, channels, (long)encoding, maxDuration, append ? 1 : 0, &nativeWriter, &error);
+            if (Module1.pb___RetainCountDecrement((int*) (((byte*) nativeFilename) + 24)) == 0) {
+                Module1.pb___ObjFree((pb___sort_PB_OBJ *) nativeFilename);
+            }
+            if (result != 0) {
+                throw new albetecAudioFileException(Module1.nativeAudioFileErrorToManagedType(error));
+            }
+            writer = nativeWriter;
+            sink = null;
+            sinkImp = null;
+            monitor = Module1.pbMonitorCreate();
+            endSignal = Module1.pbSignalCreate();
+            cbFileWriterEnded = null;
+            contextFileWriterEnded = null;
+            this.fileType = fileType;
+            this.samplerate = samplerate;
+            this.channels = channels;
+            _filename = filename;
+            _system = system;
+            ((albetecSystemImp)_system).AddFileWriter(writer, this);
+        }
+
+        /// <summary>
+        /// The native sink is fetched once; the writer keeps that reference in sink and hands a
+        /// retained extra one to the single albetecAudioSinkImp it returns every time.
+        /// </summary>
+        unsafe override public albetecAudioSink getAudioSink()
+        {
+            checkDisposed(true);
+            Module1.pbMonitorEnter(monitor);
+            try {
+                if (sinkImp == null) {
+                    if (sink == null) {
+                        albetec_native___sort_ALBETEC_NATIVE_AUDIO_SINK* nativeSink = null;
+                        long result = Module1.albetecNativeAudioFileWriterSink(writer, &nativeSink);
+                        if (result != 0) {
+                            throw new albetecException(Module1.nativeErrorToManagedError(result));
+                        }
+                        sink = nativeSink;
+                    }
+                    Module1.pb___RetainCountIncrement((int*) (((byte*) sink) + 24));
+                    sinkImp = new albetecAudioSinkImp(_system, sink);
+                }
+                return sinkImp;
+            }
+            finally {
+                Module1.pbMonitorLeave(monitor);
+            }
+        }
+
+        unsafe override public long getDuration()
+        {
+            checkDisposed(true);
+            long duration = 0;
+            long result = Module1.albetecNativeAudioFileWriterDuration(writer, &duration);
+            if (result != 0) {
+                throw new albetecException(Module1.nativeErrorToManagedError(result));
+            }
+            return duration;
+        }
+
+        unsafe override public albetecAudioFileError getError()
+        {
+            checkDisposed(true);
+            long error = 0;
+            long result = Module1.albetecNativeAudioFileWriterError(writer, &error);
+            if (result != 0) {
+                throw new albetecException(Module1.nativeErrorToManagedError(result));
+            }
+            return Module1.nativeAudioFileErrorToManagedType(error);
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        unsafe override public bool isEnded()
+        {
+            checkDisposed(true);
+            int ended = 0;
+            long result = Module1.albetecNativeAudioFileWriterEnd(writer, &ended);
+            if (result != 0) {
+                throw new albetecException(Module1.nativeErrorToManagedError(result));
+            }
+            return ended != 0;
+        }
+
+        /// <summary>
+        /// Waits on the end signal, which pushEnded asserts once the ended callback has returned.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        unsafe override public bool waitEnded(long timeout)
+        {
+            checkDisposed(true);
+            return Module1.pbSignalWaitTimed(endSignal, timeout) != 0;
+        }
+
+        unsafe override public void setEndedNotification(albetecOnFileWriterEnded ntf, object context)
+        {
+            checkDisposed(true);
+            Module1.pbMonitorEnter(monitor);
+            cbFileWriterEnded = ntf;
+            contextFileWriterEnded = context;
+            Module1.pbMonitorLeave(monitor);
+        }
+
+        /// <summary>
+        /// Explicit disposal: unregisters from the system (unless the system is already disposed),
+        /// terminates the native writer, disposes the sink wrapper and releases the native
+        /// references. Streams into the sink keep their own references. A second call does nothing.
+        /// </summary>
+        unsafe private void destroy()
+        {
+            if (writer == null) {
+                return;
+            }
+            if (!((albetecSystemImp)_system).checkDisposed(false)) {
+                ((albetecSystemImp)_system).RemoveFileWriter(writer);
+            }
+            Module1.albetecNativeAudioFileWriterTerminate(writer);
+            if (sinkImp != null) {
+                sinkImp.Dispose();
+                sinkImp = null;
+            }
+            finalizeNative();
+            _system = null;
+        }
+
+        /// <summary>
+        /// Finalizer path: releases the native references only.
+        /// </summary>
+        unsafe private void finalizeNative()
+        {
+            if (sink != null && Module1.pb___RetainCountDecrement((int*) (((byte*) sink) + 24)) == 0) {
+                Module1.pb___ObjFree((pb___sort_PB_OBJ *) sink);
+            }
+            sink = null;
+            if (writer != null && Module1.pb___RetainCountDecrement((int*) (((byte*) writer) + 24)) == 0) {
+                Module1.pb___ObjFree((pb___sort_PB_OBJ *) writer);
+            }
+            writer = null;
+            if (endSignal != null && Module1.pb___RetainCountDecrement((int*) (((byte*) endSignal) + 24)) == 0) {
+                Module1.pb___ObjFree((pb___sort_PB_OBJ *) endSignal);
+            }
+            endSignal = null;
+            if (monitor != null && Module1.pb___RetainCountDecrement((int*) (((byte*) monitor) + 24)) == 0) {
+                Module1.pb___ObjFree((pb___sort_PB_OBJ *) monitor);
+            }
+            monitor = null;
+        }
         /// <summary>
         /// Each getter throws once disposed, either here or through the owning system's check.
         /// </summary>

@@ -8,6 +8,90 @@ namespace albetec
         private unsafe albetec_native___sort_ALBETEC_NATIVE_AUDIO_STREAM* stream;
     
         private albetecSystem _system;
+
+        /// <summary>
+        /// The buffer size the shorter constructor passes: 0 asks the engine for its own default
+        /// buffer.
+        /// </summary>
+        private const long ALBETEC_AUDIO_STREAM_DEFAULT_MAX_BUFFER = 0;
+    
+        /// <summary>
+        /// Streams the native source of src to the native sink of sink. The engine retains source
+        /// and sink itself, so the stream keeps only its own reference to the native stream and
+        /// outlives the objects that src and sink came from.
+        /// </summary>
+        unsafe internal albetecAudioStreamImp(albetecSystem system, albetecAudioSource src, long srcMask, albetecAudioSink sink, long sinkMask, long maxBuffer)
+        {
+            albetec_native___sort_ALBETEC_NATIVE_AUDIO_STREAM* nativeStream = null;
+            long result = Module1.albetecNativeAudioStreamCreateEx(((albetecAudioSourceImp)src).source, srcMask, ((albetecAudioSinkImp)sink).sink, sinkMask, maxBuffer, &nativeStream);
+            if (result != 0) {
+                throw new albetecException(Module1.nativeErrorToManagedError(result));
+            }
+            stream = nativeStream;
+            _system = system;
+        }
+
+        internal albetecAudioStreamImp(albetecSystem system, albetecAudioSource src, long srcMask, albetecAudioSink sink, long sinkMask)
+            : this(system, src, srcMask, sink, sinkMask, ALBETEC_AUDIO_STREAM_DEFAULT_MAX_BUFFER)
+        {
+        }
+
+        unsafe override public double getVolumeFactor()
+        {
+            checkDisposed(true);
+            double factor = 0;
+            long result = Module1.albetecNativeAudioStreamVolumeFactor(stream, &factor);
+            if (result != 0) {
+                throw new albetecException(Module1.nativeErrorToManagedError(result));
+            }
+            return factor;
+        }
+
+        unsafe override public void setVolumeFactor(double factor)
+        {
+            checkDisposed(true);
+            long result = Module1.albetecNativeAudioStreamSetVolumeFactor(stream, factor);
+            if (result != 0) {
+                throw new albetecException(Module1.nativeErrorToManagedError(result));
+            }
+        }
+
+        unsafe override public long getDroppedFrames()
+        {
+            checkDisposed(true);
+            long frames = 0;
+            long result = Module1.albetecNativeAudioStreamDroppedFrames(stream, &frames);
+            if (result != 0) {
+                throw new albetecException(Module1.nativeErrorToManagedError(result));
+            }
+            return frames;
+        }
+
+        unsafe override public long getMaxFramesBuffered()
+        {
+            checkDisposed(true);
+            long frames = 0;
+            long result = Module1.albetecNativeAudioStreamMaxFramesBuffered(stream, &frames);
+            if (result != 0) {
+                throw new albetecException(Module1.nativeErrorToManagedError(result));
+            }
+            return frames;
+        }
+
+        /// <summary>
+        /// Releases the native stream. It checks nothing, so disposing a stream after the call,
+        /// reader, writer, device or system its source and sink came from does not throw; a second
+        /// dispose does nothing.
+        /// </summary>
+        unsafe private void destroy()
+        {
+            albetec_native___sort_ALBETEC_NATIVE_AUDIO_STREAM* nativeStream = stream;
+            stream = null;
+            _system = null;
+            if (nativeStream != null && Module1.pb___RetainCountDecrement((int*) (((byte*) nativeStream) + 24)) == 0) {
+                Module1.pb___ObjFree((pb___sort_PB_OBJ *) nativeStream);
+            }
+        }
     
         [return: MarshalAs(UnmanagedType.U1)]
         internal bool checkDisposed([MarshalAs(UnmanagedType.U1)] bool doThrow)

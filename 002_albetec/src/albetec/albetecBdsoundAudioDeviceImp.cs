@@ -24,6 +24,319 @@ namespace albetec
         {
             return "albetecBdsoundAudioDevice: " + _playbackId + "/" + _recordId + " ( " + _samplerate + " )";
         }
+
+        /// <summary>
+        /// Creates the native device; a failure reported through the trailing error throws
+        /// albetecAudioDeviceException. The device (the one reference creation handed over) is
+        /// registered with the system, whose event loop then finds it for pushEnded.
+        /// </summary>
+        unsafe internal albetecBdsoundAudioDeviceImp(albetecSystem system, String playbackId, String recordId, long samplerate, long frameDuration, String licenceCode, String diagnosticFolder)
+        {
+            albetec_native___sort_ALBETEC_NATIVE_BDSOUND_AUDIO_DEVICE* nativeDevice = null;
+            long error = 0;
+            pb___sort_PB_STRING* nativePlaybackId = Module1.managedStringToNativeString(playbackId);
+            pb___sort_PB_STRING* nativeRecordId = Module1.managedStringToNativeString(recordId);
+            pb___sort_PB_STRING* nativeLicenceCode = Module1.managedStringToNativeString(licenceCode);
+            pb___sort_PB_STRING* nativeDiagnosticFolder = Module1.managedStringToNativeString(diagnosticFolder);
+            long result = Module1.albetecNativeBdsoundAudioDeviceCreate(nativePlaybackId, nativeRecordId, samplerate, frameDuration, nativeLicenceCode, nativeDiagnosticFolder, &nativeDevice, &error);
+            if (Module1.pb___RetainCountDecrement((int*) (((byte*) nativePlaybackId) + 24)) == 0) {
+                Module1.pb___ObjFree((pb___sort_PB_OBJ *) nativePlaybackId);
+            }
+            if (Module1.pb___RetainCountDecrement((int*) (((byte*) nativeRecordId) + 24)) == 0) {
+                Module1.pb___ObjFree((pb___sort_PB_OBJ *) nativeRecordId);
+            }
+            if (Module1.pb___RetainCountDecrement((int*) (((byte*) nativeLicenceCode) + 24)) == 0) {
+                Module1.pb___ObjFree((pb___sort_PB_OBJ *) nativeLicenceCode);
+            }
+            if (Module1.pb___RetainCountDecrement((int*) (((byte*) nativeDiagnosticFolder) + 24)) == 0) {
+                Module1.pb___ObjFree((pb___sort_PB_OBJ *) nativeDiagnosticFolder);
+            }
+            if (result != 0) {
+                throw new albetecAudioDeviceException(Module1.nativeAudioDeviceErrorToManagedType(error));
+            }
+            device = nativeDevice;
+            source = null;
+            sink = null;
+            sourceImp = null;
+            sinkImp = null;
+            monitor = Module1.pbMonitorCreate();
+            cbBdsoundAudioDeviceEnded = null;
+            contextBdsoundAudioDeviceEnded = null;
+            _playbackId = playbackId;
+            _recordId = recordId;
+            _samplerate = samplerate;
+            _system = system;
+            ((albetecSystemImp)_system).AddBdsoundAudioDevice(device, this);
+        }
+
+        /// <summary>
+        /// The native source is fetched once; the device keeps that reference in source and hands
+        /// a retained extra one to the single albetecAudioSourceImp it returns every time.
+        /// </summary>
+        unsafe override public albetecAudioSource getAudioSource()
+        {
+            checkDisposed(true);
+            Module1.pbMonitorEnter(monitor);
+            try {
+                if (sourceImp == null) {
+                    if (source == null) {
+                        albetec_native___sort_ALBETEC_NATIVE_AUDIO_SOURCE* nativeSource = null;
+                        long result = Module1.albetecNativeBdsoundAudioDeviceSource(device, &nativeSource);
+                        if (result != 0) {
+                            throw new albetecException(Module1.nativeErrorToManagedError(result));
+                        }
+                        source = nativeSource;
+                    }
+                    Module1.pb___RetainCountIncrement((int*) (((byte*) source) + 24));
+                    sourceImp = new albetecAudioSourceImp(_system, source);
+                }
+                return sourceImp;
+            }
+            finally {
+                Module1.pbMonitorLeave(monitor);
+            }
+        }
+
+        /// <summary>
+        /// Same as getAudioSource, for the sink.
+        /// </summary>
+        unsafe override public albetecAudioSink getAudioSink()
+        {
+            checkDisposed(true);
+            Module1.pbMonitorEnter(monitor);
+            try {
+                if (sinkImp == null) {
+                    if (sink == null) {
+                        albetec_native___sort_ALBETEC_NATIVE_AUDIO_SINK* nativeSink = null;
+                        long result = Module1.albetecNativeBdsoundAudioDeviceSink(device, &nativeSink);
+                        if (result != 0) {
+                            throw new albetecException(Module1.nativeErrorToManagedError(result));
+                        }
+                        sink = nativeSink;
+                    }
+                    Module1.pb___RetainCountIncrement((int*) (((byte*) sink) + 24));
+                    sinkImp = new albetecAudioSinkImp(_system, sink);
+                }
+                return sinkImp;
+            }
+            finally {
+                Module1.pbMonitorLeave(monitor);
+            }
+        }
+
+        unsafe override public albetecAudioDeviceError getError()
+        {
+            checkDisposed(true);
+            long error = 0;
+            long result = Module1.albetecNativeBdsoundAudioDeviceError(device, &error);
+            if (result != 0) {
+                throw new albetecException(Module1.nativeErrorToManagedError(result));
+            }
+            return Module1.nativeAudioDeviceErrorToManagedType(error);
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        unsafe override public bool isEnded()
+        {
+            checkDisposed(true);
+            int ended = 0;
+            long result = Module1.albetecNativeBdsoundAudioDeviceEnd(device, &ended);
+            if (result != 0) {
+                throw new albetecException(Module1.nativeErrorToManagedError(result));
+            }
+            return ended != 0;
+        }
+
+        /// <summary>
+        /// The …Ex functions below report failure through their trailing error, which becomes an
+        /// albetecAudioDeviceException.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        unsafe override public bool getLec()
+        {
+            checkDisposed(true);
+            int lec = 0;
+            long error = 0;
+            long result = Module1.albetecNativeBdsoundAudioDeviceLecEx(device, &lec, &error);
+            if (result != 0) {
+                throw new albetecAudioDeviceException(Module1.nativeAudioDeviceErrorToManagedType(error));
+            }
+            return lec != 0;
+        }
+
+        unsafe override public void setLec(bool lec)
+        {
+            checkDisposed(true);
+            long error = 0;
+            long result = Module1.albetecNativeBdsoundAudioDeviceSetLecEx(device, lec ? 1 : 0, &error);
+            if (result != 0) {
+                throw new albetecAudioDeviceException(Module1.nativeAudioDeviceErrorToManagedType(error));
+            }
+        }
+
+        /// <summary>
+        /// Single here, double natively.
+        /// </summary>
+        unsafe override public Single getLecAttenuation()
+        {
+            checkDisposed(true);
+            double attenuation = 0;
+            long error = 0;
+            long result = Module1.albetecNativeBdsoundAudioDeviceLecAttenuationEx(device, &attenuation, &error);
+            if (result != 0) {
+                throw new albetecAudioDeviceException(Module1.nativeAudioDeviceErrorToManagedType(error));
+            }
+            return (Single)attenuation;
+        }
+
+        unsafe override public void setLecAttenuation(Single attenuation)
+        {
+            checkDisposed(true);
+            long error = 0;
+            long result = Module1.albetecNativeBdsoundAudioDeviceSetLecAttenuationEx(device, (double)attenuation, &error);
+            if (result != 0) {
+                throw new albetecAudioDeviceException(Module1.nativeAudioDeviceErrorToManagedType(error));
+            }
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        unsafe override public bool getAec()
+        {
+            checkDisposed(true);
+            int aec = 0;
+            long error = 0;
+            long result = Module1.albetecNativeBdsoundAudioDeviceAecEx(device, &aec, &error);
+            if (result != 0) {
+                throw new albetecAudioDeviceException(Module1.nativeAudioDeviceErrorToManagedType(error));
+            }
+            return aec != 0;
+        }
+
+        unsafe override public void setAec(bool aec)
+        {
+            checkDisposed(true);
+            long error = 0;
+            long result = Module1.albetecNativeBdsoundAudioDeviceSetAecEx(device, aec ? 1 : 0, &error);
+            if (result != 0) {
+                throw new albetecAudioDeviceException(Module1.nativeAudioDeviceErrorToManagedType(error));
+            }
+        }
+
+        unsafe override public void setMicControl(bool mic)
+        {
+            checkDisposed(true);
+            long error = 0;
+            long result = Module1.albetecNativeBdsoundAudioDeviceSetMicControlEx(device, mic ? 1 : 0, &error);
+            if (result != 0) {
+                throw new albetecAudioDeviceException(Module1.nativeAudioDeviceErrorToManagedType(error));
+            }
+        }
+
+        unsafe override public void suspend()
+        {
+            checkDisposed(true);
+            long error = 0;
+            long result = Module1.albetecNativeBdsoundAudioDeviceSuspend(device, &error);
+            if (result != 0) {
+                throw new albetecAudioDeviceException(Module1.nativeAudioDeviceErrorToManagedType(error));
+            }
+        }
+
+        unsafe override public void resume(String diagnostics)
+        {
+            checkDisposed(true);
+            long error = 0;
+            pb___sort_PB_STRING* nativeDiagnostics = Module1.managedStringToNativeString(diagnostics);
+            long result = Module1.albetecNativeBdsoundAudioDeviceResumeWithDiagnostics(device, nativeDiagnostics, &error);
+            if (Module1.pb___RetainCountDecrement((int*) (((byte*) nativeDiagnostics) + 24)) == 0) {
+                Module1.pb___ObjFree((pb___sort_PB_OBJ *) nativeDiagnostics);
+            }
+            if (result != 0) {
+                throw new albetecAudioDeviceException(Module1.nativeAudioDeviceErrorToManagedType(error));
+            }
+        }
+
+        unsafe override public void resume()
+        {
+            checkDisposed(true);
+            long error = 0;
+            long result = Module1.albetecNativeBdsoundAudioDeviceResume(device, &error);
+            if (result != 0) {
+                throw new albetecAudioDeviceException(Module1.nativeAudioDeviceErrorToManagedType(error));
+            }
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        unsafe override public bool isSuspended()
+        {
+            checkDisposed(true);
+            long error = 0;
+            int suspended = 0;
+            long result = Module1.albetecNativeBdsoundAudioDeviceSuspended(device, &error, &suspended);
+            if (result != 0) {
+                throw new albetecAudioDeviceException(Module1.nativeAudioDeviceErrorToManagedType(error));
+            }
+            return suspended != 0;
+        }
+
+        unsafe override public void setEndedNotification(albetecOnBdsoundAudioDeviceEnded ntf, object context)
+        {
+            checkDisposed(true);
+            Module1.pbMonitorEnter(monitor);
+            cbBdsoundAudioDeviceEnded = ntf;
+            contextBdsoundAudioDeviceEnded = context;
+            Module1.pbMonitorLeave(monitor);
+        }
+
+        /// <summary>
+        /// Explicit disposal: unregisters from the system (unless the system is already disposed),
+        /// terminates the native device, disposes the source and sink wrappers and releases the
+        /// native references. Streams made from the source or sink keep their own references. A
+        /// second call does nothing.
+        /// </summary>
+        unsafe private void destroy()
+        {
+            if (device == null) {
+                return;
+            }
+            if (!((albetecSystemImp)_system).checkDisposed(false)) {
+                ((albetecSystemImp)_system).RemoveBdsoundAudioDevice(device);
+            }
+            Module1.albetecNativeBdsoundAudioDeviceTerminate(device);
+            if (sourceImp != null) {
+                sourceImp.Dispose();
+                sourceImp = null;
+            }
+            if (sinkImp != null) {
+                sinkImp.Dispose();
+                sinkImp = null;
+            }
+            finalizeNative();
+            _system = null;
+        }
+
+        /// <summary>
+        /// Finalizer path: releases the native references only.
+        /// </summary>
+        unsafe private void finalizeNative()
+        {
+            if (source != null && Module1.pb___RetainCountDecrement((int*) (((byte*) source) + 24)) == 0) {
+                Module1.pb___ObjFree((pb___sort_PB_OBJ *) source);
+            }
+            source = null;
+            if (sink != null && Module1.pb___RetainCountDecrement((int*) (((byte*) sink) + 24)) == 0) {
+                Module1.pb___ObjFree((pb___sort_PB_OBJ *) sink);
+            }
+            sink = null;
+            if (device != null && Module1.pb___RetainCountDecrement((int*) (((byte*) device) + 24)) == 0) {
+                Module1.pb___ObjFree((pb___sort_PB_OBJ *) device);
+            }
+            device = null;
+            if (monitor != null && Module1.pb___RetainCountDecrement((int*) (((byte*) monitor) + 24)) == 0) {
+                Module1.pb___ObjFree((pb___sort_PB_OBJ *) monitor);
+            }
+            monitor = null;
+        }
     
         [return: MarshalAs(UnmanagedType.U1)]
         internal bool checkDisposed([MarshalAs(UnmanagedType.U1)] bool doThrow)

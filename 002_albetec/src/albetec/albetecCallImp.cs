@@ -87,16 +87,16 @@ namespace albetec
         /// </summary>
         unsafe internal void pushCallState(long callState) {
             Module1.pbMonitorEnter(monitor);
-            albetecCallCallState xCallState = Module1.toAscaCallCallState(callState);
+            albetecCallCallState xCallState = Module1.nativeCallStateToManagedCallState(callState);
             if (this.callState == xCallState) {
                 Module1.pbMonitorLeave(monitor);
                 return;
             }
-            // Discards stale or backward updates: the native value 3 is ignored while the current
-            // state is Idle, Establishing or Ringing, 4 also while it is Active, 5 also while it
-            // is Terminating, 2 while Idle or Establishing, and 1 while Idle. Every early return
-            // must leave the monitor.
-            if (((callState == 3) && ((xCallState == albetecCallCallState.Idle) || (xCallState == albetecCallCallState.Establishing) || (xCallState == albetecCallCallState.Ringing))) || ((callState == 4) && ((xCallState == albetecCallCallState.Idle) || (xCallState == albetecCallCallState.Establishing) || (xCallState == albetecCallCallState.Ringing) || (xCallState == albetecCallCallState.Active))) || ((callState == 5) && ((xCallState == albetecCallCallState.Idle) || (xCallState == albetecCallCallState.Establishing) || (xCallState == albetecCallCallState.Ringing) || (xCallState == albetecCallCallState.Active) || (xCallState == albetecCallCallState.Terminating))) || ((callState == 2) && ((xCallState == albetecCallCallState.Idle) || (xCallState == albetecCallCallState.Establishing))) || ((callState == 1) && (xCallState == albetecCallCallState.Idle))) {
+            // Discards stale or backward updates: while the current state is Active (3) a new
+            // Idle, Establishing or Ringing is dropped, while Terminating (4) also Active, while
+            // Terminated (5) also Terminating, while Ringing (2) Idle or Establishing, and while
+            // Establishing (1) Idle. Every early return must leave the monitor.
+            if ((((long)this.callState == 3) && ((xCallState == albetecCallCallState.Idle) || (xCallState == albetecCallCallState.Establishing) || (xCallState == albetecCallCallState.Ringing))) || (((long)this.callState == 4) && ((xCallState == albetecCallCallState.Idle) || (xCallState == albetecCallCallState.Establishing) || (xCallState == albetecCallCallState.Ringing) || (xCallState == albetecCallCallState.Active))) || (((long)this.callState == 5) && ((xCallState == albetecCallCallState.Idle) || (xCallState == albetecCallCallState.Establishing) || (xCallState == albetecCallCallState.Ringing) || (xCallState == albetecCallCallState.Active) || (xCallState == albetecCallCallState.Terminating))) || (((long)this.callState == 2) && ((xCallState == albetecCallCallState.Idle) || (xCallState == albetecCallCallState.Establishing))) || (((long)this.callState == 1) && (xCallState == albetecCallCallState.Idle))) {
                 Module1.pbMonitorLeave(monitor);
                 return;
             }
@@ -152,7 +152,7 @@ namespace albetec
             object tempContextRemoteIriChanged = contextRemoteIriChanged;
             Module1.pbMonitorLeave(monitor);
             if (tempCbRemoteIriChanged != null) {
-                tempCbRemoteIriChanged(this, Module1.convertPbStringToString(iri), tempContextRemoteIriChanged);
+                tempCbRemoteIriChanged(this, Module1.nativeStringToManagedString(iri), tempContextRemoteIriChanged);
             }
         }
     
@@ -162,7 +162,7 @@ namespace albetec
             object tempContextRemoteDisplayNameChanged = contextRemoteDisplayNameChanged;
             Module1.pbMonitorLeave(monitor);
             if (tempCbRemoteDisplayNameChanged != null) {
-                tempCbRemoteDisplayNameChanged(this, Module1.convertPbStringToString(display), tempContextRemoteDisplayNameChanged);
+                tempCbRemoteDisplayNameChanged(this, Module1.nativeStringToManagedString(display), tempContextRemoteDisplayNameChanged);
             }
         }
     
@@ -172,7 +172,7 @@ namespace albetec
             object tempContextDtmfReceived = contextDtmfReceived;
             Module1.pbMonitorLeave(monitor);
             if (tempCbDtmfReceived != null) {
-                tempCbDtmfReceived(this, Module1.convertPbStringToString(dtmf), tempContextDtmfReceived);
+                tempCbDtmfReceived(this, Module1.nativeStringToManagedString(dtmf), tempContextDtmfReceived);
             }
         }
     
@@ -187,8 +187,8 @@ namespace albetec
             object tempContextSipInfoReceived = contextSipInfoReceived;
             Module1.pbMonitorLeave(monitor);
             if (tempCbSipInfoReceived != null) {
-                byteBuff = Module1.convertPbBufferToByteBuff(buffer);
-                tempCbSipInfoReceived(this, Module1.convertPbStringToString(mimeType), byteBuff, tempContextSipInfoReceived);
+                byteBuff = Module1.nativeBufferToManagedByteArray(buffer);
+                tempCbSipInfoReceived(this, Module1.nativeStringToManagedString(mimeType), byteBuff, tempContextSipInfoReceived);
             }
         }
         
@@ -215,7 +215,7 @@ namespace albetec
             object tempContextRedirection = contextRedirection;
             Module1.pbMonitorLeave(monitor);
             if (tempCbRedirection != null) {
-                tempCbRedirection(this, Module1.convertPbStringToString(iri), count, tempContextRedirection);
+                tempCbRedirection(this, Module1.nativeStringToManagedString(iri), count, tempContextRedirection);
             }
         }
         
@@ -223,8 +223,8 @@ namespace albetec
         /// Setup objects are built before the lock so the monitor is held only for the snapshot.
         /// </summary>
         unsafe internal void pushMediaChange(long rxCodec, long rxChannels, long rxSamplerate, long txCodec, long txChannels, long txSamplerate) {
-            albetecCallMediaSetupImp mediaSetupRx = new albetecCallMediaSetupImp(Module1.toAscaAudioCodec(rxCodec), rxSamplerate, rxChannels);
-            albetecCallMediaSetupImp mediaSetupTx = new albetecCallMediaSetupImp(Module1.toAscaAudioCodec(txCodec), txSamplerate, txChannels);
+            albetecCallMediaSetupImp mediaSetupRx = new albetecCallMediaSetupImp(Module1.nativeAudioCodecToManagedType(rxCodec), rxSamplerate, rxChannels);
+            albetecCallMediaSetupImp mediaSetupTx = new albetecCallMediaSetupImp(Module1.nativeAudioCodecToManagedType(txCodec), txSamplerate, txChannels);
             Module1.pbMonitorEnter(monitor);
             albetecOnCallMediaChange tempCbMediaChange = cbMediaChange;
             object tempContextMediaChange = contextMediaChange;
@@ -234,6 +234,521 @@ namespace albetec
             }
         }
     
+    
+        /// <summary>
+        /// Outgoing call on the named stack.
+        /// </summary>
+        unsafe public albetecCallImp(albetecSystem system, String stack)
+        {
+            albetecCallInit(albetecCallDirection.Outgoing);
+            _system = system;
+            _stack = stack;
+            albetec_native___sort_ALBETEC_NATIVE_CALL* call = null;
+            pb___sort_PB_STRING* nativeStack = Module1.managedStringToNativeString(stack);
+            long result = Module1.albetecNative___CallCreateWithStack(nativeStack, &call);
+            releaseObj(nativeStack);
+            checkResult(result);
+            nativeCall = call;
+            ((albetecSystemImp)system).AddCall(nativeCall, this);
+            listenMask = 1 << 2;
+            checkResult(Module1.albetecNativeCallSetListenMask(nativeCall, listenMask));
+        }
+
+        /// <summary>
+        /// Outgoing call on the default stack; the stack name is read back from the engine.
+        /// </summary>
+        unsafe public albetecCallImp(albetecSystem system)
+        {
+            albetecCallInit(albetecCallDirection.Outgoing);
+            _system = system;
+            albetec_native___sort_ALBETEC_NATIVE_CALL* call = null;
+            checkResult(Module1.albetecNative___CallCreate(&call));
+            nativeCall = call;
+            pb___sort_PB_STRING* nativeStack = null;
+            _stack = takeString(Module1.albetecNativeCallStack(nativeCall, &nativeStack), nativeStack);
+            ((albetecSystemImp)system).AddCall(nativeCall, this);
+            listenMask = 1 << 2;
+            checkResult(Module1.albetecNativeCallSetListenMask(nativeCall, listenMask));
+        }
+
+        /// <summary>
+        /// Incoming call from the engine. Takes over the one reference the caller hands in.
+        /// </summary>
+        unsafe public albetecCallImp(albetecSystem system, albetec_native___sort_ALBETEC_NATIVE_CALL* nativeCall)
+        {
+            albetecCallInit(albetecCallDirection.Incoming);
+            _system = system;
+            this.nativeCall = nativeCall;
+            pb___sort_PB_STRING* nativeIri = null;
+            _remoteIri = takeString(Module1.albetecNativeCallRemoteIri(nativeCall, &nativeIri), nativeIri);
+            pb___sort_PB_STRING* nativeStack = null;
+            _stack = takeString(Module1.albetecNativeCallStack(nativeCall, &nativeStack), nativeStack);
+            ((albetecSystemImp)system).AddCall(nativeCall, this);
+            listenMask = 1 << 2;
+            checkResult(Module1.albetecNativeCallSetListenMask(nativeCall, listenMask));
+        }
+
+        /// <summary>
+        /// Drops one reference of an engine object and frees it when the count reaches zero.
+        /// </summary>
+        unsafe private static void releaseObj(void* obj) {
+            if (obj != null && Module1.pb___RetainCountDecrement((int*) (((byte*) obj) + 24)) == 0) {
+                Module1.pb___ObjFree((pb___sort_PB_OBJ *) obj);
+            }
+        }
+
+        private static void checkResult(long result) {
+            if (result != 0) {
+                throw new albetecException(Module1.nativeErrorToManagedError(result));
+            }
+        }
+
+        /// <summary>
+        /// Releases a string out-parameter, then throws on a failed result or returns its text.
+        /// </summary>
+        unsafe private static String takeString(long result, pb___sort_PB_STRING* nativeString) {
+            String managedString = Module1.nativeStringToManagedString(nativeString);
+            releaseObj(nativeString);
+            checkResult(result);
+            return managedString;
+        }
+
+        /// <summary>
+        /// Sets or clears the listen mask bit of a call event type and passes the mask to the
+        /// engine. Called with the monitor held.
+        /// </summary>
+        unsafe private long setListenBit(int eventType, bool listen) {
+            if (listen) {
+                listenMask |= (1L << eventType);
+            }
+            else {
+                listenMask &= ~(1L << eventType);
+            }
+            return Module1.albetecNativeCallSetListenMask(nativeCall, listenMask);
+        }
+
+        unsafe public override void addInviteHeader(String name, String contentLine)
+        {
+            checkDisposed(true);
+            pb___sort_PB_STRING* nativeName = Module1.managedStringToNativeString(name);
+            pb___sort_PB_STRING* nativeContentLine = Module1.managedStringToNativeString(contentLine);
+            long result = Module1.albetecNativeCallAddInviteHeader(nativeCall, nativeName, nativeContentLine);
+            releaseObj(nativeName);
+            releaseObj(nativeContentLine);
+            checkResult(result);
+        }
+
+        unsafe public override void establish(String destIri, String registration)
+        {
+            checkDisposed(true);
+            pb___sort_PB_STRING* nativeDestIri = Module1.managedStringToNativeString(destIri);
+            pb___sort_PB_STRING* nativeRegistration = Module1.managedStringToNativeString(registration);
+            long result = Module1.albetecNativeCallEstablish(nativeCall, nativeDestIri, nativeRegistration);
+            releaseObj(nativeDestIri);
+            releaseObj(nativeRegistration);
+            checkResult(result);
+            _remoteIri = destIri;
+        }
+
+        public override void establish(String destIri)
+        {
+            establish(destIri, "");
+        }
+
+        unsafe public override void terminate()
+        {
+            checkDisposed(true);
+            checkResult(Module1.albetecNativeCallTerminate(nativeCall));
+        }
+
+        unsafe public override void terminateWithReason(long statusCode, String ReasonPhrase, long q850CauseValue, String q850CauseText)
+        {
+            checkDisposed(true);
+            pb___sort_PB_STRING* nativeReasonPhrase = Module1.managedStringToNativeString(ReasonPhrase);
+            pb___sort_PB_STRING* nativeCauseText = Module1.managedStringToNativeString(q850CauseText);
+            long result = Module1.albetecNativeCallTerminateWithReason(nativeCall, statusCode, nativeReasonPhrase, q850CauseValue, nativeCauseText);
+            releaseObj(nativeReasonPhrase);
+            releaseObj(nativeCauseText);
+            checkResult(result);
+        }
+
+        unsafe public override void accept()
+        {
+            checkDisposed(true);
+            checkResult(Module1.albetecNativeCallAccept(nativeCall));
+        }
+
+        unsafe public override void refer(String destinationIri)
+        {
+            checkDisposed(true);
+            pb___sort_PB_STRING* nativeDestinationIri = Module1.managedStringToNativeString(destinationIri);
+            long result = Module1.albetecNativeCallReferToIri(nativeCall, nativeDestinationIri);
+            releaseObj(nativeDestinationIri);
+            checkResult(result);
+        }
+
+        unsafe public override void refer(albetecCall otherCall)
+        {
+            checkDisposed(true);
+            checkResult(Module1.albetecNativeCallRefer(nativeCall, ((albetecCallImp)otherCall).nativeCall));
+        }
+
+        unsafe public override void redirect(String destinationIri)
+        {
+            checkDisposed(true);
+            pb___sort_PB_STRING* nativeDestinationIri = Module1.managedStringToNativeString(destinationIri);
+            long result = Module1.albetecNativeCallRedirect(nativeCall, nativeDestinationIri);
+            releaseObj(nativeDestinationIri);
+            checkResult(result);
+        }
+
+        unsafe public override void setRinging()
+        {
+            checkDisposed(true);
+            checkResult(Module1.albetecNativeCallSetRinging(nativeCall));
+        }
+
+        unsafe public override void setPrivacy()
+        {
+            checkDisposed(true);
+            checkResult(Module1.albetecNativeCallSetPrivacy(nativeCall));
+        }
+
+        unsafe public override long getRedirectionCount()
+        {
+            checkDisposed(true);
+            long count = 0;
+            checkResult(Module1.albetecNativeCallRedirectionCount(nativeCall, &count));
+            return count;
+        }
+
+        /// <summary>
+        /// An answer outside 200-299 throws albetecExceptionReason with the answer's status code
+        /// and reason phrase.
+        /// </summary>
+        unsafe public override void sendSipInfo(String mimeType, byte[] data)
+        {
+            checkDisposed(true);
+            pb___sort_PB_STRING* nativeMimeType = Module1.managedStringToNativeString(mimeType);
+            pb___sort_PB_BUFFER* nativeBuffer;
+            fixed (byte* bytes = data) {
+                nativeBuffer = Module1.pbBufferCreateFromBytesCopy(bytes, data.Length);
+            }
+            long statusCode = 0;
+            pb___sort_PB_STRING* nativeReasonPhrase = null;
+            long result = Module1.albetecNativeCallSendInfo2(nativeCall, nativeMimeType, nativeBuffer, &statusCode, &nativeReasonPhrase);
+            releaseObj(nativeMimeType);
+            releaseObj(nativeBuffer);
+            String reasonPhrase = takeString(result, nativeReasonPhrase);
+            if (statusCode < 200 || statusCode > 299) {
+                throw new albetecExceptionReason(statusCode, reasonPhrase);
+            }
+        }
+
+        unsafe public override void sendDtmf(String dtmf)
+        {
+            checkDisposed(true);
+            pb___sort_PB_STRING* nativeDtmf = Module1.managedStringToNativeString(dtmf);
+            long result = Module1.albetecNativeCallSendDtmf(nativeCall, nativeDtmf);
+            releaseObj(nativeDtmf);
+            checkResult(result);
+        }
+
+        unsafe public override long getTerminationStatusCode()
+        {
+            checkDisposed(true);
+            long statusCode = 0;
+            checkResult(Module1.albetecNativeCallTerminationStatusCode(nativeCall, &statusCode));
+            return statusCode;
+        }
+
+        unsafe public override String getTerminationReasonPhrase()
+        {
+            checkDisposed(true);
+            pb___sort_PB_STRING* nativeReasonPhrase = null;
+            return takeString(Module1.albetecNativeCallTerminationReasonPhrase(nativeCall, &nativeReasonPhrase), nativeReasonPhrase);
+        }
+
+        unsafe public override long getTerminationQ850CauseValue()
+        {
+            checkDisposed(true);
+            long causeValue = 0;
+            checkResult(Module1.albetecNativeCallTerminationQ850CauseValue(nativeCall, &causeValue));
+            return causeValue;
+        }
+
+        unsafe public override String getTerminationQ850CauseText()
+        {
+            checkDisposed(true);
+            pb___sort_PB_STRING* nativeCauseText = null;
+            return takeString(Module1.albetecNativeCallTerminationQ850CauseText(nativeCall, &nativeCauseText), nativeCauseText);
+        }
+
+        unsafe public override String getTerminationRedirectionIri()
+        {
+            checkDisposed(true);
+            pb___sort_PB_STRING* nativeRedirectionIri = null;
+            return takeString(Module1.albetecNativeCallTerminationRedirectionIri(nativeCall, &nativeRedirectionIri), nativeRedirectionIri);
+        }
+
+        /// <summary>
+        /// The native locations 0-3 are the enum's numbers.
+        /// </summary>
+        unsafe public override albetecCallTerminationLocation getTerminationLocation()
+        {
+            checkDisposed(true);
+            long location = 0;
+            checkResult(Module1.albetecNativeCallTerminationLocation(nativeCall, &location));
+            return (albetecCallTerminationLocation)location;
+        }
+
+        /// <summary>
+        /// The call state bit of the listen mask stays set whatever the callback, since
+        /// waitActive and waitTerminated rest on the state events.
+        /// </summary>
+        unsafe public override void setCallStateChangedNotification(albetecOnCallStateChanged ntf, Object context)
+        {
+            checkDisposed(true);
+            Module1.pbMonitorEnter(monitor);
+            cbCallStateChanged = ntf;
+            contextCallStateChanged = context;
+            Module1.pbMonitorLeave(monitor);
+        }
+
+        unsafe public override void setRemoteIriChangedNotification(albetecOnCallRemoteIriChanged ntf, Object context)
+        {
+            checkDisposed(true);
+            Module1.pbMonitorEnter(monitor);
+            cbRemoteIriChanged = ntf;
+            contextRemoteIriChanged = context;
+            long result = setListenBit(3, ntf != null);
+            Module1.pbMonitorLeave(monitor);
+            checkResult(result);
+        }
+
+        unsafe public override void setRemoteDisplayNameChangedNotification(albetecOnCallRemoteDisplayNameChanged ntf, Object context)
+        {
+            checkDisposed(true);
+            Module1.pbMonitorEnter(monitor);
+            cbRemoteDisplayNameChanged = ntf;
+            contextRemoteDisplayNameChanged = context;
+            long result = setListenBit(4, ntf != null);
+            Module1.pbMonitorLeave(monitor);
+            checkResult(result);
+        }
+
+        unsafe public override void setDtmfReceivedNotification(albetecOnCallDtmfReceived ntf, Object context)
+        {
+            checkDisposed(true);
+            Module1.pbMonitorEnter(monitor);
+            cbDtmfReceived = ntf;
+            contextDtmfReceived = context;
+            long result = setListenBit(5, ntf != null);
+            Module1.pbMonitorLeave(monitor);
+            checkResult(result);
+        }
+
+        unsafe public override void setSipInfoReceivedNotification(albetecOnCallSipInfoReceived ntf, Object context)
+        {
+            checkDisposed(true);
+            Module1.pbMonitorEnter(monitor);
+            cbSipInfoReceived = ntf;
+            contextSipInfoReceived = context;
+            long result = setListenBit(6, ntf != null);
+            Module1.pbMonitorLeave(monitor);
+            checkResult(result);
+        }
+
+        unsafe public override void setHoldStateChangedNotification(albetecOnCallHoldStateChanged ntf, Object context)
+        {
+            checkDisposed(true);
+            Module1.pbMonitorEnter(monitor);
+            cbHoldStateChanged = ntf;
+            contextHoldStateChanged = context;
+            long result = setListenBit(7, ntf != null);
+            Module1.pbMonitorLeave(monitor);
+            checkResult(result);
+        }
+
+        unsafe public override void setRedirectionNotification(albetecOnCallRedirection ntf, Object context)
+        {
+            checkDisposed(true);
+            Module1.pbMonitorEnter(monitor);
+            cbRedirection = ntf;
+            contextRedirection = context;
+            long result = setListenBit(8, ntf != null);
+            Module1.pbMonitorLeave(monitor);
+            checkResult(result);
+        }
+
+        unsafe public override void setMediaChangeNotification(albetecOnCallMediaChange ntf, Object context)
+        {
+            checkDisposed(true);
+            Module1.pbMonitorEnter(monitor);
+            cbMediaChange = ntf;
+            contextMediaChange = context;
+            long result = setListenBit(9, ntf != null);
+            Module1.pbMonitorLeave(monitor);
+            checkResult(result);
+        }
+
+        unsafe public override void setLocalIri(String localIri)
+        {
+            checkDisposed(true);
+            pb___sort_PB_STRING* nativeLocalIri = Module1.managedStringToNativeString(localIri);
+            long result = Module1.albetecNativeCallSetLocalIri(nativeCall, nativeLocalIri);
+            releaseObj(nativeLocalIri);
+            checkResult(result);
+        }
+
+        unsafe public override void setLocalDisplayName(String localDisplayName)
+        {
+            checkDisposed(true);
+            pb___sort_PB_STRING* nativeLocalDisplayName = Module1.managedStringToNativeString(localDisplayName);
+            long result = Module1.albetecNativeCallSetLocalDisplayName(nativeCall, nativeLocalDisplayName);
+            releaseObj(nativeLocalDisplayName);
+            checkResult(result);
+        }
+
+        unsafe public override String getLocalIri()
+        {
+            checkDisposed(true);
+            pb___sort_PB_STRING* nativeLocalIri = null;
+            return takeString(Module1.albetecNativeCallLocalIri(nativeCall, &nativeLocalIri), nativeLocalIri);
+        }
+
+        unsafe public override String getLocalDisplayName()
+        {
+            checkDisposed(true);
+            pb___sort_PB_STRING* nativeLocalDisplayName = null;
+            return takeString(Module1.albetecNativeCallLocalDisplayName(nativeCall, &nativeLocalDisplayName), nativeLocalDisplayName);
+        }
+
+        unsafe public override String getRemoteIri()
+        {
+            checkDisposed(true);
+            pb___sort_PB_STRING* nativeRemoteIri = null;
+            return takeString(Module1.albetecNativeCallRemoteIri(nativeCall, &nativeRemoteIri), nativeRemoteIri);
+        }
+
+        unsafe public override String getRemoteDisplayName()
+        {
+            checkDisposed(true);
+            pb___sort_PB_STRING* nativeRemoteDisplayName = null;
+            return takeString(Module1.albetecNativeCallRemoteDisplayName(nativeCall, &nativeRemoteDisplayName), nativeRemoteDisplayName);
+        }
+
+        public override String getStack()
+        {
+            checkDisposed(true);
+            return _stack;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        unsafe public override bool getHoldState()
+        {
+            checkDisposed(true);
+            int held = 0;
+            checkResult(Module1.albetecNativeCallMediaHeld(nativeCall, &held));
+            return held != 0;
+        }
+
+        unsafe public override albetecCallMediaStatistics getMediaStatistics()
+        {
+            checkDisposed(true);
+            long rxPackets = 0;
+            long rxLost = 0;
+            long txPackets = 0;
+            long txLost = 0;
+            checkResult(Module1.albetecNativeCallMediaStatistics(nativeCall, &rxPackets, &rxLost, &txPackets, &txLost));
+            return new albetecCallMediaStatisticsImp(rxPackets, rxLost, txPackets, txLost);
+        }
+
+        unsafe public override void initAudioSourceSamplerate(long samplerate)
+        {
+            checkDisposed(true);
+            checkResult(Module1.albetecNativeCallInitAudioSourceSamplerate(nativeCall, samplerate));
+        }
+
+        unsafe public override void initAudioSourceChannels(long channelCount)
+        {
+            checkDisposed(true);
+            checkResult(Module1.albetecNativeCallInitAudioSourceChannels(nativeCall, channelCount));
+        }
+
+        unsafe public override void initAudioSinkSamplerate(long samplerate)
+        {
+            checkDisposed(true);
+            checkResult(Module1.albetecNativeCallInitAudioSinkSamplerate(nativeCall, samplerate));
+        }
+
+        unsafe public override void initAudioSinkChannels(long channelCount)
+        {
+            checkDisposed(true);
+            checkResult(Module1.albetecNativeCallInitAudioSinkChannels(nativeCall, channelCount));
+        }
+
+        /// <summary>
+        /// Made once under the monitor; later calls return the same source.
+        /// </summary>
+        unsafe public override albetecAudioSource getAudioSource()
+        {
+            checkDisposed(true);
+            Module1.pbMonitorEnter(monitor);
+            if (sourceImp == null) {
+                albetec_native___sort_ALBETEC_NATIVE_AUDIO_SOURCE* source = null;
+                long result = Module1.albetecNativeCallAudioSource(nativeCall, &source);
+                if (result != 0) {
+                    Module1.pbMonitorLeave(monitor);
+                    checkResult(result);
+                }
+                sourceImp = new albetecAudioSourceImp(_system, source);
+            }
+            albetecAudioSourceImp tempSourceImp = sourceImp;
+            Module1.pbMonitorLeave(monitor);
+            return tempSourceImp;
+        }
+
+        /// <summary>
+        /// Made once under the monitor; later calls return the same sink.
+        /// </summary>
+        unsafe public override albetecAudioSink getAudioSink()
+        {
+            checkDisposed(true);
+            Module1.pbMonitorEnter(monitor);
+            if (sinkImp == null) {
+                albetec_native___sort_ALBETEC_NATIVE_AUDIO_SINK* sink = null;
+                long result = Module1.albetecNativeCallAudioSink(nativeCall, &sink);
+                if (result != 0) {
+                    Module1.pbMonitorLeave(monitor);
+                    checkResult(result);
+                }
+                sinkImp = new albetecAudioSinkImp(_system, sink);
+            }
+            albetecAudioSinkImp tempSinkImp = sinkImp;
+            Module1.pbMonitorLeave(monitor);
+            return tempSinkImp;
+        }
+
+        /// <summary>
+        /// False at once for a terminated call; otherwise waits for the active signal.
+        /// </summary>
+        [return: MarshalAs(UnmanagedType.U1)]
+        unsafe public override bool waitActive(long timeout)
+        {
+            checkDisposed(true);
+            if (Module1.pbSignalWaitTimed(terminatedSignal, 0) != 0) {
+                return false;
+            }
+            return Module1.pbSignalWaitTimed(activeSignal, timeout) != 0;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        unsafe public override bool waitTerminated(long timeout)
+        {
+            checkDisposed(true);
+            return Module1.pbSignalWaitTimed(terminatedSignal, timeout) != 0;
+        }
     
         private void deinit() {
         }
@@ -273,6 +788,66 @@ namespace albetec
             sourceImp = null;
             sinkImp = null;
             listenMask = 0;
+        }
+
+        /// <summary>
+        /// Explicit disposal: leaves the system, drops the notifications, halts and releases the
+        /// native call, disposes the source and sink and releases the signals and the monitor.
+        /// Safe inside a call state callback, since pushCallState holds its own references to the
+        /// signals and does not touch the monitor after the callback.
+        /// </summary>
+        unsafe private void destroy() {
+            if (_system != null) {
+                ((albetecSystemImp)_system).RemoveCall(nativeCall);
+            }
+            if (monitor != null) {
+                Module1.pbMonitorEnter(monitor);
+                cbCallStateChanged = null;
+                cbRemoteIriChanged = null;
+                cbRemoteDisplayNameChanged = null;
+                cbDtmfReceived = null;
+                cbSipInfoReceived = null;
+                cbHoldStateChanged = null;
+                cbRedirection = null;
+                cbMediaChange = null;
+                contextCallStateChanged = null;
+                contextRemoteIriChanged = null;
+                contextRemoteDisplayNameChanged = null;
+                contextDtmfReceived = null;
+                contextSipInfoReceived = null;
+                contextHoldStateChanged = null;
+                contextRedirection = null;
+                contextMediaChange = null;
+                Module1.pbMonitorLeave(monitor);
+            }
+            if (sourceImp != null) {
+                sourceImp.Dispose();
+                sourceImp = null;
+            }
+            if (sinkImp != null) {
+                sinkImp.Dispose();
+                sinkImp = null;
+            }
+            finalizeNative();
+            _system = null;
+        }
+
+        /// <summary>
+        /// Finalizer path: halts and releases the native call and releases the signals and the
+        /// monitor, touching no managed object.
+        /// </summary>
+        unsafe private void finalizeNative() {
+            if (nativeCall != null) {
+                Module1.albetecNativeCallHalt(nativeCall);
+                releaseObj(nativeCall);
+                nativeCall = null;
+            }
+            releaseObj(activeSignal);
+            activeSignal = null;
+            releaseObj(terminatedSignal);
+            terminatedSignal = null;
+            releaseObj(monitor);
+            monitor = null;
         }
 
         /// <summary>

@@ -8,6 +8,13 @@ namespace albetec
         private long samplerate;
         private long channels;
 
+        public albetecCallMediaSetupImp(albetecAudioCodec codec, long samplerate, long channels)
+        {
+            this.codec = codec;
+            this.samplerate = samplerate;
+            this.channels = channels;
+        }
+
         private void destroy() {
         }
         

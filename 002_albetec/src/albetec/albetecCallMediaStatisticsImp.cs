@@ -12,6 +12,14 @@ namespace albetec
         private long txPackets;
         private long txLost;
 
+        public albetecCallMediaStatisticsImp(long rxPackets, long rxLost, long txPackets, long txLost)
+        {
+            this.rxPackets = rxPackets;
+            this.rxLost = rxLost;
+            this.txPackets = txPackets;
+            this.txLost = txLost;
+        }
+
         private void destroy() {
         }
         

@@ -12,6 +12,182 @@ namespace albetec
         private List<albetecConfigurationParameter> parameters;
         private List<albetecConfigurationCodec> codecs;
         private long language;
+
+        /// <summary>
+        /// Takes over one reference on the native endpoint and wraps its parameters and codecs,
+        /// retaining each one the vectors lend. The engine gives no codec type for a codec the
+        /// endpoint already has, so such a codec gets an empty type.
+        /// </summary>
+        unsafe internal albetecConfigurationEndpointImp(albetec_native___sort_ALBETEC_NATIVE_CONFIGURATION_ENDPOINT* endpoint, string name, string type, long language) {
+            nativeEndpoint = endpoint;
+            this.name = name;
+            _type = type;
+            this.language = language;
+            parameters = new List<albetecConfigurationParameter>();
+            codecs = new List<albetecConfigurationCodec>();
+            pb___sort_PB_VECTOR* vector = null;
+            check(Module1.albetecNativeConfigurationEndpointParameters(endpoint, &vector));
+            long count = Module1.pbVectorLength(vector);
+            for (long i = 0; i < count; i++) {
+                albetec_native___sort_ALBETEC_NATIVE_CONFIGURATION_PARAMETER* parameter = Module1.albetecNativeConfigurationParameterFrom(Module1.pbVectorObjAt(vector, i));
+                Module1.pb___RetainCountIncrement((int*) (((byte*) parameter) + 24));
+                parameters.Add(new albetecConfigurationParameterImp(parameter));
+            }
+            release((pb___sort_PB_OBJ*) vector);
+            vector = null;
+            check(Module1.albetecNativeConfigurationEndpointCodecs(endpoint, &vector));
+            count = Module1.pbVectorLength(vector);
+            for (long i = 0; i < count; i++) {
+                albetec_native___sort_ALBETEC_NATIVE_CONFIGURATION_CODEC* codec = (albetec_native___sort_ALBETEC_NATIVE_CONFIGURATION_CODEC*) Module1.pbVectorObjAt(vector, i);
+                Module1.pb___RetainCountIncrement((int*) (((byte*) codec) + 24));
+                codecs.Add(new albetecConfigurationCodecImp(codec, ""));
+            }
+            release((pb___sort_PB_OBJ*) vector);
+        }
+
+        unsafe private static void release(pb___sort_PB_OBJ* obj) {
+            if (obj != null) {
+                if (Module1.pb___RetainCountDecrement((int*) (((byte*) obj) + 24)) == 0) {
+                    Module1.pb___ObjFree(obj);
+                }
+            }
+        }
+
+        private void check(long result) {
+            if (result != 0) {
+                throw new albetecConfigurationException(Module1.nativeConfigurationErrorToManagedError(result), this, null, null);
+            }
+        }
+
+        unsafe private static string takeString(pb___sort_PB_STRING* str) {
+            string result = Module1.nativeStringToManagedString(str);
+            release((pb___sort_PB_OBJ*) str);
+            return result;
+        }
+
+        /// <summary>
+        /// Creates a codec of the named type in the endpoint's language and appends it to the
+        /// endpoint's codecs.
+        /// </summary>
+        public override unsafe albetecConfigurationCodec addCodec(string codecType) {
+            pb___sort_PB_STRING* typeString = Module1.managedStringToNativeString(codecType);
+            long type = Module1.albetecNativeConfigurationCodecTypeFromString(typeString);
+            release((pb___sort_PB_OBJ*) typeString);
+            albetec_native___sort_ALBETEC_NATIVE_CONFIGURATION_CODEC* codec = null;
+            check(Module1.albetecNativeConfigurationCodecCreate(type, language, &codec));
+            long result = Module1.albetecNativeConfigurationEndpointAddCodec(nativeEndpoint, codec);
+            if (result != 0) {
+                release((pb___sort_PB_OBJ*) codec);
+                check(result);
+            }
+            albetecConfigurationCodec albetecCodec = new albetecConfigurationCodecImp(codec, codecType);
+            codecs.Add(albetecCodec);
+            return albetecCodec;
+        }
+
+        public override unsafe void moveCodec(albetecConfigurationCodec codec, long index) {
+            check(Module1.albetecNativeConfigurationEndpointMoveCodec(nativeEndpoint, ((albetecConfigurationCodecImp) codec).nativeCodec, index));
+            codecs.Remove(codec);
+            codecs.Insert((int) index, codec);
+        }
+
+        public override unsafe void removeCodec(albetecConfigurationCodec codec) {
+            check(Module1.albetecNativeConfigurationEndpointRemoveCodec(nativeEndpoint, ((albetecConfigurationCodecImp) codec).nativeCodec));
+            codecs.Remove(codec);
+            codec.Dispose();
+        }
+
+        public override unsafe string getCodecDescription(string codecType) {
+            pb___sort_PB_STRING* typeString = Module1.managedStringToNativeString(codecType);
+            pb___sort_PB_STRING* str = null;
+            long result = Module1.albetecNativeConfigurationEndpointCodecDescription(nativeEndpoint, typeString, &str);
+            release((pb___sort_PB_OBJ*) typeString);
+            check(result);
+            return takeString(str);
+        }
+
+        public override unsafe string getCodecFriendly(string codecType) {
+            pb___sort_PB_STRING* typeString = Module1.managedStringToNativeString(codecType);
+            pb___sort_PB_STRING* str = null;
+            long result = Module1.albetecNativeConfigurationEndpointCodecFriendly(nativeEndpoint, typeString, &str);
+            release((pb___sort_PB_OBJ*) typeString);
+            check(result);
+            return takeString(str);
+        }
+
+        /// <summary>
+        /// The codec types of the endpoint's codecs, in their order.
+        /// </summary>
+        public override List<string> getCodecs() {
+            List<string> types = new List<string>();
+            foreach (albetecConfigurationCodec codec in codecs) {
+                types.Add(codec.getCodecType());
+            }
+            return types;
+        }
+
+        public override unsafe string getParameterGroupDescription(string group) {
+            pb___sort_PB_STRING* groupString = Module1.managedStringToNativeString(group);
+            pb___sort_PB_STRING* str = null;
+            long result = Module1.albetecNativeConfigurationEndpointParameterGroupDescription(nativeEndpoint, groupString, &str);
+            release((pb___sort_PB_OBJ*) groupString);
+            check(result);
+            return takeString(str);
+        }
+
+        public override unsafe string getParameterGroupFriendly(string group) {
+            pb___sort_PB_STRING* groupString = Module1.managedStringToNativeString(group);
+            pb___sort_PB_STRING* str = null;
+            long result = Module1.albetecNativeConfigurationEndpointParameterGroupFriendly(nativeEndpoint, groupString, &str);
+            release((pb___sort_PB_OBJ*) groupString);
+            check(result);
+            return takeString(str);
+        }
+
+        public override unsafe long getParameterGroupIndex(string group) {
+            pb___sort_PB_STRING* groupString = Module1.managedStringToNativeString(group);
+            long index = 0;
+            long result = Module1.albetecNativeConfigurationEndpointParameterGroupIndex(nativeEndpoint, groupString, &index);
+            release((pb___sort_PB_OBJ*) groupString);
+            check(result);
+            return index;
+        }
+
+        public override unsafe List<string> getParameterGroups() {
+            pb___sort_PB_VECTOR* vector = null;
+            check(Module1.albetecNativeConfigurationEndpointParameterGroups(nativeEndpoint, &vector));
+            List<string> groups = new List<string>();
+            long count = Module1.pbVectorLength(vector);
+            for (long i = 0; i < count; i++) {
+                groups.Add(Module1.nativeStringToManagedString(Module1.pbStringFrom(Module1.pbVectorObjAt(vector, i))));
+            }
+            release((pb___sort_PB_OBJ*) vector);
+            return groups;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override unsafe bool isEnabled() {
+            int enabled = 0;
+            check(Module1.albetecNativeConfigurationEndpointEnabled(nativeEndpoint, &enabled));
+            return enabled != 0;
+        }
+
+        public override unsafe void setEnabled([MarshalAs(UnmanagedType.U1)] bool enabled) {
+            check(Module1.albetecNativeConfigurationEndpointSetEnabled(nativeEndpoint, enabled ? 1 : 0));
+        }
+
+        public override unsafe string getComment() {
+            pb___sort_PB_STRING* str = null;
+            check(Module1.albetecNativeConfigurationEndpointComment(nativeEndpoint, &str));
+            return takeString(str);
+        }
+
+        public override unsafe void setComment(string comment) {
+            pb___sort_PB_STRING* commentString = Module1.managedStringToNativeString(comment);
+            long result = Module1.albetecNativeConfigurationEndpointSetComment(nativeEndpoint, commentString);
+            release((pb___sort_PB_OBJ*) commentString);
+            check(result);
+        }
     
         /// <summary>
         /// Disposes parameters and codecs before releasing the native endpoint they came from.

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Runtime.ExceptionServices;
 
 namespace albetec
@@ -9,11 +10,244 @@ namespace albetec
     /// </summary>
     internal class albetecConfigurationImp : albetecConfiguration
     {
-        private unsafe albetec_native.__sort_ALBETEC_NATIVE_CONFIGURATION* nativeConfiguration;
+        private unsafe albetec_native___sort_ALBETEC_NATIVE_CONFIGURATION* nativeConfiguration;
 
         private Dictionary<string, albetecConfigurationEndpoint> endpoints;
 
         private Int64 language;
+
+        /// <summary>
+        /// Creates the native configuration in the given native language and registers it with the
+        /// system.
+        /// </summary>
+        internal unsafe albetecConfigurationImp(albetecSystem system, Int64 language)
+        {
+            this.language = language;
+            endpoints = new Dictionary<string, albetecConfigurationEndpoint>();
+            nativeConfiguration = Module1.albetecNativeConfigurationCreate(language);
+            ((albetecSystemImp)system).AddConfig(nativeConfiguration, this);
+        }
+
+        unsafe static void release(pb___sort_PB_OBJ* obj)
+        {
+            if (obj != null)
+            {
+                if (Module1.pb___RetainCountDecrement((int*)((nint)obj + 24)) == 0)
+                {
+                    Module1.pb___ObjFree(obj);
+                }
+            }
+        }
+
+        static void check(Int64 result)
+        {
+            if (result != 0)
+            {
+                throw new albetecConfigurationException(Module1.nativeConfigurationErrorToManagedError(result));
+            }
+        }
+
+        unsafe static string takeString(pb___sort_PB_STRING* str)
+        {
+            string result = Module1.nativeStringToManagedString(str);
+            release((pb___sort_PB_OBJ*)str);
+            return result;
+        }
+
+        unsafe static List<string> takeStrings(pb___sort_PB_VECTOR* vector)
+        {
+            List<string> result = new List<string>();
+            Int64 count = Module1.pbVectorLength(vector);
+            for (Int64 i = 0; i < count; i++)
+            {
+                result.Add(Module1.nativeStringToManagedString(Module1.pbStringFrom(Module1.pbVectorObjAt(vector, i))));
+            }
+            release((pb___sort_PB_OBJ*)vector);
+            return result;
+        }
+
+        /// <summary>
+        /// Adds an endpoint of the given type under the stack name. It gets 5060 as its signalling
+        /// port, or the next free one when another endpoint has that already.
+        /// </summary>
+        public override unsafe albetecConfigurationEndpoint addEndpoint(string stack, string stackComment, string endpointType)
+        {
+            Int64 port = 5060L;
+            if (networkSignalingPortExists(port))
+            {
+                port = getNextFreeNetworkSignalingPort();
+            }
+            pb___sort_PB_STRING* typeString = Module1.managedStringToNativeString(endpointType);
+            Int64 type = Module1.albetecNativeConfigurationEndpointTypeFromString(typeString);
+            release((pb___sort_PB_OBJ*)typeString);
+            pb___sort_PB_STRING* stackString = Module1.managedStringToNativeString(stack);
+            pb___sort_PB_STRING* commentString = Module1.managedStringToNativeString(stackComment);
+            albetec_native___sort_ALBETEC_NATIVE_CONFIGURATION_ENDPOINT* endpoint = null;
+            Int64 result = Module1.albetecNativeConfigurationEndpointCreate(type, stackString, commentString, language, port, &endpoint);
+            release((pb___sort_PB_OBJ*)commentString);
+            if (result == 0)
+            {
+                result = Module1.albetecNativeConfigurationAddEndpoint(nativeConfiguration, stackString, endpoint);
+                if (result != 0)
+                {
+                    release((pb___sort_PB_OBJ*)endpoint);
+                }
+            }
+            release((pb___sort_PB_OBJ*)stackString);
+            check(result);
+            albetecConfigurationEndpoint albetecEndpoint = new albetecConfigurationEndpointImp(endpoint, stack, endpointType, language);
+            endpoints[stack] = albetecEndpoint;
+            return albetecEndpoint;
+        }
+
+        public override unsafe void removeEndpoint(string stack)
+        {
+            pb___sort_PB_STRING* stackString = Module1.managedStringToNativeString(stack);
+            Int64 result = Module1.albetecNativeConfigurationRemoveEndpoint(nativeConfiguration, stackString);
+            release((pb___sort_PB_OBJ*)stackString);
+            check(result);
+            albetecConfigurationEndpoint endpoint;
+            if (endpoints.TryGetValue(stack, out endpoint))
+            {
+                endpoints.Remove(stack);
+                endpoint.Dispose();
+            }
+        }
+
+        public override unsafe List<string> getEndpoints()
+        {
+            pb___sort_PB_VECTOR* vector = null;
+            check(Module1.albetecNativeConfigurationEndpoints(nativeConfiguration, &vector));
+            return takeStrings(vector);
+        }
+
+        public override unsafe string getEndpointDescription(string endpointType)
+        {
+            pb___sort_PB_STRING* typeString = Module1.managedStringToNativeString(endpointType);
+            pb___sort_PB_STRING* str = null;
+            Int64 result = Module1.albetecNativeConfigurationEndpointDescription(nativeConfiguration, typeString, &str);
+            release((pb___sort_PB_OBJ*)typeString);
+            check(result);
+            return takeString(str);
+        }
+
+        public override unsafe string getEndpointFriendly(string endpointType)
+        {
+            pb___sort_PB_STRING* typeString = Module1.managedStringToNativeString(endpointType);
+            pb___sort_PB_STRING* str = null;
+            Int64 result = Module1.albetecNativeConfigurationEndpointFriendly(nativeConfiguration, typeString, &str);
+            release((pb___sort_PB_OBJ*)typeString);
+            check(result);
+            return takeString(str);
+        }
+
+        /// <summary>
+        /// The endpoint type's flag mask, as the engine spells it ("TLS, IPV6"), one flag per entry.
+        /// </summary>
+        public override unsafe List<string> getEndpointFlags(string endpointType)
+        {
+            pb___sort_PB_STRING* typeString = Module1.managedStringToNativeString(endpointType);
+            Int64 flags = 0;
+            Int64 result = Module1.albetecNativeConfigurationEndpointFlags(nativeConfiguration, typeString, &flags);
+            release((pb___sort_PB_OBJ*)typeString);
+            check(result);
+            string text = takeString(Module1.albetecNativeConfigurationEndpointFlagsToString(flags));
+            return new List<string>(text.Split(new string[] { ", " }, StringSplitOptions.RemoveEmptyEntries));
+        }
+
+        public override unsafe RegionInfo getEndpointCountry(string endpointType)
+        {
+            pb___sort_PB_STRING* typeString = Module1.managedStringToNativeString(endpointType);
+            pb___sort_PB_STRING* str = null;
+            Int64 result = Module1.albetecNativeConfigurationEndpointCountry(nativeConfiguration, typeString, &str);
+            release((pb___sort_PB_OBJ*)typeString);
+            check(result);
+            string country = takeString(str);
+            if (country.Length == 0)
+            {
+                return null;
+            }
+            return new RegionInfo(country);
+        }
+
+        public override unsafe List<string> getFlags()
+        {
+            pb___sort_PB_VECTOR* vector = null;
+            check(Module1.albetecNativeConfigurationFlags(nativeConfiguration, &vector));
+            return takeStrings(vector);
+        }
+
+        public override unsafe string getFlagDescription(string flag)
+        {
+            pb___sort_PB_STRING* flagString = Module1.managedStringToNativeString(flag);
+            pb___sort_PB_STRING* str = null;
+            Int64 result = Module1.albetecNativeConfigurationFlagDescription(nativeConfiguration, flagString, &str);
+            release((pb___sort_PB_OBJ*)flagString);
+            check(result);
+            return takeString(str);
+        }
+
+        public override unsafe string getFlagFriendly(string flag)
+        {
+            pb___sort_PB_STRING* flagString = Module1.managedStringToNativeString(flag);
+            pb___sort_PB_STRING* str = null;
+            Int64 result = Module1.albetecNativeConfigurationFlagFriendly(nativeConfiguration, flagString, &str);
+            release((pb___sort_PB_OBJ*)flagString);
+            check(result);
+            return takeString(str);
+        }
+
+        /// <summary>
+        /// On failure the exception names the endpoint, codec and parameter the engine reports, as
+        /// far as this configuration knows them.
+        /// </summary>
+        public override unsafe void writeToFile(string filename)
+        {
+            pb___sort_PB_STRING* fileString = Module1.managedStringToNativeString(filename);
+            pb___sort_PB_STRING* stackString = null;
+            albetec_native___sort_ALBETEC_NATIVE_CONFIGURATION_CODEC* nativeCodec = null;
+            pb___sort_PB_STRING* parameterString = null;
+            Int64 result = Module1.albetecNativeConfigurationWriteToFile(nativeConfiguration, fileString, &stackString, &nativeCodec, &parameterString);
+            release((pb___sort_PB_OBJ*)fileString);
+            if (result == 0)
+            {
+                return;
+            }
+            albetecConfigurationEndpoint endpoint = null;
+            albetecConfigurationCodec codec = null;
+            albetecConfigurationParameter parameter = null;
+            if (stackString != null)
+            {
+                endpoints.TryGetValue(Module1.nativeStringToManagedString(stackString), out endpoint);
+            }
+            if (endpoint != null && nativeCodec != null)
+            {
+                codec = ((albetecConfigurationEndpointImp)endpoint).getCodecByNativePtr(nativeCodec);
+            }
+            if (parameterString != null)
+            {
+                string parameterName = Module1.nativeStringToManagedString(parameterString);
+                try
+                {
+                    if (codec != null)
+                    {
+                        parameter = codec.getParameterByName(parameterName);
+                    }
+                    else if (endpoint != null)
+                    {
+                        parameter = endpoint.getParameterByName(parameterName);
+                    }
+                }
+                catch (albetecConfigurationException)
+                {
+                    parameter = null;
+                }
+            }
+            release((pb___sort_PB_OBJ*)stackString);
+            release((pb___sort_PB_OBJ*)nativeCodec);
+            release((pb___sort_PB_OBJ*)parameterString);
+            throw new albetecConfigurationException(Module1.nativeConfigurationErrorToManagedError(result), endpoint, codec, parameter);
+        }
 
         /// <summary>
         /// Tears down the configuration: deregisters the native pointer, disposes every endpoint,
@@ -40,15 +274,15 @@ namespace albetec
                 }
                 while (neo.Count > 0);
             }
-            albetec_native.__sort_ALBETEC_NATIVE_CONFIGURATION* native = nativeConfiguration;
+            albetec_native___sort_ALBETEC_NATIVE_CONFIGURATION* native = nativeConfiguration;
             if (native != null)
             {
-                pb.__sort_PB_OBJ* obj = (pb.__sort_PB_OBJ*)native;
+                pb___sort_PB_OBJ* obj = (pb___sort_PB_OBJ*)native;
                 // The native object is freed only when this release brings the reference count at
                 // offset 24 to zero.
-                if (b.Module1.pb___RetainCountDecrement((int*)((nint)obj + 24)) == 0)
+                if (Module1.pb___RetainCountDecrement((int*)((nint)obj + 24)) == 0)
                 {
-                    b.Module1.pb___ObjFree(obj);
+                    Module1.pb___ObjFree(obj);
                 }
             }
             // Cleared so a second call does not release the native object again.

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.Runtime.InteropServices;
 
 namespace albetec
@@ -5,6 +8,228 @@ namespace albetec
     partial class albetecConfigurationParameterImp : albetecConfigurationParameter
     {
         private unsafe albetec_native___sort_ALBETEC_NATIVE_CONFIGURATION_PARAMETER* nativeParameter;
+
+        /// <summary>
+        /// Takes over one reference on the native parameter; destroy releases it.
+        /// </summary>
+        internal unsafe albetecConfigurationParameterImp(albetec_native___sort_ALBETEC_NATIVE_CONFIGURATION_PARAMETER* parameter) {
+            nativeParameter = parameter;
+        }
+
+        /// <summary>
+        /// Drops the reference on the native parameter; a second call does nothing.
+        /// </summary>
+        unsafe private void destroy() {
+            albetec_native___sort_ALBETEC_NATIVE_CONFIGURATION_PARAMETER* temp = nativeParameter;
+            nativeParameter = null;
+            if (temp != null) {
+                pb___sort_PB_OBJ* tempPb = (pb___sort_PB_OBJ*) temp;
+                if (Module1.pb___RetainCountDecrement((int*) (((byte*) tempPb) + 24)) == 0) {
+                    Module1.pb___ObjFree(tempPb);
+                }
+            }
+        }
+
+        private void check(long result) {
+            if (result != 0) {
+                throw new albetecConfigurationException(Module1.nativeConfigurationErrorToManagedError(result), null, null, this);
+            }
+        }
+
+        /// <summary>
+        /// Converts a native string handed out to this wrapper and releases it.
+        /// </summary>
+        unsafe private static string takeString(pb___sort_PB_STRING* str) {
+            string result = Module1.nativeStringToManagedString(str);
+            if (str != null) {
+                if (Module1.pb___RetainCountDecrement((int*) (((byte*) str) + 24)) == 0) {
+                    Module1.pb___ObjFree((pb___sort_PB_OBJ*) str);
+                }
+            }
+            return result;
+        }
+
+        unsafe private static void releaseString(pb___sort_PB_STRING* str) {
+            if (Module1.pb___RetainCountDecrement((int*) (((byte*) str) + 24)) == 0) {
+                Module1.pb___ObjFree((pb___sort_PB_OBJ*) str);
+            }
+        }
+
+        unsafe private void setValueText(string value) {
+            pb___sort_PB_STRING* str = Module1.managedStringToNativeString(value);
+            long result = Module1.albetecNativeConfigurationParameterSetValue(nativeParameter, str);
+            releaseString(str);
+            check(result);
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override unsafe bool getBoolValue() {
+            int value = 0;
+            check(Module1.albetecNativeConfigurationParameterBoolValue(nativeParameter, &value));
+            return value != 0;
+        }
+
+        public override unsafe string getDescription() {
+            pb___sort_PB_STRING* str = null;
+            check(Module1.albetecNativeConfigurationParameterDescription(nativeParameter, &str));
+            return takeString(str);
+        }
+
+        public override unsafe double getDoubleMax() {
+            double value = 0;
+            check(Module1.albetecNativeConfigurationParameterRealMax(nativeParameter, &value));
+            return value;
+        }
+
+        public override unsafe double getDoubleMin() {
+            double value = 0;
+            check(Module1.albetecNativeConfigurationParameterRealMin(nativeParameter, &value));
+            return value;
+        }
+
+        public override unsafe double getDoubleValue() {
+            double value = 0;
+            check(Module1.albetecNativeConfigurationParameterRealValue(nativeParameter, &value));
+            return value;
+        }
+
+        public override unsafe string getEnumDescription(string enumValue) {
+            pb___sort_PB_STRING* value = Module1.managedStringToNativeString(enumValue);
+            pb___sort_PB_STRING* str = null;
+            long result = Module1.albetecNativeConfigurationParameterEnumDescription(nativeParameter, value, &str);
+            releaseString(value);
+            check(result);
+            return takeString(str);
+        }
+
+        public override unsafe string getEnumFriendly(string enumValue) {
+            pb___sort_PB_STRING* value = Module1.managedStringToNativeString(enumValue);
+            pb___sort_PB_STRING* str = null;
+            long result = Module1.albetecNativeConfigurationParameterEnumFriendly(nativeParameter, value, &str);
+            releaseString(value);
+            check(result);
+            return takeString(str);
+        }
+
+        public override unsafe List<string> getEnumValues() {
+            pb___sort_PB_VECTOR* vector = null;
+            check(Module1.albetecNativeConfigurationParameterEnumValues(nativeParameter, &vector));
+            List<string> values = new List<string>();
+            long count = Module1.pbVectorLength(vector);
+            for (long i = 0; i < count; i++) {
+                values.Add(Module1.nativeStringToManagedString(Module1.pbStringFrom(Module1.pbVectorObjAt(vector, i))));
+            }
+            if (Module1.pb___RetainCountDecrement((int*) (((byte*) vector) + 24)) == 0) {
+                Module1.pb___ObjFree((pb___sort_PB_OBJ*) vector);
+            }
+            return values;
+        }
+
+        public override unsafe albetecParameterFlags getFlags() {
+            long flags = 0;
+            check(Module1.albetecNativeConfigurationParameterFlags(nativeParameter, &flags));
+            return (albetecParameterFlags) flags;
+        }
+
+        public override unsafe string getFriendly() {
+            pb___sort_PB_STRING* str = null;
+            check(Module1.albetecNativeConfigurationParameterFriendly(nativeParameter, &str));
+            return takeString(str);
+        }
+
+        public override unsafe string getGroup() {
+            pb___sort_PB_STRING* str = null;
+            check(Module1.albetecNativeConfigurationParameterGroup(nativeParameter, &str));
+            return takeString(str);
+        }
+
+        public override unsafe long getGroupIndex() {
+            long value = 0;
+            check(Module1.albetecNativeConfigurationParameterGroupIndex(nativeParameter, &value));
+            return value;
+        }
+
+        public override unsafe long getLongMax() {
+            long value = 0;
+            check(Module1.albetecNativeConfigurationParameterIntMax(nativeParameter, &value));
+            return value;
+        }
+
+        public override unsafe long getLongMin() {
+            long value = 0;
+            check(Module1.albetecNativeConfigurationParameterIntMin(nativeParameter, &value));
+            return value;
+        }
+
+        public override unsafe long getLongValue() {
+            long value = 0;
+            check(Module1.albetecNativeConfigurationParameterIntValue(nativeParameter, &value));
+            return value;
+        }
+
+        /// <summary>
+        /// The native parameter gives its name as a number; the engine turns that into the text.
+        /// </summary>
+        public override unsafe string getName() {
+            long name = 0;
+            check(Module1.albetecNativeConfigurationParameterName(nativeParameter, &name));
+            return takeString(Module1.albetecNativeConfigurationParameterNameToString(name));
+        }
+
+        public override unsafe albetecParameterPresence getPresence() {
+            long presence = 0;
+            check(Module1.albetecNativeConfigurationParameterPresence(nativeParameter, &presence));
+            return Module1.nativeParameterPresenceToManagedPresence(presence);
+        }
+
+        public override unsafe string getRange() {
+            pb___sort_PB_STRING* str = null;
+            check(Module1.albetecNativeConfigurationParameterRange(nativeParameter, &str));
+            return takeString(str);
+        }
+
+        public override unsafe albetecParameterType getType() {
+            long type = 0;
+            check(Module1.albetecNativeConfigurationParameterType(nativeParameter, &type));
+            return Module1.nativeParameterTypeToManagedType(type);
+        }
+
+        public override unsafe string getValue() {
+            pb___sort_PB_STRING* str = null;
+            check(Module1.albetecNativeConfigurationParameterValue(nativeParameter, &str));
+            return takeString(str);
+        }
+
+        public override unsafe string getValueHint() {
+            pb___sort_PB_STRING* str = null;
+            check(Module1.albetecNativeConfigurationParameterValueHint(nativeParameter, &str));
+            return takeString(str);
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public override bool isHidden() {
+            return (getFlags() & albetecParameterFlags.Hidden) != 0;
+        }
+
+        public override void setBoolValue([MarshalAs(UnmanagedType.U1)] bool value) {
+            setValueText(value ? "true" : "false");
+        }
+
+        public override unsafe void setDefault() {
+            check(Module1.albetecNativeConfigurationParameterSetDefault(nativeParameter));
+        }
+
+        public override void setDoubleValue(double value) {
+            setValueText(value.ToString("R", CultureInfo.InvariantCulture));
+        }
+
+        public override void setLongValue(long value) {
+            setValueText(value.ToString(CultureInfo.InvariantCulture));
+        }
+
+        public override void setValue(string value) {
+            setValueText(value);
+        }
     
         /// <summary>
         /// Only explicit disposal runs destroy; the finalizer does not touch the native parameter.

@@ -31,6 +31,54 @@ class albetecAudioDeviceInfoImp : albetecAudioDeviceInfo
 	private void FinalizeInstance() {
 	}
 
+	/// <summary>
+	/// Reads every detail of the native info once (the info is lent, not kept). Channel names are
+	/// read per direction: 0 input, 1 output.
+	/// </summary>
+	unsafe public albetecAudioDeviceInfoImp(albetec_native___sort_ALBETEC_NATIVE_AUDIO_DEVICE_INFO* info) {
+		pb___sort_PB_STRING* str = null;
+		albetecSystemImp.checkError(Module1.albetecNativeAudioDeviceInfoId(info, &str));
+		this.id = Module1.nativeStringToManagedString(str);
+		albetecSystemImp.releaseObject(str);
+
+		str = null;
+		albetecSystemImp.checkError(Module1.albetecNativeAudioDeviceInfoName(info, &str));
+		this.name = Module1.nativeStringToManagedString(str);
+		albetecSystemImp.releaseObject(str);
+
+		long value = 0;
+		albetecSystemImp.checkError(Module1.albetecNativeAudioDeviceInfoFramework(info, &value));
+		this.framework = Module1.nativeAudioDeviceFrameworkToManagedType(value);
+
+		value = 0;
+		albetecSystemImp.checkError(Module1.albetecNativeAudioDeviceInfoApi(info, &value));
+		this.api = Module1.nativeAudioDeviceApiToManagedType(value);
+
+		value = 0;
+		albetecSystemImp.checkError(Module1.albetecNativeAudioDeviceInfoSamplerates(info, &value));
+		this.samplerates = (albetecSamplerates)value;
+
+		int supported = 0;
+		albetecSystemImp.checkError(Module1.albetecNativeAudioDeviceInfoChannelMapSupported(info, &supported));
+		this.channelMapSupported = supported != 0;
+
+		this.inChannels = readChannelNames(info, (long)albetecAudioDeviceDirection.In);
+		this.outChannels = readChannelNames(info, (long)albetecAudioDeviceDirection.Out);
+	}
+
+	unsafe private static List<String> readChannelNames(albetec_native___sort_ALBETEC_NATIVE_AUDIO_DEVICE_INFO* info, long direction) {
+		List<String> names = new List<String>();
+		long count = 0;
+		albetecSystemImp.checkError(Module1.albetecNativeAudioDeviceInfoChannels(info, direction, &count));
+		for (long i = 0; i < count; i++) {
+			pb___sort_PB_STRING* str = null;
+			albetecSystemImp.checkError(Module1.albetecNativeAudioDeviceInfoChannelName(info, direction, i, &str));
+			names.Add(Module1.nativeStringToManagedString(str));
+			albetecSystemImp.releaseObject(str);
+		}
+		return names;
+	}
+
 	#endregion
 
 	#region Public (overriden) methods
@@ -56,7 +104,7 @@ class albetecAudioDeviceInfoImp : albetecAudioDeviceInfo
 	/// is the length of the channel-name list, so getChannels and getChannelName stay consistent.
 	/// </summary>
 	public override long getChannels(albetecAudioDeviceDirection direction) {
-		if (direction == albetecAudioDeviceDirection.IN) {
+		if (direction == albetecAudioDeviceDirection.In) {
 			return this.inChannels.Count;
 		}
 		else {
@@ -69,7 +117,7 @@ class albetecAudioDeviceInfoImp : albetecAudioDeviceInfo
 	/// past getChannels for that direction makes List throw ArgumentOutOfRangeException.
 	/// </summary>
 	public override String getChannelName(albetecAudioDeviceDirection direction, long index) {
-		if (direction == albetecAudioDeviceDirection.IN) {
+		if (direction == albetecAudioDeviceDirection.In) {
 			return this.inChannels[(int)index];
 		}
 		else {
@@ -131,8 +179,8 @@ partial class albetecSystemImp : albetecSystem
 	/// Native lock guarding the handle tables and the callback fields. It is entered and left
 	/// through pbMonitorEnter and pbMonitorLeave.
 	/// </summary>
-	unsafe private ALBETEC_NATIVE.PB_MONITOR* monitor;
-	unsafe private ALBETEC_NATIVE.PB_SIGNAL* abortSignal;
+	unsafe private pb___sort_PB_MONITOR* monitor;
+	unsafe private pb___sort_PB_SIGNAL* abortSignal;
 
 	private ManualResetEvent systemShutdownEvent;
 	private ManualResetEvent systemStartupEvent;
@@ -182,6 +230,342 @@ partial class albetecSystemImp : albetecSystem
 			Debug.WriteLine("albetecSystemImp::~albetecSystemImp() done");
 	}
 
+	/// <summary>
+	/// Keeps the flags and application data, creates the tables, the monitor, the abort signal and
+	/// the two events, and starts the system thread; returns once the thread signalled the start.
+	/// A failed start is thrown here.
+	/// </summary>
+	unsafe public albetecSystemImp(albetecStartupFlags flags, String appId, String appFriendly, String appVersion) {
+		this.startupFlags = (long)flags;
+		this.appId = appId;
+		this.appFriendly = appFriendly;
+		this.appVersion = appVersion;
+		this.diag = (flags & albetecStartupFlags.NoDiagnostics) == 0;
+
+		if (diag)
+			Debug.WriteLine("albetecSystemImp::albetecSystemImp()");
+
+		this.callDict = new Dictionary<IntPtr, albetecCall>();
+		this.audioDeviceDict = new Dictionary<IntPtr, albetecAudioDevice>();
+		this.bdsoundAudioDeviceDict = new Dictionary<IntPtr, albetecBdsoundAudioDevice>();
+		this.fileReaderDict = new Dictionary<IntPtr, albetecAudioFileReader>();
+		this.fileWriterDict = new Dictionary<IntPtr, albetecAudioFileWriter>();
+		this.configurationDict = new Dictionary<IntPtr, albetecConfiguration>();
+		this.configLanguages = new Dictionary<CultureInfo, String>();
+		this.audioDeviceInfos = new List<albetecAudioDeviceInfo>();
+
+		this.monitor = Module1.pbMonitorCreate();
+		this.abortSignal = Module1.pbSignalCreate();
+		this.systemStartupEvent = new ManualResetEvent(false);
+		this.systemShutdownEvent = new ManualResetEvent(false);
+
+		this.systemThread = new Thread(new ThreadStart(systemThreadProc));
+		this.systemThread.IsBackground = true;
+		this.systemThread.Start();
+		this.systemStartupEvent.WaitOne();
+
+		if (this.startupException != null) {
+			this.systemThread.Join();
+			throw this.startupException;
+		}
+	}
+
+	/// <summary>
+	/// The error of a failed start, carried from the system thread to the constructor, which
+	/// throws it. null when the start went well.
+	/// </summary>
+	private Exception startupException;
+
+	/// <summary>
+	/// Tells the system thread to finish: it then ends the event thread and shuts the engine down.
+	/// </summary>
+	private void deinit() {
+		this.systemShutdownEvent.Set();
+	}
+
+	/// <summary>
+	/// Starts the engine, reads the device infos and the configuration languages, starts the event
+	/// thread and signals the start; then waits for deinit and shuts everything down in reverse
+	/// order. A failed start is kept in startupException and signalled the same way.
+	/// </summary>
+	unsafe private void systemThreadProc() {
+		try {
+			checkError(Module1.albetecNativeSystemCheckVersion(2, 5, 8));
+
+			// runtime flags from the startup flags, as words ("NoDiagnostics, ExceptionHandler")
+			pb___sort_PB_STRING* flagsText = Module1.managedStringToNativeString(((albetecStartupFlags)this.startupFlags).ToString());
+			long runtimeFlags = Module1.pbRuntimeFlagsFromString(flagsText);
+			releaseObject(flagsText);
+			if (diag)
+				Debug.WriteLine("albetecSystemImp: runtime flags " + runtimeFlags);
+
+			byte[] modules = System.Text.Encoding.ASCII.GetBytes("albetec_native");
+			fixed (byte* m = modules) {
+				if (Module1.pbRuntimeTryLoadModulesCstr((sbyte*)m, modules.Length) == 0)
+					throw new albetecException(albetecError.Error);
+			}
+
+			pb___sort_PB_VECTOR* infos = null;
+			checkError(Module1.albetecNativeSystemAudioDeviceInfos(&infos));
+			long count = Module1.pbVectorLength(infos);
+			for (long i = 0; i < count; i++) {
+				audioDeviceInfos.Add(new albetecAudioDeviceInfoImp(Module1.albetecNativeAudioDeviceInfoFrom(Module1.pbVectorObjAt(infos, i))));
+			}
+			releaseObject(infos);
+
+			pb___sort_PB_VECTOR* languages = null;
+			checkError(Module1.albetecNativeConfigurationLanguages(&languages));
+			count = Module1.pbVectorLength(languages);
+			for (long i = 0; i < count; i++) {
+				pb___sort_PB_STRING* language = Module1.pbStringFrom(Module1.pbVectorObjAt(languages, i));
+				pb___sort_PB_STRING* iso = null;
+				checkError(Module1.albetecNativeConfigurationLanguageIso(language, &iso));
+				configLanguages[new CultureInfo(Module1.nativeStringToManagedString(iso))] = Module1.nativeStringToManagedString(language);
+				releaseObject(iso);
+			}
+			releaseObject(languages);
+		}
+		catch (Exception e) {
+			this.startupException = e;
+			this.systemStartupEvent.Set();
+			return;
+		}
+
+		this.eventThread = new Thread(new ThreadStart(eventThreadProc));
+		this.eventThread.IsBackground = true;
+		this.eventThread.Start();
+
+		if (diag)
+			Debug.WriteLine("albetecSystemImp: started");
+		this.systemStartupEvent.Set();
+
+		this.systemShutdownEvent.WaitOne();
+
+		// the abort signal ends the event wait with type 0
+		Module1.pbSignalAssert(this.abortSignal);
+		this.eventThread.Join();
+
+		Module1.albetecNativeSystemShutdown();
+		Module1.pbRuntimeShutdown();
+
+		if (diag)
+			Debug.WriteLine("albetecSystemImp: shut down");
+	}
+
+	/// <summary>
+	/// Waits for the engine's events until the abort signal ends the wait (type 0) and hands each
+	/// on; the event object is released after it was handled.
+	/// </summary>
+	unsafe private void eventThreadProc() {
+		while (true) {
+			long type = 0;
+			pb___sort_PB_OBJ* obj = null;
+			Module1.albetecNativeSystemEventWait(&type, &obj, this.abortSignal);
+			if (type != 0) {
+				handleEvent(type, obj);
+			}
+			releaseObject(obj);
+			if (type == 0) {
+				break;
+			}
+		}
+	}
+
+	/// <summary>
+	/// Dispatches one event. Tables and callback fields are read under the monitor, the callbacks
+	/// and push methods are called after it is left.
+	/// </summary>
+	unsafe private void handleEvent(long type, pb___sort_PB_OBJ* obj) {
+		switch (type) {
+			case 1: {
+				// incoming call: the wrapper takes over one reference of its own
+				albetec_native___sort_ALBETEC_NATIVE_CALL* nativeCall = Module1.albetecNativeCallFrom(obj);
+				Module1.pb___RetainCountIncrement((int*)(((byte*)nativeCall) + 24));
+				// the constructor adds the call to callDict
+				albetecCall call = new albetecCallImp(this, nativeCall);
+				Module1.pbMonitorEnter(this.monitor);
+				albetecOnSystemIncomingCall notification = this.cbIncomingCall;
+				Object context = this.contextIncomingCall;
+				Module1.pbMonitorLeave(this.monitor);
+				if (notification != null) {
+					notification(this, call, context);
+				}
+				break;
+			}
+			case 2: {
+				albetec_native___sort_ALBETEC_NATIVE_SYSTEM_EVENT_CALL_STATE* ev = Module1.albetecNativeSystemEventCallStateFrom(obj);
+				albetecCallImp call = findCall(Module1.albetecNativeSystemEventCallStateCall(ev));
+				if (call != null) {
+					call.pushCallState(Module1.albetecNativeSystemEventCallStateState(ev));
+				}
+				break;
+			}
+			case 3: {
+				albetec_native___sort_ALBETEC_NATIVE_SYSTEM_EVENT_REMOTE_IRI* ev = Module1.albetecNativeSystemEventRemoteIriFrom(obj);
+				albetecCallImp call = findCall(Module1.albetecNativeSystemEventRemoteIriCall(ev));
+				if (call != null) {
+					call.pushRemoteIriChanged(Module1.albetecNativeSystemEventRemoteIriIri(ev));
+				}
+				break;
+			}
+			case 4: {
+				albetec_native___sort_ALBETEC_NATIVE_SYSTEM_EVENT_REMOTE_DISPLAY_NAME* ev = Module1.albetecNativeSystemEventRemoteDisplayNameFrom(obj);
+				albetecCallImp call = findCall(Module1.albetecNativeSystemEventRemoteDisplayNameCall(ev));
+				if (call != null) {
+					call.pushRemoteDisplayChanged(Module1.albetecNativeSystemEventRemoteDisplayNameName(ev));
+				}
+				break;
+			}
+			case 5: {
+				albetec_native___sort_ALBETEC_NATIVE_SYSTEM_EVENT_DTMF* ev = Module1.albetecNativeSystemEventDtmfFrom(obj);
+				albetecCallImp call = findCall(Module1.albetecNativeSystemEventDtmfCall(ev));
+				if (call != null) {
+					call.pushDTMFReceived(Module1.albetecNativeSystemEventDtmfDtmf(ev));
+				}
+				break;
+			}
+			case 6: {
+				albetec_native___sort_ALBETEC_NATIVE_SYSTEM_EVENT_SIP_INFO* ev = Module1.albetecNativeSystemEventSipInfoFrom(obj);
+				albetecCallImp call = findCall(Module1.albetecNativeSystemEventSipInfoCall(ev));
+				if (call != null) {
+					call.pushSipInfoReceived(Module1.albetecNativeSystemEventSipInfoMimeType(ev), Module1.albetecNativeSystemEventSipInfoData(ev));
+				}
+				break;
+			}
+			case 7: {
+				albetec_native___sort_ALBETEC_NATIVE_SYSTEM_EVENT_HOLD_STATE* ev = Module1.albetecNativeSystemEventHoldStateFrom(obj);
+				albetecCallImp call = findCall(Module1.albetecNativeSystemEventHoldStateCall(ev));
+				if (call != null) {
+					call.pushHoldState(Module1.albetecNativeSystemEventHoldStateState(ev));
+				}
+				break;
+			}
+			case 8: {
+				albetec_native___sort_ALBETEC_NATIVE_SYSTEM_EVENT_REDIRECTION* ev = Module1.albetecNativeSystemEventRedirectionFrom(obj);
+				albetecCallImp call = findCall(Module1.albetecNativeSystemEventRedirectionCall(ev));
+				if (call != null) {
+					call.pushRedirection(Module1.albetecNativeSystemEventRedirectionIri(ev), Module1.albetecNativeSystemEventRedirectionCount(ev));
+				}
+				break;
+			}
+			case 9: {
+				albetec_native___sort_ALBETEC_NATIVE_SYSTEM_EVENT_MEDIA_CHANGE* ev = Module1.albetecNativeSystemEventMediaChangeFrom(obj);
+				albetecCallImp call = findCall(Module1.albetecNativeSystemEventMediaChangeCall(ev));
+				if (call != null) {
+					call.pushMediaChange(Module1.albetecNativeSystemEventMediaChangeRxCodec(ev), Module1.albetecNativeSystemEventMediaChangeRxChannels(ev), Module1.albetecNativeSystemEventMediaChangeRxSamplerate(ev),
+						Module1.albetecNativeSystemEventMediaChangeTxCodec(ev), Module1.albetecNativeSystemEventMediaChangeTxChannels(ev), Module1.albetecNativeSystemEventMediaChangeTxSamplerate(ev));
+				}
+				break;
+			}
+			case 10: {
+				albetec_native___sort_ALBETEC_NATIVE_SYSTEM_EVENT_REGISTRATION_STATE* ev = Module1.albetecNativeSystemEventRegistrationStateFrom(obj);
+				String registration = Module1.nativeStringToManagedString(Module1.albetecNativeSystemEventRegistrationStateRegistration(ev));
+				albetecRegistrationState state = Module1.nativeRegistrationStateToManagedRegistrationState(Module1.albetecNativeSystemEventRegistrationStateState(ev));
+				Module1.pbMonitorEnter(this.monitor);
+				albetecOnSystemRegistrationChanged notification = this.cbRegistrationChanged;
+				Object context = this.contextRegistrationChanged;
+				Module1.pbMonitorLeave(this.monitor);
+				if (notification != null) {
+					notification(this, registration, state, context);
+				}
+				break;
+			}
+			case 11: {
+				albetecAudioDevice device = null;
+				Module1.pbMonitorEnter(this.monitor);
+				audioDeviceDict.TryGetValue((IntPtr)Module1.albetecNativeAudioDeviceFrom(obj), out device);
+				Module1.pbMonitorLeave(this.monitor);
+				if (device != null) {
+					((albetecAudioDeviceImp)device).pushEnded();
+				}
+				break;
+			}
+			case 12: {
+				albetecBdsoundAudioDevice device = null;
+				Module1.pbMonitorEnter(this.monitor);
+				bdsoundAudioDeviceDict.TryGetValue((IntPtr)Module1.albetecNativeBdsoundAudioDeviceFrom(obj), out device);
+				Module1.pbMonitorLeave(this.monitor);
+				if (device != null) {
+					((albetecBdsoundAudioDeviceImp)device).pushEnded();
+				}
+				break;
+			}
+			case 13: {
+				albetecAudioFileReader reader = null;
+				Module1.pbMonitorEnter(this.monitor);
+				fileReaderDict.TryGetValue((IntPtr)Module1.albetecNativeAudioFileReaderFrom(obj), out reader);
+				Module1.pbMonitorLeave(this.monitor);
+				if (reader != null) {
+					((albetecAudioFileReaderImp)reader).pushEnded();
+				}
+				break;
+			}
+			case 14: {
+				albetecAudioFileWriter writer = null;
+				Module1.pbMonitorEnter(this.monitor);
+				fileWriterDict.TryGetValue((IntPtr)Module1.albetecNativeAudioFileWriterFrom(obj), out writer);
+				Module1.pbMonitorLeave(this.monitor);
+				if (writer != null) {
+					((albetecAudioFileWriterImp)writer).pushEnded();
+				}
+				break;
+			}
+			case 15: {
+				Module1.pbMonitorEnter(this.monitor);
+				albetecOnSystemSoundcardsChanged notification = this.cbSoundcardsChanged;
+				Object context = this.contextSoundcardsChanged;
+				Module1.pbMonitorLeave(this.monitor);
+				if (notification != null) {
+					notification(this, context);
+				}
+				break;
+			}
+			case 16: {
+				Module1.pbMonitorEnter(this.monitor);
+				albetecOnSystemNetworkChanged notification = this.cbNetworkChanged;
+				Object context = this.contextNetworkChanged;
+				Module1.pbMonitorLeave(this.monitor);
+				if (notification != null) {
+					notification(this, context);
+				}
+				break;
+			}
+		}
+	}
+
+	unsafe private albetecCallImp findCall(albetec_native___sort_ALBETEC_NATIVE_CALL* nativeCall) {
+		albetecCall call = null;
+		Module1.pbMonitorEnter(this.monitor);
+		callDict.TryGetValue((IntPtr)nativeCall, out call);
+		Module1.pbMonitorLeave(this.monitor);
+		return (albetecCallImp)call;
+	}
+
+	/// <summary>
+	/// A non-zero result of a system function becomes an albetecException with the mapped error.
+	/// </summary>
+	internal static void checkError(long error) {
+		if (error != 0)
+			throw new albetecException(Module1.nativeErrorToManagedError(error));
+	}
+
+	/// <summary>
+	/// Releases one reference of an engine object; null is ignored.
+	/// </summary>
+	unsafe internal static void releaseObject(void* obj) {
+		if (obj != null && Module1.pb___RetainCountDecrement((int*)(((byte*)obj) + 24)) == 0)
+			Module1.pb___ObjFree((pb___sort_PB_OBJ*)obj);
+	}
+
+	unsafe private static List<String> nativeStringVectorToList(pb___sort_PB_VECTOR* vector) {
+		List<String> list = new List<String>();
+		long count = Module1.pbVectorLength(vector);
+		for (long i = 0; i < count; i++) {
+			list.Add(Module1.nativeStringToManagedString(Module1.pbStringFrom(Module1.pbVectorObjAt(vector, i))));
+		}
+		return list;
+	}
+
 	#endregion
 
 	#region Public (overriden) methods
@@ -189,9 +573,410 @@ partial class albetecSystemImp : albetecSystem
 	override public String getWrapperVersion() {
 		if (disposed)
 			throw new Exception("albetecSystem instance already disposed!");
-		// The wrapper version string ends in a literal NUL character, so the returned String is
-		// one character longer than the visible text.
-		return "2.5.8.0\0";
+		return "2.5.8.0";
+	}
+
+	unsafe override public void configLoad(String configFile) {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		pb___sort_PB_STRING* file = Module1.managedStringToNativeString(configFile);
+		long error = Module1.albetecNativeSystemConfigLoadFile(file);
+		releaseObject(file);
+		checkError(error);
+	}
+
+	unsafe override public void licenseLoad(String licenseFile) {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		pb___sort_PB_STRING* file = Module1.managedStringToNativeString(licenseFile);
+		long error = Module1.albetecNativeSystemLicenseLoadFile(file);
+		releaseObject(file);
+		checkError(error);
+	}
+
+	unsafe override public long getLicenseSessionsTotal() {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		long value = 0;
+		checkError(Module1.albetecNativeSystemLicenseSessionsTotal(&value));
+		return value;
+	}
+
+	unsafe override public long getLicenseSessionsUsed() {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		long value = 0;
+		checkError(Module1.albetecNativeSystemLicenseSessionsUsed(&value));
+		return value;
+	}
+
+	unsafe override public long getLicenseAudioDeviceRxChannelsTotal() {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		long value = 0;
+		checkError(Module1.albetecNativeSystemLicenseAudioDeviceRxChannelsTotal(&value));
+		return value;
+	}
+
+	unsafe override public long getLicenseAudioDeviceRxChannelsUsed() {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		long value = 0;
+		checkError(Module1.albetecNativeSystemLicenseAudioDeviceRxChannelsUsed(&value));
+		return value;
+	}
+
+	unsafe override public long getLicenseAudioDeviceTxChannelsTotal() {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		long value = 0;
+		checkError(Module1.albetecNativeSystemLicenseAudioDeviceTxChannelsTotal(&value));
+		return value;
+	}
+
+	unsafe override public long getLicenseAudioDeviceTxChannelsUsed() {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		long value = 0;
+		checkError(Module1.albetecNativeSystemLicenseAudioDeviceTxChannelsUsed(&value));
+		return value;
+	}
+
+	unsafe override public void traceActivate(String traceFile, [MarshalAs(UnmanagedType.U1)] bool ignoreHighVolume, [MarshalAs(UnmanagedType.U1)] bool ignorePayload) {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		pb___sort_PB_STRING* file = Module1.managedStringToNativeString(traceFile);
+		long error = Module1.albetecNativeSystemSetTraceFileWithFlags(file, ignoreHighVolume ? 1 : 0, ignorePayload ? 1 : 0);
+		releaseObject(file);
+		checkError(error);
+	}
+
+	unsafe override public void traceActivate(String traceFile) {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		pb___sort_PB_STRING* file = Module1.managedStringToNativeString(traceFile);
+		long error = Module1.albetecNativeSystemSetTraceFile(file);
+		releaseObject(file);
+		checkError(error);
+	}
+
+	/// <summary>
+	/// An empty trace file name ends tracing.
+	/// </summary>
+	unsafe override public void traceDeactivate() {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		pb___sort_PB_STRING* file = Module1.pbStringCreate();
+		long error = Module1.albetecNativeSystemSetTraceFile(file);
+		releaseObject(file);
+		checkError(error);
+	}
+
+	/// <summary>
+	/// The default stack: the empty stack name stands for it.
+	/// </summary>
+	override public void setIncomingCallNotification(albetecOnSystemIncomingCall ntf, Object context) {
+		setIncomingCallNotification("", ntf, context);
+	}
+
+	/// <summary>
+	/// One notification serves every stack; the stack named starts (ntf set) or stops (ntf null)
+	/// listening for calls.
+	/// </summary>
+	unsafe override public void setIncomingCallNotification(String stack, albetecOnSystemIncomingCall ntf, Object context) {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		Module1.pbMonitorEnter(this.monitor);
+		this.cbIncomingCall = ntf;
+		this.contextIncomingCall = context;
+		Module1.pbMonitorLeave(this.monitor);
+
+		pb___sort_PB_STRING* nativeStack = Module1.managedStringToNativeString(stack);
+		long error = Module1.albetecNativeSystemSetCallListen(nativeStack, ntf != null ? 1 : 0);
+		releaseObject(nativeStack);
+		checkError(error);
+	}
+
+	unsafe override public void setSoundcardsChangedNotification(albetecOnSystemSoundcardsChanged ntf, Object context) {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		Module1.pbMonitorEnter(this.monitor);
+		this.cbSoundcardsChanged = ntf;
+		this.contextSoundcardsChanged = context;
+		Module1.pbMonitorLeave(this.monitor);
+	}
+
+	/// <summary>
+	/// One notification serves every registration; the registration named starts (ntf set) or
+	/// stops (ntf null) reporting its state.
+	/// </summary>
+	unsafe override public void setRegistrationStateNotification(String registration, albetecOnSystemRegistrationChanged ntf, Object context) {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		Module1.pbMonitorEnter(this.monitor);
+		this.cbRegistrationChanged = ntf;
+		this.contextRegistrationChanged = context;
+		Module1.pbMonitorLeave(this.monitor);
+
+		pb___sort_PB_STRING* nativeRegistration = Module1.managedStringToNativeString(registration);
+		long error = Module1.albetecNativeSystemSetRegistrationListen(nativeRegistration, ntf != null ? 1 : 0);
+		releaseObject(nativeRegistration);
+		checkError(error);
+	}
+
+	unsafe override public void setNetworkChangedNotification(albetecOnSystemNetworkChanged ntf, Object context) {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		Module1.pbMonitorEnter(this.monitor);
+		this.cbNetworkChanged = ntf;
+		this.contextNetworkChanged = context;
+		Module1.pbMonitorLeave(this.monitor);
+	}
+
+	unsafe override public String getRegistration(String stack) {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		pb___sort_PB_STRING* nativeStack = Module1.managedStringToNativeString(stack);
+		pb___sort_PB_STRING* registration = null;
+		long error = Module1.albetecNativeSystemNativeStackRegistration(nativeStack, &registration);
+		releaseObject(nativeStack);
+		checkError(error);
+		String result = Module1.nativeStringToManagedString(registration);
+		releaseObject(registration);
+		return result;
+	}
+
+	unsafe override public albetecRegistrationState getRegistrationState(String registration) {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		pb___sort_PB_STRING* nativeRegistration = Module1.managedStringToNativeString(registration);
+		long state = 0;
+		long error = Module1.albetecNativeSystemRegistrationState(nativeRegistration, &state);
+		releaseObject(nativeRegistration);
+		checkError(error);
+		return Module1.nativeRegistrationStateToManagedRegistrationState(state);
+	}
+
+	/// <summary>
+	/// Waits up to timeout milliseconds; true once the registration is active.
+	/// </summary>
+	[return: MarshalAs(UnmanagedType.U1)]
+	unsafe override public bool waitRegistrationActive(String registration, long timeout) {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		pb___sort_PB_STRING* nativeRegistration = Module1.managedStringToNativeString(registration);
+		int active = 0;
+		long error = Module1.albetecNativeSystemRegistrationActiveWaitTimed(nativeRegistration, timeout, &active);
+		releaseObject(nativeRegistration);
+		checkError(error);
+		return active != 0;
+	}
+
+	unsafe override public void setDefaultStack(String stack) {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		pb___sort_PB_STRING* nativeStack = Module1.managedStringToNativeString(stack);
+		long error = Module1.albetecNativeSystemSetDefaultStack(nativeStack);
+		releaseObject(nativeStack);
+		checkError(error);
+	}
+
+	unsafe override public String getVersion() {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		pb___sort_PB_STRING* version = null;
+		checkError(Module1.albetecNativeSystemVersion(&version));
+		String result = Module1.nativeStringToManagedString(version);
+		releaseObject(version);
+		return result;
+	}
+
+	unsafe override public String getProduct() {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		pb___sort_PB_STRING* product = null;
+		checkError(Module1.albetecNativeSystemProduct(&product));
+		String result = Module1.nativeStringToManagedString(product);
+		releaseObject(product);
+		return result;
+	}
+
+	/// <summary>
+	/// Adds the ids to the lists the caller gives.
+	/// </summary>
+	unsafe override public void getBdsoundAudioDeviceIds(List<String> playbackIds, List<String> recordIds) {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		pb___sort_PB_VECTOR* playback = null;
+		pb___sort_PB_VECTOR* record = null;
+		checkError(Module1.albetecNativeSystemBdsoundAudioIds(&playback, &record));
+		playbackIds.AddRange(nativeStringVectorToList(playback));
+		recordIds.AddRange(nativeStringVectorToList(record));
+		releaseObject(playback);
+		releaseObject(record);
+	}
+
+	unsafe override public List<albetecNetworkInterfaceInfo> getNetworkInterfaces() {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		pb___sort_PB_VECTOR* interfaces = null;
+		checkError(Module1.albetecNativeSystemNetworkInterfaces(&interfaces));
+		List<albetecNetworkInterfaceInfo> list = new List<albetecNetworkInterfaceInfo>();
+		long count = Module1.pbVectorLength(interfaces);
+		for (long i = 0; i < count; i++) {
+			list.Add(new albetecNetworkInterfaceInfoImp(Module1.albetecNativeNetworkInterfaceFrom(Module1.pbVectorObjAt(interfaces, i))));
+		}
+		releaseObject(interfaces);
+		return list;
+	}
+
+	unsafe override public List<String> getSystemIds() {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		pb___sort_PB_VECTOR* ids = null;
+		checkError(Module1.albetecNativeSystemSystemIds(&ids));
+		List<String> list = nativeStringVectorToList(ids);
+		releaseObject(ids);
+		return list;
+	}
+
+	unsafe override public String getSystemIdDescription(String id) {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		pb___sort_PB_STRING* nativeId = Module1.managedStringToNativeString(id);
+		pb___sort_PB_STRING* description = null;
+		long error = Module1.albetecNativeSystemSystemIdDescription(nativeId, &description);
+		releaseObject(nativeId);
+		checkError(error);
+		String result = Module1.nativeStringToManagedString(description);
+		releaseObject(description);
+		return result;
+	}
+
+	unsafe override public List<String> getStacks() {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		pb___sort_PB_VECTOR* stacks = null;
+		checkError(Module1.albetecNativeSystemStacks(&stacks));
+		List<String> list = nativeStringVectorToList(stacks);
+		releaseObject(stacks);
+		return list;
+	}
+
+	unsafe override public String getStackComment(String stack) {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		pb___sort_PB_STRING* nativeStack = Module1.managedStringToNativeString(stack);
+		pb___sort_PB_STRING* comment = null;
+		long error = Module1.albetecNativeSystemStackComment(nativeStack, &comment);
+		releaseObject(nativeStack);
+		checkError(error);
+		String result = Module1.nativeStringToManagedString(comment);
+		releaseObject(comment);
+		return result;
+	}
+
+	/// <summary>
+	/// The language is one of getConfigurationLanguages; its native id names the native language.
+	/// </summary>
+	unsafe override public albetecConfiguration newConfiguration(CultureInfo language) {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		pb___sort_PB_STRING* nativeLanguage = Module1.managedStringToNativeString(configLanguages[language]);
+		Int64 languageNumber = Module1.albetecNativeConfigurationLanguageFromString(nativeLanguage);
+		releaseObject(nativeLanguage);
+		return new albetecConfigurationImp(this, languageNumber);
+	}
+
+	override public albetecAudioDevice newAudioDevice(String deviceId, long samplerate, long[] rxChannelMap, long[] txChannelMap) {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		return new albetecAudioDeviceImp(this, deviceId, samplerate, rxChannelMap, txChannelMap);
+	}
+
+	override public albetecAudioDevice newAudioDevice(String deviceId, long samplerate, long rxChannelCount, long txChannelCount) {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		return new albetecAudioDeviceImp(this, deviceId, samplerate, rxChannelCount, txChannelCount);
+	}
+
+	override public albetecAudioDevice newAudioDevice(String deviceId, long samplerate) {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		return new albetecAudioDeviceImp(this, deviceId, samplerate);
+	}
+
+	override public albetecBdsoundAudioDevice newBdsoundAudioDevice(String playbackId, String recordId, long samplerate, long frameDuration, String licenceCode, String diagnosticFolder) {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		return new albetecBdsoundAudioDeviceImp(this, playbackId, recordId, samplerate, frameDuration, licenceCode, diagnosticFolder);
+	}
+
+	override public albetecAudioFileReader newFileReader(String filename, [MarshalAs(UnmanagedType.U1)] bool loop) {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		return new albetecAudioFileReaderImp(this, filename, loop);
+	}
+
+	override public albetecAudioFileReader newFileReaderFormat(String filename, long samplerate, long channels, albetecAudioFileEncoding encoding, [MarshalAs(UnmanagedType.U1)] bool loop) {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		return new albetecAudioFileReaderImp(this, filename, samplerate, channels, encoding, loop);
+	}
+
+	override public albetecAudioFileWriter newFileWriterFormat(String filename, albetecAudioFileType fileType, long samplerate, long channels, albetecAudioFileEncoding encoding, long maxDuration, [MarshalAs(UnmanagedType.U1)] bool append) {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		return new albetecAudioFileWriterImp(this, filename, fileType, samplerate, channels, encoding, maxDuration, append);
+	}
+
+	override public albetecAudioStream newAudioStream(albetecAudioSource src, long srcMask, albetecAudioSink sink, long sinkMask, long optMaxBuffer) {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		return new albetecAudioStreamImp(this, src, srcMask, sink, sinkMask, optMaxBuffer);
+	}
+
+	override public albetecAudioStream newAudioStream(albetecAudioSource src, long srcMask, albetecAudioSink sink, long sinkMask) {
+		if (disposed)
+			throw new Exception("albetecSystem instance already disposed!");
+
+		return new albetecAudioStreamImp(this, src, srcMask, sink, sinkMask);
 	}
 
 	/// <summary>
@@ -238,7 +1023,7 @@ partial class albetecSystemImp : albetecSystem
 		if (disposed)
 			throw new Exception("albetecSystem instance already disposed!");
 
-		ALBETEC_NATIVE.albetecNativeSystemSystemAbort(0);
+		Module1.albetecNativeSystemSystemAbort(null);
 	}
 
 	/// <summary>
@@ -274,117 +1059,117 @@ partial class albetecSystemImp : albetecSystem
 	}
 
 	// for internal use
-	unsafe internal void RemoveCall(ALBETEC_NATIVE.ALBETEC_NATIVE_CALL* nativeCall) {
+	unsafe internal void RemoveCall(albetec_native___sort_ALBETEC_NATIVE_CALL* nativeCall) {
 		// The containment check makes removal idempotent, so a handle that is missing or was
 		// already removed is ignored. pbMonitorLeave is not in a finally block, so an exception
 		// between Enter and Leave would leave the monitor held.
-		ALBETEC_NATIVE.pbMonitorEnter(this.monitor);
+		Module1.pbMonitorEnter(this.monitor);
 		IntPtr key = (IntPtr)nativeCall;
 		if (callDict.ContainsKey(key)) {
 			callDict.Remove(key);
 		}
-		ALBETEC_NATIVE.pbMonitorLeave(this.monitor);
+		Module1.pbMonitorLeave(this.monitor);
 	}
 
-	unsafe internal void AddCall(ALBETEC_NATIVE.ALBETEC_NATIVE_CALL* nativeCall, albetecCall call) {
-		ALBETEC_NATIVE.pbMonitorEnter(this.monitor);
+	unsafe internal void AddCall(albetec_native___sort_ALBETEC_NATIVE_CALL* nativeCall, albetecCall call) {
+		Module1.pbMonitorEnter(this.monitor);
 		IntPtr key = (IntPtr)nativeCall;
 		// Dictionary.Add throws on a duplicate key, so registering the same native call twice
 		// fails. Because the throw comes before pbMonitorLeave, the monitor is then left held.
 		callDict.Add(key, call);
-		ALBETEC_NATIVE.pbMonitorLeave(this.monitor);
+		Module1.pbMonitorLeave(this.monitor);
 	}
 
-	unsafe internal void RemoveFileReader(ALBETEC_NATIVE.ALBETEC_NATIVE_AUDIO_FILE_READER* nativeReader) {
-		ALBETEC_NATIVE.pbMonitorEnter(this.monitor);
+	unsafe internal void RemoveFileReader(albetec_native___sort_ALBETEC_NATIVE_AUDIO_FILE_READER* nativeReader) {
+		Module1.pbMonitorEnter(this.monitor);
 		IntPtr key = (IntPtr)nativeReader;
 		// A reader that is missing or was already removed is skipped, so calling this twice is
 		// harmless.
 		if (fileReaderDict.ContainsKey(key)) {
 			fileReaderDict.Remove(key);
 		}
-		ALBETEC_NATIVE.pbMonitorLeave(this.monitor);
+		Module1.pbMonitorLeave(this.monitor);
 	}
 
-	unsafe internal void AddFileReader(ALBETEC_NATIVE.ALBETEC_NATIVE_AUDIO_FILE_READER* nativeReader, albetecAudioFileReader reader) {
-		ALBETEC_NATIVE.pbMonitorEnter(this.monitor);
+	unsafe internal void AddFileReader(albetec_native___sort_ALBETEC_NATIVE_AUDIO_FILE_READER* nativeReader, albetecAudioFileReader reader) {
+		Module1.pbMonitorEnter(this.monitor);
 		IntPtr key = (IntPtr)nativeReader;
 		// Add throws if the native reader is already registered, and that throw skips the monitor
 		// release.
 		fileReaderDict.Add(key, reader);
-		ALBETEC_NATIVE.pbMonitorLeave(this.monitor);
+		Module1.pbMonitorLeave(this.monitor);
 	}
 
-	unsafe internal void RemoveFileWriter(ALBETEC_NATIVE.ALBETEC_NATIVE_AUDIO_FILE_WRITER* nativeWriter) {
-		ALBETEC_NATIVE.pbMonitorEnter(this.monitor);
+	unsafe internal void RemoveFileWriter(albetec_native___sort_ALBETEC_NATIVE_AUDIO_FILE_WRITER* nativeWriter) {
+		Module1.pbMonitorEnter(this.monitor);
 		IntPtr key = (IntPtr)nativeWriter;
 		// Removal is idempotent for writers that are missing or were already removed.
 		if (fileWriterDict.ContainsKey(key)) {
 			fileWriterDict.Remove(key);
 		}
-		ALBETEC_NATIVE.pbMonitorLeave(this.monitor); 
+		Module1.pbMonitorLeave(this.monitor); 
 	}
 
-	unsafe internal void AddFileWriter(ALBETEC_NATIVE.ALBETEC_NATIVE_AUDIO_FILE_WRITER* nativeWriter, albetecAudioFileWriter writer) {
-		ALBETEC_NATIVE.pbMonitorEnter(this.monitor);
+	unsafe internal void AddFileWriter(albetec_native___sort_ALBETEC_NATIVE_AUDIO_FILE_WRITER* nativeWriter, albetecAudioFileWriter writer) {
+		Module1.pbMonitorEnter(this.monitor);
 		IntPtr key = (IntPtr)nativeWriter;
 		// A duplicate native writer handle makes Add throw before pbMonitorLeave is reached.
 		fileWriterDict.Add(key, writer);
-		ALBETEC_NATIVE.pbMonitorLeave(this.monitor);
+		Module1.pbMonitorLeave(this.monitor);
 	}
 
-	unsafe internal void RemoveAudioDevice(ALBETEC_NATIVE.ALBETEC_NATIVE_AUDIO_DEVICE* nativeAudioDevice) {
-		ALBETEC_NATIVE.pbMonitorEnter(this.monitor);
+	unsafe internal void RemoveAudioDevice(albetec_native___sort_ALBETEC_NATIVE_AUDIO_DEVICE* nativeAudioDevice) {
+		Module1.pbMonitorEnter(this.monitor);
 		IntPtr key = (IntPtr)nativeAudioDevice;
 		// Removal is idempotent: a device that is missing or was already removed is ignored.
 		if (audioDeviceDict.ContainsKey(key)) {
 			audioDeviceDict.Remove(key);
 		}
-		ALBETEC_NATIVE.pbMonitorLeave(this.monitor);
+		Module1.pbMonitorLeave(this.monitor);
 	}
 
-	unsafe internal void AddAudioDevice(ALBETEC_NATIVE.ALBETEC_NATIVE_AUDIO_DEVICE* nativeAudioDevice, albetecAudioDevice device) {
-		ALBETEC_NATIVE.pbMonitorEnter(this.monitor);
+	unsafe internal void AddAudioDevice(albetec_native___sort_ALBETEC_NATIVE_AUDIO_DEVICE* nativeAudioDevice, albetecAudioDevice device) {
+		Module1.pbMonitorEnter(this.monitor);
 		IntPtr key = (IntPtr)nativeAudioDevice;
 		// A duplicate device handle makes Add throw while the monitor is still held.
 		audioDeviceDict.Add(key, device);
-		ALBETEC_NATIVE.pbMonitorLeave(this.monitor);
+		Module1.pbMonitorLeave(this.monitor);
 	}
 
-	unsafe internal void RemoveBdsoundAudioDevice(ALBETEC_NATIVE.ALBETEC_NATIVE_BDSOUND_AUDIO_DEVICE* nativeAudioDevice) {
-		ALBETEC_NATIVE.pbMonitorEnter(this.monitor);
+	unsafe internal void RemoveBdsoundAudioDevice(albetec_native___sort_ALBETEC_NATIVE_BDSOUND_AUDIO_DEVICE* nativeAudioDevice) {
+		Module1.pbMonitorEnter(this.monitor);
 		IntPtr key = (IntPtr)nativeAudioDevice;
 		if (bdsoundAudioDeviceDict.ContainsKey(key)) {
 			bdsoundAudioDeviceDict.Remove(key);
 		}
-		ALBETEC_NATIVE.pbMonitorLeave(this.monitor);
+		Module1.pbMonitorLeave(this.monitor);
 	}
 
-	unsafe internal void AddBdsoundAudioDevice(ALBETEC_NATIVE.ALBETEC_NATIVE_BDSOUND_AUDIO_DEVICE* nativeAudioDevice, albetecBdsoundAudioDevice device) {
-		ALBETEC_NATIVE.pbMonitorEnter(this.monitor);
+	unsafe internal void AddBdsoundAudioDevice(albetec_native___sort_ALBETEC_NATIVE_BDSOUND_AUDIO_DEVICE* nativeAudioDevice, albetecBdsoundAudioDevice device) {
+		Module1.pbMonitorEnter(this.monitor);
 		IntPtr key = (IntPtr)nativeAudioDevice;
 		// Add throws on a duplicate handle before pbMonitorLeave runs, so the monitor stays held.
 		bdsoundAudioDeviceDict.Add(key, device);
-		ALBETEC_NATIVE.pbMonitorLeave(this.monitor);
+		Module1.pbMonitorLeave(this.monitor);
 	}
 
-	unsafe internal void RemoveConfig(ALBETEC_NATIVE.ALBETEC_NATIVE_CONFIGURATION* nativeConfig) {
-		ALBETEC_NATIVE.pbMonitorEnter(this.monitor);
+	unsafe internal void RemoveConfig(albetec_native___sort_ALBETEC_NATIVE_CONFIGURATION* nativeConfig) {
+		Module1.pbMonitorEnter(this.monitor);
 		IntPtr key = (IntPtr)nativeConfig;
 		if (configurationDict.ContainsKey(key)) {
 			configurationDict.Remove(key);
 		}
-		ALBETEC_NATIVE.pbMonitorLeave(this.monitor);
+		Module1.pbMonitorLeave(this.monitor);
 	}
 
 	/// <summary>
 	/// A duplicate configuration handle makes Add throw with the monitor still held.
 	/// </summary>
-	unsafe internal void AddConfig(ALBETEC_NATIVE.ALBETEC_NATIVE_CONFIGURATION* nativeConfig, albetecConfiguration config) {
-		ALBETEC_NATIVE.pbMonitorEnter(this.monitor);
+	unsafe internal void AddConfig(albetec_native___sort_ALBETEC_NATIVE_CONFIGURATION* nativeConfig, albetecConfiguration config) {
+		Module1.pbMonitorEnter(this.monitor);
 		IntPtr key = (IntPtr)nativeConfig;
 		configurationDict.Add(key, config);
-		ALBETEC_NATIVE.pbMonitorLeave(this.monitor);
+		Module1.pbMonitorLeave(this.monitor);
 	}
 
 	#endregion
@@ -395,11 +1180,105 @@ partial class albetecAudioSourceImp : albetecAudioSource
 {
 	#region Internal members
 
-	unsafe internal ALBETEC_NATIVE.ALBETEC_NATIVE_AUDIO_SOURCE* source;
+	unsafe internal albetec_native___sort_ALBETEC_NATIVE_AUDIO_SOURCE* source;
 
 	#endregion
 
 	#region Public (overriden) methods
+
+	/// <summary>
+	/// Takes over the one reference to the native source that the caller hands in (a call,
+	/// device, bdsound device or reader retains one for it); Dispose or the finalizer releases it.
+	/// </summary>
+	unsafe internal albetecAudioSourceImp(albetecSystem system, albetec_native___sort_ALBETEC_NATIVE_AUDIO_SOURCE* source) {
+		this._system = system;
+		this.source = source;
+	}
+
+	unsafe public override long getSamplerate() {
+		checkDisposed(true);
+		long samplerate = 0;
+		long result = Module1.albetecNativeAudioSourceSamplerate(this.source, &samplerate);
+		if (result != 0)
+			throw new albetecException(Module1.nativeErrorToManagedError(result));
+		return samplerate;
+	}
+
+	unsafe public override long getChannels() {
+		checkDisposed(true);
+		long channels = 0;
+		long result = Module1.albetecNativeAudioSourceChannels(this.source, &channels);
+		if (result != 0)
+			throw new albetecException(Module1.nativeErrorToManagedError(result));
+		return channels;
+	}
+
+	unsafe public override double getVolumeFactor() {
+		checkDisposed(true);
+		double factor = 0;
+		long result = Module1.albetecNativeAudioSourceVolumeFactor(this.source, &factor);
+		if (result != 0)
+			throw new albetecException(Module1.nativeErrorToManagedError(result));
+		return factor;
+	}
+
+	unsafe public override void setVolumeFactor(double factor) {
+		checkDisposed(true);
+		long result = Module1.albetecNativeAudioSourceSetVolumeFactor(this.source, factor);
+		if (result != 0)
+			throw new albetecException(Module1.nativeErrorToManagedError(result));
+	}
+
+	/// <summary>
+	/// One factor per channel set in channelMask; the engine is given an array of that many
+	/// doubles and their count. No channels gives an empty array.
+	/// </summary>
+	unsafe public override double[] getVolumeFactors(long channelMask) {
+		checkDisposed(true);
+		double[] factors = new double[Module1.pbIntBitCount(channelMask)];
+		if (factors.Length == 0)
+			return factors;
+		fixed (double* nativeFactors = factors) {
+			long result = Module1.albetecNativeAudioSourceVolumeFactors(this.source, nativeFactors, factors.Length);
+			if (result != 0)
+				throw new albetecException(Module1.nativeErrorToManagedError(result));
+		}
+		return factors;
+	}
+
+	/// <summary>
+	/// factors holds one factor per channel set in channelMask; the engine is given that count. A
+	/// shorter array is an invalid argument, since the engine reads that many doubles.
+	/// </summary>
+	unsafe public override void setVolumeFactors(double[] factors, long channelMask) {
+		checkDisposed(true);
+		long count = Module1.pbIntBitCount(channelMask);
+		if (factors.Length < count)
+			throw new albetecException(albetecError.InvalidArgument);
+		if (count == 0)
+			return;
+		fixed (double* nativeFactors = factors) {
+			long result = Module1.albetecNativeAudioSourceSetVolumeFactors(this.source, nativeFactors, count);
+			if (result != 0)
+				throw new albetecException(Module1.nativeErrorToManagedError(result));
+		}
+	}
+
+	/// <summary>
+	/// One peak per channel set in channelMask, as getVolumeFactors.
+	/// </summary>
+	unsafe public override double[] getPeaks(long channelMask) {
+		checkDisposed(true);
+		double[] peaks = new double[Module1.pbIntBitCount(channelMask)];
+		if (peaks.Length == 0)
+			return peaks;
+		fixed (double* nativePeaks = peaks) {
+			long result = Module1.albetecNativeAudioSourcePeaks(this.source, nativePeaks, peaks.Length);
+			if (result != 0)
+				throw new albetecException(Module1.nativeErrorToManagedError(result));
+		}
+		return peaks;
+	}
 
 	/// <summary>
 	/// An explicit Dispose runs FinalizeInstance; finalization runs only TlsDispose. The base
@@ -444,6 +1323,25 @@ partial class albetecAudioSourceImp : albetecAudioSource
 		return ((albetecSystemImp)this._system).checkDisposed(doThrow);
 	}
 
+	/// <summary>
+	/// Explicit dispose: releases the native reference and marks this wrapper disposed. Streams
+	/// made from the source keep their own references. A second call does nothing.
+	/// </summary>
+	unsafe private void FinalizeInstance() {
+		TlsDispose();
+		this._system = null;
+	}
+
+	/// <summary>
+	/// Finalizer path: releases the native reference only.
+	/// </summary>
+	unsafe private void TlsDispose() {
+		albetec_native___sort_ALBETEC_NATIVE_AUDIO_SOURCE* nativeSource = this.source;
+		this.source = null;
+		if (nativeSource != null && Module1.pb___RetainCountDecrement((int*)(((byte*)nativeSource) + 24)) == 0)
+			Module1.pb___ObjFree((pb___sort_PB_OBJ*)nativeSource);
+	}
+
 	#endregion
 }
 
@@ -452,11 +1350,105 @@ partial class albetecAudioSinkImp : albetecAudioSink
 
 	#region Internal members
 
-	unsafe internal ALBETEC_NATIVE.ALBETEC_NATIVE_AUDIO_SINK* sink;
+	unsafe internal albetec_native___sort_ALBETEC_NATIVE_AUDIO_SINK* sink;
 
 	#endregion
 
 	#region Public (overriden) methods
+
+	/// <summary>
+	/// Takes over the one reference to the native sink that the caller hands in (a call,
+	/// device, bdsound device or writer retains one for it); Dispose or the finalizer releases it.
+	/// </summary>
+	unsafe internal albetecAudioSinkImp(albetecSystem system, albetec_native___sort_ALBETEC_NATIVE_AUDIO_SINK* sink) {
+		this._system = system;
+		this.sink = sink;
+	}
+
+	unsafe public override long getSamplerate() {
+		checkDisposed(true);
+		long samplerate = 0;
+		long result = Module1.albetecNativeAudioSinkSamplerate(this.sink, &samplerate);
+		if (result != 0)
+			throw new albetecException(Module1.nativeErrorToManagedError(result));
+		return samplerate;
+	}
+
+	unsafe public override long getChannels() {
+		checkDisposed(true);
+		long channels = 0;
+		long result = Module1.albetecNativeAudioSinkChannels(this.sink, &channels);
+		if (result != 0)
+			throw new albetecException(Module1.nativeErrorToManagedError(result));
+		return channels;
+	}
+
+	unsafe public override double getVolumeFactor() {
+		checkDisposed(true);
+		double factor = 0;
+		long result = Module1.albetecNativeAudioSinkVolumeFactor(this.sink, &factor);
+		if (result != 0)
+			throw new albetecException(Module1.nativeErrorToManagedError(result));
+		return factor;
+	}
+
+	unsafe public override void setVolumeFactor(double factor) {
+		checkDisposed(true);
+		long result = Module1.albetecNativeAudioSinkSetVolumeFactor(this.sink, factor);
+		if (result != 0)
+			throw new albetecException(Module1.nativeErrorToManagedError(result));
+	}
+
+	/// <summary>
+	/// One factor per channel set in channelMask; the engine is given an array of that many
+	/// doubles and their count. No channels gives an empty array.
+	/// </summary>
+	unsafe public override double[] getVolumeFactors(long channelMask) {
+		checkDisposed(true);
+		double[] factors = new double[Module1.pbIntBitCount(channelMask)];
+		if (factors.Length == 0)
+			return factors;
+		fixed (double* nativeFactors = factors) {
+			long result = Module1.albetecNativeAudioSinkVolumeFactors(this.sink, nativeFactors, factors.Length);
+			if (result != 0)
+				throw new albetecException(Module1.nativeErrorToManagedError(result));
+		}
+		return factors;
+	}
+
+	/// <summary>
+	/// factors holds one factor per channel set in channelMask; the engine is given that count. A
+	/// shorter array is an invalid argument, since the engine reads that many doubles.
+	/// </summary>
+	unsafe public override void setVolumeFactors(double[] factors, long channelMask) {
+		checkDisposed(true);
+		long count = Module1.pbIntBitCount(channelMask);
+		if (factors.Length < count)
+			throw new albetecException(albetecError.InvalidArgument);
+		if (count == 0)
+			return;
+		fixed (double* nativeFactors = factors) {
+			long result = Module1.albetecNativeAudioSinkSetVolumeFactors(this.sink, nativeFactors, count);
+			if (result != 0)
+				throw new albetecException(Module1.nativeErrorToManagedError(result));
+		}
+	}
+
+	/// <summary>
+	/// One peak per channel set in channelMask, as getVolumeFactors.
+	/// </summary>
+	unsafe public override double[] getPeaks(long channelMask) {
+		checkDisposed(true);
+		double[] peaks = new double[Module1.pbIntBitCount(channelMask)];
+		if (peaks.Length == 0)
+			return peaks;
+		fixed (double* nativePeaks = peaks) {
+			long result = Module1.albetecNativeAudioSinkPeaks(this.sink, nativePeaks, peaks.Length);
+			if (result != 0)
+				throw new albetecException(Module1.nativeErrorToManagedError(result));
+		}
+		return peaks;
+	}
 
 	/// <summary>
 	/// The same split as the source: FinalizeInstance on an explicit Dispose, TlsDispose from the
@@ -487,6 +1479,39 @@ partial class albetecAudioSinkImp : albetecAudioSink
 
 	private albetecSystem _system;
 
+	/// <summary>
+	/// A null _system means this wrapper was already torn down: it throws if asked, else reports
+	/// true. Otherwise it reports the owning system's disposed state.
+	/// </summary>
+	[return: MarshalAs(UnmanagedType.U1)]
+	internal Boolean checkDisposed(Boolean doThrow) {
+		if (this._system == null) {
+			if (doThrow)
+				throw new Exception("albetecAudioSink instance already disposed!");
+			return true;
+		}
+		return ((albetecSystemImp)this._system).checkDisposed(doThrow);
+	}
+
+	/// <summary>
+	/// Explicit dispose: releases the native reference and marks this wrapper disposed. Streams
+	/// into the sink keep their own references. A second call does nothing.
+	/// </summary>
+	unsafe private void FinalizeInstance() {
+		TlsDispose();
+		this._system = null;
+	}
+
+	/// <summary>
+	/// Finalizer path: releases the native reference only.
+	/// </summary>
+	unsafe private void TlsDispose() {
+		albetec_native___sort_ALBETEC_NATIVE_AUDIO_SINK* nativeSink = this.sink;
+		this.sink = null;
+		if (nativeSink != null && Module1.pb___RetainCountDecrement((int*)(((byte*)nativeSink) + 24)) == 0)
+			Module1.pb___ObjFree((pb___sort_PB_OBJ*)nativeSink);
+	}
+
 	#endregion
 
 }
@@ -496,9 +1521,9 @@ partial class albetecAudioDeviceImp : albetecAudioDevice
 
 	#region Internal members
 
-	unsafe internal ALBETEC_NATIVE.ALBETEC_NATIVE_AUDIO_DEVICE* device;
-	unsafe internal ALBETEC_NATIVE.ALBETEC_NATIVE_AUDIO_SOURCE* source;
-	unsafe internal ALBETEC_NATIVE.ALBETEC_NATIVE_AUDIO_SINK* sink;
+	unsafe internal albetec_native___sort_ALBETEC_NATIVE_AUDIO_DEVICE* device;
+	unsafe internal albetec_native___sort_ALBETEC_NATIVE_AUDIO_SOURCE* source;
+	unsafe internal albetec_native___sort_ALBETEC_NATIVE_AUDIO_SINK* sink;
 
 
 	albetecAudioSourceImp sourceImp;
@@ -508,6 +1533,125 @@ partial class albetecAudioDeviceImp : albetecAudioDevice
 
 
 	#region Public (overriden) methods
+
+	/// <summary>
+	/// Opens the device with the engine's default channels.
+	/// </summary>
+	unsafe internal albetecAudioDeviceImp(albetecSystem system, String deviceId, long samplerate) {
+		albetec_native___sort_ALBETEC_NATIVE_AUDIO_DEVICE* nativeDevice = null;
+		long error = 0;
+		pb___sort_PB_STRING* nativeDeviceId = Module1.managedStringToNativeString(deviceId);
+		long result = Module1.albetecNativeAudioDeviceCreate(nativeDeviceId, samplerate, &nativeDevice, &error);
+		if (Module1.pb___RetainCountDecrement((int*)(((byte*)nativeDeviceId) + 24)) == 0)
+			Module1.pb___ObjFree((pb___sort_PB_OBJ*)nativeDeviceId);
+		albetecAudioDeviceInit(system, deviceId, samplerate, result, error, nativeDevice);
+	}
+
+	/// <summary>
+	/// Opens the device with the given number of receive and transmit channels.
+	/// </summary>
+	unsafe internal albetecAudioDeviceImp(albetecSystem system, String deviceId, long samplerate, long rxChannelCount, long txChannelCount) {
+		albetec_native___sort_ALBETEC_NATIVE_AUDIO_DEVICE* nativeDevice = null;
+		long error = 0;
+		pb___sort_PB_STRING* nativeDeviceId = Module1.managedStringToNativeString(deviceId);
+		long result = Module1.albetecNativeAudioDeviceCreateWithCount(nativeDeviceId, samplerate, rxChannelCount, txChannelCount, &nativeDevice, &error);
+		if (Module1.pb___RetainCountDecrement((int*)(((byte*)nativeDeviceId) + 24)) == 0)
+			Module1.pb___ObjFree((pb___sort_PB_OBJ*)nativeDeviceId);
+		albetecAudioDeviceInit(system, deviceId, samplerate, result, error, nativeDevice);
+	}
+
+	/// <summary>
+	/// Opens the device with explicit channel maps; each map goes to the engine pinned, with its
+	/// length. A null map is passed as a null pointer and length 0.
+	/// </summary>
+	unsafe internal albetecAudioDeviceImp(albetecSystem system, String deviceId, long samplerate, long[] rxChannelMap, long[] txChannelMap) {
+		albetec_native___sort_ALBETEC_NATIVE_AUDIO_DEVICE* nativeDevice = null;
+		long error = 0;
+		long result;
+		pb___sort_PB_STRING* nativeDeviceId = Module1.managedStringToNativeString(deviceId);
+		fixed (long* rxMap = rxChannelMap, txMap = txChannelMap) {
+			result = Module1.albetecNativeAudioDeviceCreateWithMap(nativeDeviceId, samplerate,
+				rxMap, rxChannelMap == null ? 0 : rxChannelMap.Length,
+				txMap, txChannelMap == null ? 0 : txChannelMap.Length,
+				&nativeDevice, &error);
+		}
+		if (Module1.pb___RetainCountDecrement((int*)(((byte*)nativeDeviceId) + 24)) == 0)
+			Module1.pb___ObjFree((pb___sort_PB_OBJ*)nativeDeviceId);
+		albetecAudioDeviceInit(system, deviceId, samplerate, result, error, nativeDevice);
+	}
+
+	/// <summary>
+	/// The native source is fetched once; the device keeps that reference in source and hands a
+	/// retained extra one to the single albetecAudioSourceImp it returns every time. Null when the
+	/// engine has no source for the device.
+	/// </summary>
+	unsafe public override albetecAudioSource getAudioSource() {
+		checkDisposed(true);
+		Module1.pbMonitorEnter(this.monitor);
+		if (this.sourceImp == null) {
+			if (this.source == null) {
+				albetec_native___sort_ALBETEC_NATIVE_AUDIO_SOURCE* nativeSource = null;
+				if (Module1.albetecNativeAudioDeviceSource(this.device, &nativeSource) == 0)
+					this.source = nativeSource;
+			}
+			if (this.source != null) {
+				Module1.pb___RetainCountIncrement((int*)(((byte*)this.source) + 24));
+				this.sourceImp = new albetecAudioSourceImp(this._system, this.source);
+			}
+		}
+		albetecAudioSourceImp audioSource = this.sourceImp;
+		Module1.pbMonitorLeave(this.monitor);
+		return audioSource;
+	}
+
+	/// <summary>
+	/// Same as getAudioSource, for the sink.
+	/// </summary>
+	unsafe public override albetecAudioSink getAudioSink() {
+		checkDisposed(true);
+		Module1.pbMonitorEnter(this.monitor);
+		if (this.sinkImp == null) {
+			if (this.sink == null) {
+				albetec_native___sort_ALBETEC_NATIVE_AUDIO_SINK* nativeSink = null;
+				if (Module1.albetecNativeAudioDeviceSink(this.device, &nativeSink) == 0)
+					this.sink = nativeSink;
+			}
+			if (this.sink != null) {
+				Module1.pb___RetainCountIncrement((int*)(((byte*)this.sink) + 24));
+				this.sinkImp = new albetecAudioSinkImp(this._system, this.sink);
+			}
+		}
+		albetecAudioSinkImp audioSink = this.sinkImp;
+		Module1.pbMonitorLeave(this.monitor);
+		return audioSink;
+	}
+
+	unsafe public override albetecAudioDeviceError getError() {
+		checkDisposed(true);
+		long error = 0;
+		long result = Module1.albetecNativeAudioDeviceError(this.device, &error);
+		if (result != 0)
+			throw new albetecException(Module1.nativeErrorToManagedError(result));
+		return Module1.nativeAudioDeviceErrorToManagedType(error);
+	}
+
+	[return: MarshalAs(UnmanagedType.U1)]
+	unsafe public override Boolean isEnded() {
+		checkDisposed(true);
+		int ended = 0;
+		long result = Module1.albetecNativeAudioDeviceEnd(this.device, &ended);
+		if (result != 0)
+			throw new albetecException(Module1.nativeErrorToManagedError(result));
+		return ended != 0;
+	}
+
+	unsafe public override void setEndedNotification(albetecOnAudioDeviceEnded ntf, Object context) {
+		checkDisposed(true);
+		Module1.pbMonitorEnter(this.monitor);
+		this.cbAudioDeviceEnded = ntf;
+		this.contextAudioDeviceEnded = context;
+		Module1.pbMonitorLeave(this.monitor);
+	}
 
 	/// <summary>
 	/// An example of the format: device id "abc" at 16000 gives "albetecAudioDevice: abc ( 16000
@@ -538,10 +1682,10 @@ partial class albetecAudioDeviceImp : albetecAudioDevice
 	/// just after the copy is not called.
 	/// </summary>
 	unsafe internal void pushEnded() {
-		ALBETEC_NATIVE.pbMonitorEnter(this.monitor);
+		Module1.pbMonitorEnter(this.monitor);
 		albetecOnAudioDeviceEnded notification = this.cbAudioDeviceEnded;
 		Object context = this.contextAudioDeviceEnded;
-		ALBETEC_NATIVE.pbMonitorLeave(this.monitor);
+		Module1.pbMonitorLeave(this.monitor);
 
 		if (notification != null) {
 			notification(this, context);
@@ -581,11 +1725,75 @@ partial class albetecAudioDeviceImp : albetecAudioDevice
 	/// This lock guards cbAudioDeviceEnded and contextAudioDeviceEnded, which pushEnded reads
 	/// together.
 	/// </summary>
-	unsafe private ALBETEC_NATIVE.PB_MONITOR* monitor;
+	unsafe private pb___sort_PB_MONITOR* monitor;
 	String _deviceId;
 	Int64 _samplerate;
 
 	private albetecSystem _system;
+
+	/// <summary>
+	/// Shared end of the three constructors: throws albetecAudioDeviceException with the error the
+	/// engine reported, otherwise keeps the device (the one reference creation handed over) and
+	/// registers it with the system, whose event loop then finds it for pushEnded.
+	/// </summary>
+	unsafe private void albetecAudioDeviceInit(albetecSystem system, String deviceId, long samplerate, long result, long error, albetec_native___sort_ALBETEC_NATIVE_AUDIO_DEVICE* nativeDevice) {
+		if (result != 0)
+			throw new albetecAudioDeviceException(Module1.nativeAudioDeviceErrorToManagedType(error));
+		this.device = nativeDevice;
+		this.source = null;
+		this.sink = null;
+		this.sourceImp = null;
+		this.sinkImp = null;
+		this.monitor = Module1.pbMonitorCreate();
+		this.cbAudioDeviceEnded = null;
+		this.contextAudioDeviceEnded = null;
+		this._deviceId = deviceId;
+		this._samplerate = samplerate;
+		this._system = system;
+		((albetecSystemImp)this._system).AddAudioDevice(this.device, this);
+	}
+
+	/// <summary>
+	/// Explicit dispose: unregisters from the system (unless the system is already disposed),
+	/// terminates the native device, disposes the source and sink wrappers and releases the native
+	/// references. Streams made from the source or sink keep their own references. A second call
+	/// does nothing.
+	/// </summary>
+	unsafe private void FinalizeInstance() {
+		if (this.device == null)
+			return;
+		if (!((albetecSystemImp)this._system).checkDisposed(false))
+			((albetecSystemImp)this._system).RemoveAudioDevice(this.device);
+		Module1.albetecNativeAudioDeviceTerminate(this.device);
+		if (this.sourceImp != null) {
+			this.sourceImp.Dispose();
+			this.sourceImp = null;
+		}
+		if (this.sinkImp != null) {
+			this.sinkImp.Dispose();
+			this.sinkImp = null;
+		}
+		TlsDispose();
+		this._system = null;
+	}
+
+	/// <summary>
+	/// Finalizer path: releases the native references only.
+	/// </summary>
+	unsafe private void TlsDispose() {
+		if (this.source != null && Module1.pb___RetainCountDecrement((int*)(((byte*)this.source) + 24)) == 0)
+			Module1.pb___ObjFree((pb___sort_PB_OBJ*)this.source);
+		this.source = null;
+		if (this.sink != null && Module1.pb___RetainCountDecrement((int*)(((byte*)this.sink) + 24)) == 0)
+			Module1.pb___ObjFree((pb___sort_PB_OBJ*)this.sink);
+		this.sink = null;
+		if (this.device != null && Module1.pb___RetainCountDecrement((int*)(((byte*)this.device) + 24)) == 0)
+			Module1.pb___ObjFree((pb___sort_PB_OBJ*)this.device);
+		this.device = null;
+		if (this.monitor != null && Module1.pb___RetainCountDecrement((int*)(((byte*)this.monitor) + 24)) == 0)
+			Module1.pb___ObjFree((pb___sort_PB_OBJ*)this.monitor);
+		this.monitor = null;
+	}
 
 	#endregion
 
