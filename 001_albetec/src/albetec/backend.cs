@@ -101,6 +101,9 @@ namespace albetec
             inCall.setSipInfoReceivedNotification(new albetecOnCallSipInfoReceived(SipInfoReceived), this);
             
             Console.WriteLine("IncomingCall: " + call.getRemoteIri() + "\n");
+
+            // Answer the call; the greeting starts once it is Active.
+            inCall.accept();
         }
 
         public void Dispose()
@@ -317,8 +320,7 @@ namespace albetec
 
         public void sipInfoReceived(string mimeType, byte[] data)
         {
-            // data.ToString prints the array type name, not its contents.
-            System.Console.WriteLine("SipInfoReceived: " +  mimeType  + data.ToString() + "\n");
+            System.Console.WriteLine("SipInfoReceived: " +  mimeType  + System.Text.Encoding.UTF8.GetString(data) + "\n");
         }
 
         public bool isEnd()

@@ -54,8 +54,7 @@ namespace albetec_in_cs
         }
 
         /// <summary>
-        /// Never assigned in the shown code, so every backend gets null and keypad 7 connects no
-        /// sound card.
+        /// The sound card opened in Main, handed to every backend for keypad 7.
         /// </summary>
         static albetecAudioDevice audioDevice = null;
         static string audioFile = null;
@@ -72,9 +71,7 @@ namespace albetec_in_cs
 
 
             Console.WriteLine("======== albetec_in ========\n");
-            // Two arguments are required even though the usage text marks the stack name as
-            // optional, so the else branch below never runs.
-            if (args.Length < 2)
+            if (args.Length < 1)
             {
                 Console.WriteLine("Not enough arguments - usage:\n");
                 Console.WriteLine("albetec_in audiofile <stackname> <configfile> <tracefile>\n");
@@ -155,8 +152,8 @@ namespace albetec_in_cs
                 Environment.Exit(0);
             }
 
-            // Picks the first device with both input and output channels; the id found is not used
-            // further.
+            // Picks the first device with both input and output channels and opens it at 8 kHz, the
+            // rate the program records at.
             List<albetecAudioDeviceInfo> infos = system.getAudioDeviceInfos();
             int num_devices = infos.Count();
             string id = "";
@@ -167,6 +164,7 @@ namespace albetec_in_cs
                     && info.getChannels(albetecAudioDeviceDirection.In) > 0)
                 {
                     id = info.getId();
+                    audioDevice = system.newAudioDevice(id, 8000);
                     break;
                 }
             }
