@@ -30,9 +30,7 @@ namespace albetec
             long error = 0;
             pb___sort_PB_STRING* nativeFilename = Module1.managedStringToNativeString(filename);
             long result = Module1.albetecNativeAudioFileReaderCreate(nativeFilename, loop ? 1 : 0, &nativeReader, &error);
-            if (Module1.pb___RetainCountDecrement((int*) (((byte*) nativeFilename) + 24)) == 0) {
-                Module1.pb___ObjFree((pb___sort_PB_OBJ *) nativeFilename);
-            }
+            albetecSystemImp.releaseObject(nativeFilename);
             albetecAudioFileReaderInit(system, filename, result, error, nativeReader);
         }
 
@@ -45,9 +43,7 @@ namespace albetec
             long error = 0;
             pb___sort_PB_STRING* nativeFilename = Module1.managedStringToNativeString(filename);
             long result = Module1.albetecNativeAudioFileReaderCreateFormat(nativeFilename, samplerate, channels, (long)encoding, loop ? 1 : 0, &nativeReader, &error);
-            if (Module1.pb___RetainCountDecrement((int*) (((byte*) nativeFilename) + 24)) == 0) {
-                Module1.pb___ObjFree((pb___sort_PB_OBJ *) nativeFilename);
-            }
+            albetecSystemImp.releaseObject(nativeFilename);
             albetecAudioFileReaderInit(system, filename, result, error, nativeReader);
         }
 
@@ -85,10 +81,7 @@ namespace albetec
                 if (sourceImp == null) {
                     if (source == null) {
                         albetec_native___sort_ALBETEC_NATIVE_AUDIO_SOURCE* nativeSource = null;
-                        long result = Module1.albetecNativeAudioFileReaderSource(reader, &nativeSource);
-                        if (result != 0) {
-                            throw new albetecException(Module1.nativeErrorToManagedError(result));
-                        }
+                        albetecSystemImp.checkError(Module1.albetecNativeAudioFileReaderSource(reader, &nativeSource));
                         source = nativeSource;
                     }
                     Module1.pb___RetainCountIncrement((int*) (((byte*) source) + 24));
@@ -105,10 +98,7 @@ namespace albetec
         {
             checkDisposed(true);
             long channels = 0;
-            long result = Module1.albetecNativeAudioFileReaderChannels(reader, &channels);
-            if (result != 0) {
-                throw new albetecException(Module1.nativeErrorToManagedError(result));
-            }
+            albetecSystemImp.checkError(Module1.albetecNativeAudioFileReaderChannels(reader, &channels));
             return channels;
         }
 
@@ -116,10 +106,7 @@ namespace albetec
         {
             checkDisposed(true);
             long samplerate = 0;
-            long result = Module1.albetecNativeAudioFileReaderSamplerate(reader, &samplerate);
-            if (result != 0) {
-                throw new albetecException(Module1.nativeErrorToManagedError(result));
-            }
+            albetecSystemImp.checkError(Module1.albetecNativeAudioFileReaderSamplerate(reader, &samplerate));
             return samplerate;
         }
 
@@ -127,10 +114,7 @@ namespace albetec
         {
             checkDisposed(true);
             long fileType = 0;
-            long result = Module1.albetecNativeAudioFileReaderFileType(reader, &fileType);
-            if (result != 0) {
-                throw new albetecException(Module1.nativeErrorToManagedError(result));
-            }
+            albetecSystemImp.checkError(Module1.albetecNativeAudioFileReaderFileType(reader, &fileType));
             return Module1.nativeAudioFileTypeToManagedType(fileType);
         }
 
@@ -138,10 +122,7 @@ namespace albetec
         {
             checkDisposed(true);
             long position = 0;
-            long result = Module1.albetecNativeAudioFileReaderPosition(reader, &position);
-            if (result != 0) {
-                throw new albetecException(Module1.nativeErrorToManagedError(result));
-            }
+            albetecSystemImp.checkError(Module1.albetecNativeAudioFileReaderPosition(reader, &position));
             return position;
         }
 
@@ -149,10 +130,7 @@ namespace albetec
         {
             checkDisposed(true);
             long error = 0;
-            long result = Module1.albetecNativeAudioFileReaderError(reader, &error);
-            if (result != 0) {
-                throw new albetecException(Module1.nativeErrorToManagedError(result));
-            }
+            albetecSystemImp.checkError(Module1.albetecNativeAudioFileReaderError(reader, &error));
             return Module1.nativeAudioFileErrorToManagedType(error);
         }
 
@@ -161,10 +139,7 @@ namespace albetec
         {
             checkDisposed(true);
             int ended = 0;
-            long result = Module1.albetecNativeAudioFileReaderEnd(reader, &ended);
-            if (result != 0) {
-                throw new albetecException(Module1.nativeErrorToManagedError(result));
-            }
+            albetecSystemImp.checkError(Module1.albetecNativeAudioFileReaderEnd(reader, &ended));
             return ended != 0;
         }
 
@@ -215,21 +190,13 @@ namespace albetec
         /// </summary>
         unsafe private void finalizeNative()
         {
-            if (source != null && Module1.pb___RetainCountDecrement((int*) (((byte*) source) + 24)) == 0) {
-                Module1.pb___ObjFree((pb___sort_PB_OBJ *) source);
-            }
+            albetecSystemImp.releaseObject(source);
             source = null;
-            if (reader != null && Module1.pb___RetainCountDecrement((int*) (((byte*) reader) + 24)) == 0) {
-                Module1.pb___ObjFree((pb___sort_PB_OBJ *) reader);
-            }
+            albetecSystemImp.releaseObject(reader);
             reader = null;
-            if (endSignal != null && Module1.pb___RetainCountDecrement((int*) (((byte*) endSignal) + 24)) == 0) {
-                Module1.pb___ObjFree((pb___sort_PB_OBJ *) endSignal);
-            }
+            albetecSystemImp.releaseObject(endSignal);
             endSignal = null;
-            if (monitor != null && Module1.pb___RetainCountDecrement((int*) (((byte*) monitor) + 24)) == 0) {
-                Module1.pb___ObjFree((pb___sort_PB_OBJ *) monitor);
-            }
+            albetecSystemImp.releaseObject(monitor);
             monitor = null;
         }
     

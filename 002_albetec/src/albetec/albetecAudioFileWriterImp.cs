@@ -36,9 +36,7 @@ namespace albetec
             long error = 0;
             pb___sort_PB_STRING* nativeFilename = Module1.managedStringToNativeString(filename);
             long result = Module1.albetecNativeAudioFileWriterCreateFormat(nativeFilename, (long)fileType, samplerate, channels, (long)encoding, maxDuration, append ? 1 : 0, &nativeWriter, &error);
-            if (Module1.pb___RetainCountDecrement((int*) (((byte*) nativeFilename) + 24)) == 0) {
-                Module1.pb___ObjFree((pb___sort_PB_OBJ *) nativeFilename);
-            }
+            albetecSystemImp.releaseObject(nativeFilename);
             if (result != 0) {
                 throw new albetecAudioFileException(Module1.nativeAudioFileErrorToManagedType(error));
             }
@@ -69,10 +67,7 @@ namespace albetec
                 if (sinkImp == null) {
                     if (sink == null) {
                         albetec_native___sort_ALBETEC_NATIVE_AUDIO_SINK* nativeSink = null;
-                        long result = Module1.albetecNativeAudioFileWriterSink(writer, &nativeSink);
-                        if (result != 0) {
-                            throw new albetecException(Module1.nativeErrorToManagedError(result));
-                        }
+                        albetecSystemImp.checkError(Module1.albetecNativeAudioFileWriterSink(writer, &nativeSink));
                         sink = nativeSink;
                     }
                     Module1.pb___RetainCountIncrement((int*) (((byte*) sink) + 24));
@@ -89,10 +84,7 @@ namespace albetec
         {
             checkDisposed(true);
             long duration = 0;
-            long result = Module1.albetecNativeAudioFileWriterDuration(writer, &duration);
-            if (result != 0) {
-                throw new albetecException(Module1.nativeErrorToManagedError(result));
-            }
+            albetecSystemImp.checkError(Module1.albetecNativeAudioFileWriterDuration(writer, &duration));
             return duration;
         }
 
@@ -100,10 +92,7 @@ namespace albetec
         {
             checkDisposed(true);
             long error = 0;
-            long result = Module1.albetecNativeAudioFileWriterError(writer, &error);
-            if (result != 0) {
-                throw new albetecException(Module1.nativeErrorToManagedError(result));
-            }
+            albetecSystemImp.checkError(Module1.albetecNativeAudioFileWriterError(writer, &error));
             return Module1.nativeAudioFileErrorToManagedType(error);
         }
 
@@ -112,10 +101,7 @@ namespace albetec
         {
             checkDisposed(true);
             int ended = 0;
-            long result = Module1.albetecNativeAudioFileWriterEnd(writer, &ended);
-            if (result != 0) {
-                throw new albetecException(Module1.nativeErrorToManagedError(result));
-            }
+            albetecSystemImp.checkError(Module1.albetecNativeAudioFileWriterEnd(writer, &ended));
             return ended != 0;
         }
 
@@ -165,21 +151,13 @@ namespace albetec
         /// </summary>
         unsafe private void finalizeNative()
         {
-            if (sink != null && Module1.pb___RetainCountDecrement((int*) (((byte*) sink) + 24)) == 0) {
-                Module1.pb___ObjFree((pb___sort_PB_OBJ *) sink);
-            }
+            albetecSystemImp.releaseObject(sink);
             sink = null;
-            if (writer != null && Module1.pb___RetainCountDecrement((int*) (((byte*) writer) + 24)) == 0) {
-                Module1.pb___ObjFree((pb___sort_PB_OBJ *) writer);
-            }
+            albetecSystemImp.releaseObject(writer);
             writer = null;
-            if (endSignal != null && Module1.pb___RetainCountDecrement((int*) (((byte*) endSignal) + 24)) == 0) {
-                Module1.pb___ObjFree((pb___sort_PB_OBJ *) endSignal);
-            }
+            albetecSystemImp.releaseObject(endSignal);
             endSignal = null;
-            if (monitor != null && Module1.pb___RetainCountDecrement((int*) (((byte*) monitor) + 24)) == 0) {
-                Module1.pb___ObjFree((pb___sort_PB_OBJ *) monitor);
-            }
+            albetecSystemImp.releaseObject(monitor);
             monitor = null;
         }
         /// <summary>

@@ -23,10 +23,7 @@ namespace albetec
         unsafe internal albetecAudioStreamImp(albetecSystem system, albetecAudioSource src, long srcMask, albetecAudioSink sink, long sinkMask, long maxBuffer)
         {
             albetec_native___sort_ALBETEC_NATIVE_AUDIO_STREAM* nativeStream = null;
-            long result = Module1.albetecNativeAudioStreamCreateEx(((albetecAudioSourceImp)src).source, srcMask, ((albetecAudioSinkImp)sink).sink, sinkMask, maxBuffer, &nativeStream);
-            if (result != 0) {
-                throw new albetecException(Module1.nativeErrorToManagedError(result));
-            }
+            albetecSystemImp.checkError(Module1.albetecNativeAudioStreamCreateEx(((albetecAudioSourceImp)src).source, srcMask, ((albetecAudioSinkImp)sink).sink, sinkMask, maxBuffer, &nativeStream));
             stream = nativeStream;
             _system = system;
         }
@@ -40,30 +37,21 @@ namespace albetec
         {
             checkDisposed(true);
             double factor = 0;
-            long result = Module1.albetecNativeAudioStreamVolumeFactor(stream, &factor);
-            if (result != 0) {
-                throw new albetecException(Module1.nativeErrorToManagedError(result));
-            }
+            albetecSystemImp.checkError(Module1.albetecNativeAudioStreamVolumeFactor(stream, &factor));
             return factor;
         }
 
         unsafe override public void setVolumeFactor(double factor)
         {
             checkDisposed(true);
-            long result = Module1.albetecNativeAudioStreamSetVolumeFactor(stream, factor);
-            if (result != 0) {
-                throw new albetecException(Module1.nativeErrorToManagedError(result));
-            }
+            albetecSystemImp.checkError(Module1.albetecNativeAudioStreamSetVolumeFactor(stream, factor));
         }
 
         unsafe override public long getDroppedFrames()
         {
             checkDisposed(true);
             long frames = 0;
-            long result = Module1.albetecNativeAudioStreamDroppedFrames(stream, &frames);
-            if (result != 0) {
-                throw new albetecException(Module1.nativeErrorToManagedError(result));
-            }
+            albetecSystemImp.checkError(Module1.albetecNativeAudioStreamDroppedFrames(stream, &frames));
             return frames;
         }
 
@@ -71,10 +59,7 @@ namespace albetec
         {
             checkDisposed(true);
             long frames = 0;
-            long result = Module1.albetecNativeAudioStreamMaxFramesBuffered(stream, &frames);
-            if (result != 0) {
-                throw new albetecException(Module1.nativeErrorToManagedError(result));
-            }
+            albetecSystemImp.checkError(Module1.albetecNativeAudioStreamMaxFramesBuffered(stream, &frames));
             return frames;
         }
 
@@ -88,9 +73,7 @@ namespace albetec
             albetec_native___sort_ALBETEC_NATIVE_AUDIO_STREAM* nativeStream = stream;
             stream = null;
             _system = null;
-            if (nativeStream != null && Module1.pb___RetainCountDecrement((int*) (((byte*) nativeStream) + 24)) == 0) {
-                Module1.pb___ObjFree((pb___sort_PB_OBJ *) nativeStream);
-            }
+            albetecSystemImp.releaseObject(nativeStream);
         }
     
         [return: MarshalAs(UnmanagedType.U1)]

@@ -39,21 +39,11 @@ namespace albetec
             pb___sort_PB_STRING* nativeLicenceCode = Module1.managedStringToNativeString(licenceCode);
             pb___sort_PB_STRING* nativeDiagnosticFolder = Module1.managedStringToNativeString(diagnosticFolder);
             long result = Module1.albetecNativeBdsoundAudioDeviceCreate(nativePlaybackId, nativeRecordId, samplerate, frameDuration, nativeLicenceCode, nativeDiagnosticFolder, &nativeDevice, &error);
-            if (Module1.pb___RetainCountDecrement((int*) (((byte*) nativePlaybackId) + 24)) == 0) {
-                Module1.pb___ObjFree((pb___sort_PB_OBJ *) nativePlaybackId);
-            }
-            if (Module1.pb___RetainCountDecrement((int*) (((byte*) nativeRecordId) + 24)) == 0) {
-                Module1.pb___ObjFree((pb___sort_PB_OBJ *) nativeRecordId);
-            }
-            if (Module1.pb___RetainCountDecrement((int*) (((byte*) nativeLicenceCode) + 24)) == 0) {
-                Module1.pb___ObjFree((pb___sort_PB_OBJ *) nativeLicenceCode);
-            }
-            if (Module1.pb___RetainCountDecrement((int*) (((byte*) nativeDiagnosticFolder) + 24)) == 0) {
-                Module1.pb___ObjFree((pb___sort_PB_OBJ *) nativeDiagnosticFolder);
-            }
-            if (result != 0) {
-                throw new albetecAudioDeviceException(Module1.nativeAudioDeviceErrorToManagedType(error));
-            }
+            albetecSystemImp.releaseObject(nativePlaybackId);
+            albetecSystemImp.releaseObject(nativeRecordId);
+            albetecSystemImp.releaseObject(nativeLicenceCode);
+            albetecSystemImp.releaseObject(nativeDiagnosticFolder);
+            albetecSystemImp.checkAudioDeviceError(result, error);
             device = nativeDevice;
             source = null;
             sink = null;
@@ -81,10 +71,7 @@ namespace albetec
                 if (sourceImp == null) {
                     if (source == null) {
                         albetec_native___sort_ALBETEC_NATIVE_AUDIO_SOURCE* nativeSource = null;
-                        long result = Module1.albetecNativeBdsoundAudioDeviceSource(device, &nativeSource);
-                        if (result != 0) {
-                            throw new albetecException(Module1.nativeErrorToManagedError(result));
-                        }
+                        albetecSystemImp.checkError(Module1.albetecNativeBdsoundAudioDeviceSource(device, &nativeSource));
                         source = nativeSource;
                     }
                     Module1.pb___RetainCountIncrement((int*) (((byte*) source) + 24));
@@ -108,10 +95,7 @@ namespace albetec
                 if (sinkImp == null) {
                     if (sink == null) {
                         albetec_native___sort_ALBETEC_NATIVE_AUDIO_SINK* nativeSink = null;
-                        long result = Module1.albetecNativeBdsoundAudioDeviceSink(device, &nativeSink);
-                        if (result != 0) {
-                            throw new albetecException(Module1.nativeErrorToManagedError(result));
-                        }
+                        albetecSystemImp.checkError(Module1.albetecNativeBdsoundAudioDeviceSink(device, &nativeSink));
                         sink = nativeSink;
                     }
                     Module1.pb___RetainCountIncrement((int*) (((byte*) sink) + 24));
@@ -128,10 +112,7 @@ namespace albetec
         {
             checkDisposed(true);
             long error = 0;
-            long result = Module1.albetecNativeBdsoundAudioDeviceError(device, &error);
-            if (result != 0) {
-                throw new albetecException(Module1.nativeErrorToManagedError(result));
-            }
+            albetecSystemImp.checkError(Module1.albetecNativeBdsoundAudioDeviceError(device, &error));
             return Module1.nativeAudioDeviceErrorToManagedType(error);
         }
 
@@ -140,10 +121,7 @@ namespace albetec
         {
             checkDisposed(true);
             int ended = 0;
-            long result = Module1.albetecNativeBdsoundAudioDeviceEnd(device, &ended);
-            if (result != 0) {
-                throw new albetecException(Module1.nativeErrorToManagedError(result));
-            }
+            albetecSystemImp.checkError(Module1.albetecNativeBdsoundAudioDeviceEnd(device, &ended));
             return ended != 0;
         }
 
@@ -158,9 +136,7 @@ namespace albetec
             int lec = 0;
             long error = 0;
             long result = Module1.albetecNativeBdsoundAudioDeviceLecEx(device, &lec, &error);
-            if (result != 0) {
-                throw new albetecAudioDeviceException(Module1.nativeAudioDeviceErrorToManagedType(error));
-            }
+            albetecSystemImp.checkAudioDeviceError(result, error);
             return lec != 0;
         }
 
@@ -169,9 +145,7 @@ namespace albetec
             checkDisposed(true);
             long error = 0;
             long result = Module1.albetecNativeBdsoundAudioDeviceSetLecEx(device, lec ? 1 : 0, &error);
-            if (result != 0) {
-                throw new albetecAudioDeviceException(Module1.nativeAudioDeviceErrorToManagedType(error));
-            }
+            albetecSystemImp.checkAudioDeviceError(result, error);
         }
 
         /// <summary>
@@ -183,9 +157,7 @@ namespace albetec
             double attenuation = 0;
             long error = 0;
             long result = Module1.albetecNativeBdsoundAudioDeviceLecAttenuationEx(device, &attenuation, &error);
-            if (result != 0) {
-                throw new albetecAudioDeviceException(Module1.nativeAudioDeviceErrorToManagedType(error));
-            }
+            albetecSystemImp.checkAudioDeviceError(result, error);
             return (Single)attenuation;
         }
 
@@ -194,9 +166,7 @@ namespace albetec
             checkDisposed(true);
             long error = 0;
             long result = Module1.albetecNativeBdsoundAudioDeviceSetLecAttenuationEx(device, (double)attenuation, &error);
-            if (result != 0) {
-                throw new albetecAudioDeviceException(Module1.nativeAudioDeviceErrorToManagedType(error));
-            }
+            albetecSystemImp.checkAudioDeviceError(result, error);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
@@ -206,9 +176,7 @@ namespace albetec
             int aec = 0;
             long error = 0;
             long result = Module1.albetecNativeBdsoundAudioDeviceAecEx(device, &aec, &error);
-            if (result != 0) {
-                throw new albetecAudioDeviceException(Module1.nativeAudioDeviceErrorToManagedType(error));
-            }
+            albetecSystemImp.checkAudioDeviceError(result, error);
             return aec != 0;
         }
 
@@ -217,9 +185,7 @@ namespace albetec
             checkDisposed(true);
             long error = 0;
             long result = Module1.albetecNativeBdsoundAudioDeviceSetAecEx(device, aec ? 1 : 0, &error);
-            if (result != 0) {
-                throw new albetecAudioDeviceException(Module1.nativeAudioDeviceErrorToManagedType(error));
-            }
+            albetecSystemImp.checkAudioDeviceError(result, error);
         }
 
         unsafe override public void setMicControl(bool mic)
@@ -227,9 +193,7 @@ namespace albetec
             checkDisposed(true);
             long error = 0;
             long result = Module1.albetecNativeBdsoundAudioDeviceSetMicControlEx(device, mic ? 1 : 0, &error);
-            if (result != 0) {
-                throw new albetecAudioDeviceException(Module1.nativeAudioDeviceErrorToManagedType(error));
-            }
+            albetecSystemImp.checkAudioDeviceError(result, error);
         }
 
         unsafe override public void suspend()
@@ -237,9 +201,7 @@ namespace albetec
             checkDisposed(true);
             long error = 0;
             long result = Module1.albetecNativeBdsoundAudioDeviceSuspend(device, &error);
-            if (result != 0) {
-                throw new albetecAudioDeviceException(Module1.nativeAudioDeviceErrorToManagedType(error));
-            }
+            albetecSystemImp.checkAudioDeviceError(result, error);
         }
 
         unsafe override public void resume(String diagnostics)
@@ -248,12 +210,8 @@ namespace albetec
             long error = 0;
             pb___sort_PB_STRING* nativeDiagnostics = Module1.managedStringToNativeString(diagnostics);
             long result = Module1.albetecNativeBdsoundAudioDeviceResumeWithDiagnostics(device, nativeDiagnostics, &error);
-            if (Module1.pb___RetainCountDecrement((int*) (((byte*) nativeDiagnostics) + 24)) == 0) {
-                Module1.pb___ObjFree((pb___sort_PB_OBJ *) nativeDiagnostics);
-            }
-            if (result != 0) {
-                throw new albetecAudioDeviceException(Module1.nativeAudioDeviceErrorToManagedType(error));
-            }
+            albetecSystemImp.releaseObject(nativeDiagnostics);
+            albetecSystemImp.checkAudioDeviceError(result, error);
         }
 
         unsafe override public void resume()
@@ -261,9 +219,7 @@ namespace albetec
             checkDisposed(true);
             long error = 0;
             long result = Module1.albetecNativeBdsoundAudioDeviceResume(device, &error);
-            if (result != 0) {
-                throw new albetecAudioDeviceException(Module1.nativeAudioDeviceErrorToManagedType(error));
-            }
+            albetecSystemImp.checkAudioDeviceError(result, error);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
@@ -273,9 +229,7 @@ namespace albetec
             long error = 0;
             int suspended = 0;
             long result = Module1.albetecNativeBdsoundAudioDeviceSuspended(device, &error, &suspended);
-            if (result != 0) {
-                throw new albetecAudioDeviceException(Module1.nativeAudioDeviceErrorToManagedType(error));
-            }
+            albetecSystemImp.checkAudioDeviceError(result, error);
             return suspended != 0;
         }
 
@@ -320,21 +274,13 @@ namespace albetec
         /// </summary>
         unsafe private void finalizeNative()
         {
-            if (source != null && Module1.pb___RetainCountDecrement((int*) (((byte*) source) + 24)) == 0) {
-                Module1.pb___ObjFree((pb___sort_PB_OBJ *) source);
-            }
+            albetecSystemImp.releaseObject(source);
             source = null;
-            if (sink != null && Module1.pb___RetainCountDecrement((int*) (((byte*) sink) + 24)) == 0) {
-                Module1.pb___ObjFree((pb___sort_PB_OBJ *) sink);
-            }
+            albetecSystemImp.releaseObject(sink);
             sink = null;
-            if (device != null && Module1.pb___RetainCountDecrement((int*) (((byte*) device) + 24)) == 0) {
-                Module1.pb___ObjFree((pb___sort_PB_OBJ *) device);
-            }
+            albetecSystemImp.releaseObject(device);
             device = null;
-            if (monitor != null && Module1.pb___RetainCountDecrement((int*) (((byte*) monitor) + 24)) == 0) {
-                Module1.pb___ObjFree((pb___sort_PB_OBJ *) monitor);
-            }
+            albetecSystemImp.releaseObject(monitor);
             monitor = null;
         }
     

@@ -246,12 +246,12 @@ namespace albetec
             albetec_native___sort_ALBETEC_NATIVE_CALL* call = null;
             pb___sort_PB_STRING* nativeStack = Module1.managedStringToNativeString(stack);
             long result = Module1.albetecNative___CallCreateWithStack(nativeStack, &call);
-            releaseObj(nativeStack);
-            checkResult(result);
+            albetecSystemImp.releaseObject(nativeStack);
+            albetecSystemImp.checkError(result);
             nativeCall = call;
             ((albetecSystemImp)system).AddCall(nativeCall, this);
             listenMask = 1 << 2;
-            checkResult(Module1.albetecNativeCallSetListenMask(nativeCall, listenMask));
+            albetecSystemImp.checkError(Module1.albetecNativeCallSetListenMask(nativeCall, listenMask));
         }
 
         /// <summary>
@@ -262,13 +262,14 @@ namespace albetec
             albetecCallInit(albetecCallDirection.Outgoing);
             _system = system;
             albetec_native___sort_ALBETEC_NATIVE_CALL* call = null;
-            checkResult(Module1.albetecNative___CallCreate(&call));
+            albetecSystemImp.checkError(Module1.albetecNative___CallCreate(&call));
             nativeCall = call;
             pb___sort_PB_STRING* nativeStack = null;
-            _stack = takeString(Module1.albetecNativeCallStack(nativeCall, &nativeStack), nativeStack);
+            albetecSystemImp.checkError(Module1.albetecNativeCallStack(nativeCall, &nativeStack));
+            _stack = albetecSystemImp.takeString(nativeStack);
             ((albetecSystemImp)system).AddCall(nativeCall, this);
             listenMask = 1 << 2;
-            checkResult(Module1.albetecNativeCallSetListenMask(nativeCall, listenMask));
+            albetecSystemImp.checkError(Module1.albetecNativeCallSetListenMask(nativeCall, listenMask));
         }
 
         /// <summary>
@@ -280,37 +281,14 @@ namespace albetec
             _system = system;
             this.nativeCall = nativeCall;
             pb___sort_PB_STRING* nativeIri = null;
-            _remoteIri = takeString(Module1.albetecNativeCallRemoteIri(nativeCall, &nativeIri), nativeIri);
+            albetecSystemImp.checkError(Module1.albetecNativeCallRemoteIri(nativeCall, &nativeIri));
+            _remoteIri = albetecSystemImp.takeString(nativeIri);
             pb___sort_PB_STRING* nativeStack = null;
-            _stack = takeString(Module1.albetecNativeCallStack(nativeCall, &nativeStack), nativeStack);
+            albetecSystemImp.checkError(Module1.albetecNativeCallStack(nativeCall, &nativeStack));
+            _stack = albetecSystemImp.takeString(nativeStack);
             ((albetecSystemImp)system).AddCall(nativeCall, this);
             listenMask = 1 << 2;
-            checkResult(Module1.albetecNativeCallSetListenMask(nativeCall, listenMask));
-        }
-
-        /// <summary>
-        /// Drops one reference of an engine object and frees it when the count reaches zero.
-        /// </summary>
-        unsafe private static void releaseObj(void* obj) {
-            if (obj != null && Module1.pb___RetainCountDecrement((int*) (((byte*) obj) + 24)) == 0) {
-                Module1.pb___ObjFree((pb___sort_PB_OBJ *) obj);
-            }
-        }
-
-        private static void checkResult(long result) {
-            if (result != 0) {
-                throw new albetecException(Module1.nativeErrorToManagedError(result));
-            }
-        }
-
-        /// <summary>
-        /// Releases a string out-parameter, then throws on a failed result or returns its text.
-        /// </summary>
-        unsafe private static String takeString(long result, pb___sort_PB_STRING* nativeString) {
-            String managedString = Module1.nativeStringToManagedString(nativeString);
-            releaseObj(nativeString);
-            checkResult(result);
-            return managedString;
+            albetecSystemImp.checkError(Module1.albetecNativeCallSetListenMask(nativeCall, listenMask));
         }
 
         /// <summary>
@@ -333,9 +311,9 @@ namespace albetec
             pb___sort_PB_STRING* nativeName = Module1.managedStringToNativeString(name);
             pb___sort_PB_STRING* nativeContentLine = Module1.managedStringToNativeString(contentLine);
             long result = Module1.albetecNativeCallAddInviteHeader(nativeCall, nativeName, nativeContentLine);
-            releaseObj(nativeName);
-            releaseObj(nativeContentLine);
-            checkResult(result);
+            albetecSystemImp.releaseObject(nativeName);
+            albetecSystemImp.releaseObject(nativeContentLine);
+            albetecSystemImp.checkError(result);
         }
 
         unsafe public override void establish(String destIri, String registration)
@@ -344,9 +322,9 @@ namespace albetec
             pb___sort_PB_STRING* nativeDestIri = Module1.managedStringToNativeString(destIri);
             pb___sort_PB_STRING* nativeRegistration = Module1.managedStringToNativeString(registration);
             long result = Module1.albetecNativeCallEstablish(nativeCall, nativeDestIri, nativeRegistration);
-            releaseObj(nativeDestIri);
-            releaseObj(nativeRegistration);
-            checkResult(result);
+            albetecSystemImp.releaseObject(nativeDestIri);
+            albetecSystemImp.releaseObject(nativeRegistration);
+            albetecSystemImp.checkError(result);
             _remoteIri = destIri;
         }
 
@@ -358,7 +336,7 @@ namespace albetec
         unsafe public override void terminate()
         {
             checkDisposed(true);
-            checkResult(Module1.albetecNativeCallTerminate(nativeCall));
+            albetecSystemImp.checkError(Module1.albetecNativeCallTerminate(nativeCall));
         }
 
         unsafe public override void terminateWithReason(long statusCode, String ReasonPhrase, long q850CauseValue, String q850CauseText)
@@ -367,15 +345,15 @@ namespace albetec
             pb___sort_PB_STRING* nativeReasonPhrase = Module1.managedStringToNativeString(ReasonPhrase);
             pb___sort_PB_STRING* nativeCauseText = Module1.managedStringToNativeString(q850CauseText);
             long result = Module1.albetecNativeCallTerminateWithReason(nativeCall, statusCode, nativeReasonPhrase, q850CauseValue, nativeCauseText);
-            releaseObj(nativeReasonPhrase);
-            releaseObj(nativeCauseText);
-            checkResult(result);
+            albetecSystemImp.releaseObject(nativeReasonPhrase);
+            albetecSystemImp.releaseObject(nativeCauseText);
+            albetecSystemImp.checkError(result);
         }
 
         unsafe public override void accept()
         {
             checkDisposed(true);
-            checkResult(Module1.albetecNativeCallAccept(nativeCall));
+            albetecSystemImp.checkError(Module1.albetecNativeCallAccept(nativeCall));
         }
 
         unsafe public override void refer(String destinationIri)
@@ -383,14 +361,14 @@ namespace albetec
             checkDisposed(true);
             pb___sort_PB_STRING* nativeDestinationIri = Module1.managedStringToNativeString(destinationIri);
             long result = Module1.albetecNativeCallReferToIri(nativeCall, nativeDestinationIri);
-            releaseObj(nativeDestinationIri);
-            checkResult(result);
+            albetecSystemImp.releaseObject(nativeDestinationIri);
+            albetecSystemImp.checkError(result);
         }
 
         unsafe public override void refer(albetecCall otherCall)
         {
             checkDisposed(true);
-            checkResult(Module1.albetecNativeCallRefer(nativeCall, ((albetecCallImp)otherCall).nativeCall));
+            albetecSystemImp.checkError(Module1.albetecNativeCallRefer(nativeCall, ((albetecCallImp)otherCall).nativeCall));
         }
 
         unsafe public override void redirect(String destinationIri)
@@ -398,27 +376,27 @@ namespace albetec
             checkDisposed(true);
             pb___sort_PB_STRING* nativeDestinationIri = Module1.managedStringToNativeString(destinationIri);
             long result = Module1.albetecNativeCallRedirect(nativeCall, nativeDestinationIri);
-            releaseObj(nativeDestinationIri);
-            checkResult(result);
+            albetecSystemImp.releaseObject(nativeDestinationIri);
+            albetecSystemImp.checkError(result);
         }
 
         unsafe public override void setRinging()
         {
             checkDisposed(true);
-            checkResult(Module1.albetecNativeCallSetRinging(nativeCall));
+            albetecSystemImp.checkError(Module1.albetecNativeCallSetRinging(nativeCall));
         }
 
         unsafe public override void setPrivacy()
         {
             checkDisposed(true);
-            checkResult(Module1.albetecNativeCallSetPrivacy(nativeCall));
+            albetecSystemImp.checkError(Module1.albetecNativeCallSetPrivacy(nativeCall));
         }
 
         unsafe public override long getRedirectionCount()
         {
             checkDisposed(true);
             long count = 0;
-            checkResult(Module1.albetecNativeCallRedirectionCount(nativeCall, &count));
+            albetecSystemImp.checkError(Module1.albetecNativeCallRedirectionCount(nativeCall, &count));
             return count;
         }
 
@@ -437,9 +415,10 @@ namespace albetec
             long statusCode = 0;
             pb___sort_PB_STRING* nativeReasonPhrase = null;
             long result = Module1.albetecNativeCallSendInfo2(nativeCall, nativeMimeType, nativeBuffer, &statusCode, &nativeReasonPhrase);
-            releaseObj(nativeMimeType);
-            releaseObj(nativeBuffer);
-            String reasonPhrase = takeString(result, nativeReasonPhrase);
+            albetecSystemImp.releaseObject(nativeMimeType);
+            albetecSystemImp.releaseObject(nativeBuffer);
+            albetecSystemImp.checkError(result);
+            String reasonPhrase = albetecSystemImp.takeString(nativeReasonPhrase);
             if (statusCode < 200 || statusCode > 299) {
                 throw new albetecExceptionReason(statusCode, reasonPhrase);
             }
@@ -450,15 +429,15 @@ namespace albetec
             checkDisposed(true);
             pb___sort_PB_STRING* nativeDtmf = Module1.managedStringToNativeString(dtmf);
             long result = Module1.albetecNativeCallSendDtmf(nativeCall, nativeDtmf);
-            releaseObj(nativeDtmf);
-            checkResult(result);
+            albetecSystemImp.releaseObject(nativeDtmf);
+            albetecSystemImp.checkError(result);
         }
 
         unsafe public override long getTerminationStatusCode()
         {
             checkDisposed(true);
             long statusCode = 0;
-            checkResult(Module1.albetecNativeCallTerminationStatusCode(nativeCall, &statusCode));
+            albetecSystemImp.checkError(Module1.albetecNativeCallTerminationStatusCode(nativeCall, &statusCode));
             return statusCode;
         }
 
@@ -466,14 +445,15 @@ namespace albetec
         {
             checkDisposed(true);
             pb___sort_PB_STRING* nativeReasonPhrase = null;
-            return takeString(Module1.albetecNativeCallTerminationReasonPhrase(nativeCall, &nativeReasonPhrase), nativeReasonPhrase);
+            albetecSystemImp.checkError(Module1.albetecNativeCallTerminationReasonPhrase(nativeCall, &nativeReasonPhrase));
+            return albetecSystemImp.takeString(nativeReasonPhrase);
         }
 
         unsafe public override long getTerminationQ850CauseValue()
         {
             checkDisposed(true);
             long causeValue = 0;
-            checkResult(Module1.albetecNativeCallTerminationQ850CauseValue(nativeCall, &causeValue));
+            albetecSystemImp.checkError(Module1.albetecNativeCallTerminationQ850CauseValue(nativeCall, &causeValue));
             return causeValue;
         }
 
@@ -481,14 +461,16 @@ namespace albetec
         {
             checkDisposed(true);
             pb___sort_PB_STRING* nativeCauseText = null;
-            return takeString(Module1.albetecNativeCallTerminationQ850CauseText(nativeCall, &nativeCauseText), nativeCauseText);
+            albetecSystemImp.checkError(Module1.albetecNativeCallTerminationQ850CauseText(nativeCall, &nativeCauseText));
+            return albetecSystemImp.takeString(nativeCauseText);
         }
 
         unsafe public override String getTerminationRedirectionIri()
         {
             checkDisposed(true);
             pb___sort_PB_STRING* nativeRedirectionIri = null;
-            return takeString(Module1.albetecNativeCallTerminationRedirectionIri(nativeCall, &nativeRedirectionIri), nativeRedirectionIri);
+            albetecSystemImp.checkError(Module1.albetecNativeCallTerminationRedirectionIri(nativeCall, &nativeRedirectionIri));
+            return albetecSystemImp.takeString(nativeRedirectionIri);
         }
 
         /// <summary>
@@ -498,7 +480,7 @@ namespace albetec
         {
             checkDisposed(true);
             long location = 0;
-            checkResult(Module1.albetecNativeCallTerminationLocation(nativeCall, &location));
+            albetecSystemImp.checkError(Module1.albetecNativeCallTerminationLocation(nativeCall, &location));
             return (albetecCallTerminationLocation)location;
         }
 
@@ -523,7 +505,7 @@ namespace albetec
             contextRemoteIriChanged = context;
             long result = setListenBit(3, ntf != null);
             Module1.pbMonitorLeave(monitor);
-            checkResult(result);
+            albetecSystemImp.checkError(result);
         }
 
         unsafe public override void setRemoteDisplayNameChangedNotification(albetecOnCallRemoteDisplayNameChanged ntf, Object context)
@@ -534,7 +516,7 @@ namespace albetec
             contextRemoteDisplayNameChanged = context;
             long result = setListenBit(4, ntf != null);
             Module1.pbMonitorLeave(monitor);
-            checkResult(result);
+            albetecSystemImp.checkError(result);
         }
 
         unsafe public override void setDtmfReceivedNotification(albetecOnCallDtmfReceived ntf, Object context)
@@ -545,7 +527,7 @@ namespace albetec
             contextDtmfReceived = context;
             long result = setListenBit(5, ntf != null);
             Module1.pbMonitorLeave(monitor);
-            checkResult(result);
+            albetecSystemImp.checkError(result);
         }
 
         unsafe public override void setSipInfoReceivedNotification(albetecOnCallSipInfoReceived ntf, Object context)
@@ -556,7 +538,7 @@ namespace albetec
             contextSipInfoReceived = context;
             long result = setListenBit(6, ntf != null);
             Module1.pbMonitorLeave(monitor);
-            checkResult(result);
+            albetecSystemImp.checkError(result);
         }
 
         unsafe public override void setHoldStateChangedNotification(albetecOnCallHoldStateChanged ntf, Object context)
@@ -567,7 +549,7 @@ namespace albetec
             contextHoldStateChanged = context;
             long result = setListenBit(7, ntf != null);
             Module1.pbMonitorLeave(monitor);
-            checkResult(result);
+            albetecSystemImp.checkError(result);
         }
 
         unsafe public override void setRedirectionNotification(albetecOnCallRedirection ntf, Object context)
@@ -578,7 +560,7 @@ namespace albetec
             contextRedirection = context;
             long result = setListenBit(8, ntf != null);
             Module1.pbMonitorLeave(monitor);
-            checkResult(result);
+            albetecSystemImp.checkError(result);
         }
 
         unsafe public override void setMediaChangeNotification(albetecOnCallMediaChange ntf, Object context)
@@ -589,7 +571,7 @@ namespace albetec
             contextMediaChange = context;
             long result = setListenBit(9, ntf != null);
             Module1.pbMonitorLeave(monitor);
-            checkResult(result);
+            albetecSystemImp.checkError(result);
         }
 
         unsafe public override void setLocalIri(String localIri)
@@ -597,8 +579,8 @@ namespace albetec
             checkDisposed(true);
             pb___sort_PB_STRING* nativeLocalIri = Module1.managedStringToNativeString(localIri);
             long result = Module1.albetecNativeCallSetLocalIri(nativeCall, nativeLocalIri);
-            releaseObj(nativeLocalIri);
-            checkResult(result);
+            albetecSystemImp.releaseObject(nativeLocalIri);
+            albetecSystemImp.checkError(result);
         }
 
         unsafe public override void setLocalDisplayName(String localDisplayName)
@@ -606,36 +588,40 @@ namespace albetec
             checkDisposed(true);
             pb___sort_PB_STRING* nativeLocalDisplayName = Module1.managedStringToNativeString(localDisplayName);
             long result = Module1.albetecNativeCallSetLocalDisplayName(nativeCall, nativeLocalDisplayName);
-            releaseObj(nativeLocalDisplayName);
-            checkResult(result);
+            albetecSystemImp.releaseObject(nativeLocalDisplayName);
+            albetecSystemImp.checkError(result);
         }
 
         unsafe public override String getLocalIri()
         {
             checkDisposed(true);
             pb___sort_PB_STRING* nativeLocalIri = null;
-            return takeString(Module1.albetecNativeCallLocalIri(nativeCall, &nativeLocalIri), nativeLocalIri);
+            albetecSystemImp.checkError(Module1.albetecNativeCallLocalIri(nativeCall, &nativeLocalIri));
+            return albetecSystemImp.takeString(nativeLocalIri);
         }
 
         unsafe public override String getLocalDisplayName()
         {
             checkDisposed(true);
             pb___sort_PB_STRING* nativeLocalDisplayName = null;
-            return takeString(Module1.albetecNativeCallLocalDisplayName(nativeCall, &nativeLocalDisplayName), nativeLocalDisplayName);
+            albetecSystemImp.checkError(Module1.albetecNativeCallLocalDisplayName(nativeCall, &nativeLocalDisplayName));
+            return albetecSystemImp.takeString(nativeLocalDisplayName);
         }
 
         unsafe public override String getRemoteIri()
         {
             checkDisposed(true);
             pb___sort_PB_STRING* nativeRemoteIri = null;
-            return takeString(Module1.albetecNativeCallRemoteIri(nativeCall, &nativeRemoteIri), nativeRemoteIri);
+            albetecSystemImp.checkError(Module1.albetecNativeCallRemoteIri(nativeCall, &nativeRemoteIri));
+            return albetecSystemImp.takeString(nativeRemoteIri);
         }
 
         unsafe public override String getRemoteDisplayName()
         {
             checkDisposed(true);
             pb___sort_PB_STRING* nativeRemoteDisplayName = null;
-            return takeString(Module1.albetecNativeCallRemoteDisplayName(nativeCall, &nativeRemoteDisplayName), nativeRemoteDisplayName);
+            albetecSystemImp.checkError(Module1.albetecNativeCallRemoteDisplayName(nativeCall, &nativeRemoteDisplayName));
+            return albetecSystemImp.takeString(nativeRemoteDisplayName);
         }
 
         public override String getStack()
@@ -649,7 +635,7 @@ namespace albetec
         {
             checkDisposed(true);
             int held = 0;
-            checkResult(Module1.albetecNativeCallMediaHeld(nativeCall, &held));
+            albetecSystemImp.checkError(Module1.albetecNativeCallMediaHeld(nativeCall, &held));
             return held != 0;
         }
 
@@ -660,32 +646,32 @@ namespace albetec
             long rxLost = 0;
             long txPackets = 0;
             long txLost = 0;
-            checkResult(Module1.albetecNativeCallMediaStatistics(nativeCall, &rxPackets, &rxLost, &txPackets, &txLost));
+            albetecSystemImp.checkError(Module1.albetecNativeCallMediaStatistics(nativeCall, &rxPackets, &rxLost, &txPackets, &txLost));
             return new albetecCallMediaStatisticsImp(rxPackets, rxLost, txPackets, txLost);
         }
 
         unsafe public override void initAudioSourceSamplerate(long samplerate)
         {
             checkDisposed(true);
-            checkResult(Module1.albetecNativeCallInitAudioSourceSamplerate(nativeCall, samplerate));
+            albetecSystemImp.checkError(Module1.albetecNativeCallInitAudioSourceSamplerate(nativeCall, samplerate));
         }
 
         unsafe public override void initAudioSourceChannels(long channelCount)
         {
             checkDisposed(true);
-            checkResult(Module1.albetecNativeCallInitAudioSourceChannels(nativeCall, channelCount));
+            albetecSystemImp.checkError(Module1.albetecNativeCallInitAudioSourceChannels(nativeCall, channelCount));
         }
 
         unsafe public override void initAudioSinkSamplerate(long samplerate)
         {
             checkDisposed(true);
-            checkResult(Module1.albetecNativeCallInitAudioSinkSamplerate(nativeCall, samplerate));
+            albetecSystemImp.checkError(Module1.albetecNativeCallInitAudioSinkSamplerate(nativeCall, samplerate));
         }
 
         unsafe public override void initAudioSinkChannels(long channelCount)
         {
             checkDisposed(true);
-            checkResult(Module1.albetecNativeCallInitAudioSinkChannels(nativeCall, channelCount));
+            albetecSystemImp.checkError(Module1.albetecNativeCallInitAudioSinkChannels(nativeCall, channelCount));
         }
 
         /// <summary>
@@ -700,7 +686,7 @@ namespace albetec
                 long result = Module1.albetecNativeCallAudioSource(nativeCall, &source);
                 if (result != 0) {
                     Module1.pbMonitorLeave(monitor);
-                    checkResult(result);
+                    albetecSystemImp.checkError(result);
                 }
                 sourceImp = new albetecAudioSourceImp(_system, source);
             }
@@ -721,7 +707,7 @@ namespace albetec
                 long result = Module1.albetecNativeCallAudioSink(nativeCall, &sink);
                 if (result != 0) {
                     Module1.pbMonitorLeave(monitor);
-                    checkResult(result);
+                    albetecSystemImp.checkError(result);
                 }
                 sinkImp = new albetecAudioSinkImp(_system, sink);
             }
@@ -839,14 +825,14 @@ namespace albetec
         unsafe private void finalizeNative() {
             if (nativeCall != null) {
                 Module1.albetecNativeCallHalt(nativeCall);
-                releaseObj(nativeCall);
+                albetecSystemImp.releaseObject(nativeCall);
                 nativeCall = null;
             }
-            releaseObj(activeSignal);
+            albetecSystemImp.releaseObject(activeSignal);
             activeSignal = null;
-            releaseObj(terminatedSignal);
+            albetecSystemImp.releaseObject(terminatedSignal);
             terminatedSignal = null;
-            releaseObj(monitor);
+            albetecSystemImp.releaseObject(monitor);
             monitor = null;
         }
 

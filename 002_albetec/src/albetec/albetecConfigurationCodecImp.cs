@@ -27,15 +27,7 @@ namespace albetec
                 Module1.pb___RetainCountIncrement((int*) (((byte*) parameter) + 24));
                 parameters.Add(new albetecConfigurationParameterImp(parameter));
             }
-            release((pb___sort_PB_OBJ*) vector);
-        }
-
-        unsafe private static void release(pb___sort_PB_OBJ* obj) {
-            if (obj != null) {
-                if (Module1.pb___RetainCountDecrement((int*) (((byte*) obj) + 24)) == 0) {
-                    Module1.pb___ObjFree(obj);
-                }
-            }
+            albetecSystemImp.releaseObject(vector);
         }
 
         private void check(long result) {
@@ -44,41 +36,35 @@ namespace albetec
             }
         }
 
-        unsafe private static string takeString(pb___sort_PB_STRING* str) {
-            string result = Module1.nativeStringToManagedString(str);
-            release((pb___sort_PB_OBJ*) str);
-            return result;
-        }
-
         public override unsafe string getFriendlySuffix() {
             pb___sort_PB_STRING* str = null;
             check(Module1.albetecNativeConfigurationCodecFriendlySuffix(nativeCodec, &str));
-            return takeString(str);
+            return albetecSystemImp.takeString(str);
         }
 
         public override unsafe string getParameterGroupDescription(string group) {
             pb___sort_PB_STRING* name = Module1.managedStringToNativeString(group);
             pb___sort_PB_STRING* str = null;
             long result = Module1.albetecNativeConfigurationCodecParameterGroupDescription(nativeCodec, name, &str);
-            release((pb___sort_PB_OBJ*) name);
+            albetecSystemImp.releaseObject(name);
             check(result);
-            return takeString(str);
+            return albetecSystemImp.takeString(str);
         }
 
         public override unsafe string getParameterGroupFriendly(string group) {
             pb___sort_PB_STRING* name = Module1.managedStringToNativeString(group);
             pb___sort_PB_STRING* str = null;
             long result = Module1.albetecNativeConfigurationCodecParameterGroupFriendly(nativeCodec, name, &str);
-            release((pb___sort_PB_OBJ*) name);
+            albetecSystemImp.releaseObject(name);
             check(result);
-            return takeString(str);
+            return albetecSystemImp.takeString(str);
         }
 
         public override unsafe long getParameterGroupIndex(string group) {
             pb___sort_PB_STRING* name = Module1.managedStringToNativeString(group);
             long index = 0;
             long result = Module1.albetecNativeConfigurationCodecParameterGroupIndex(nativeCodec, name, &index);
-            release((pb___sort_PB_OBJ*) name);
+            albetecSystemImp.releaseObject(name);
             check(result);
             return index;
         }
@@ -86,13 +72,7 @@ namespace albetec
         public override unsafe List<string> getParameterGroups() {
             pb___sort_PB_VECTOR* vector = null;
             check(Module1.albetecNativeConfigurationCodecParameterGroups(nativeCodec, &vector));
-            List<string> groups = new List<string>();
-            long count = Module1.pbVectorLength(vector);
-            for (long i = 0; i < count; i++) {
-                groups.Add(Module1.nativeStringToManagedString(Module1.pbStringFrom(Module1.pbVectorObjAt(vector, i))));
-            }
-            release((pb___sort_PB_OBJ*) vector);
-            return groups;
+            return albetecSystemImp.takeStrings(vector);
         }
 
         /// <summary>

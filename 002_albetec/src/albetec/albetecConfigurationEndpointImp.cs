@@ -33,7 +33,7 @@ namespace albetec
                 Module1.pb___RetainCountIncrement((int*) (((byte*) parameter) + 24));
                 parameters.Add(new albetecConfigurationParameterImp(parameter));
             }
-            release((pb___sort_PB_OBJ*) vector);
+            albetecSystemImp.releaseObject(vector);
             vector = null;
             check(Module1.albetecNativeConfigurationEndpointCodecs(endpoint, &vector));
             count = Module1.pbVectorLength(vector);
@@ -42,27 +42,13 @@ namespace albetec
                 Module1.pb___RetainCountIncrement((int*) (((byte*) codec) + 24));
                 codecs.Add(new albetecConfigurationCodecImp(codec, ""));
             }
-            release((pb___sort_PB_OBJ*) vector);
-        }
-
-        unsafe private static void release(pb___sort_PB_OBJ* obj) {
-            if (obj != null) {
-                if (Module1.pb___RetainCountDecrement((int*) (((byte*) obj) + 24)) == 0) {
-                    Module1.pb___ObjFree(obj);
-                }
-            }
+            albetecSystemImp.releaseObject(vector);
         }
 
         private void check(long result) {
             if (result != 0) {
                 throw new albetecConfigurationException(Module1.nativeConfigurationErrorToManagedError(result), this, null, null);
             }
-        }
-
-        unsafe private static string takeString(pb___sort_PB_STRING* str) {
-            string result = Module1.nativeStringToManagedString(str);
-            release((pb___sort_PB_OBJ*) str);
-            return result;
         }
 
         /// <summary>
@@ -72,12 +58,12 @@ namespace albetec
         public override unsafe albetecConfigurationCodec addCodec(string codecType) {
             pb___sort_PB_STRING* typeString = Module1.managedStringToNativeString(codecType);
             long type = Module1.albetecNativeConfigurationCodecTypeFromString(typeString);
-            release((pb___sort_PB_OBJ*) typeString);
+            albetecSystemImp.releaseObject(typeString);
             albetec_native___sort_ALBETEC_NATIVE_CONFIGURATION_CODEC* codec = null;
             check(Module1.albetecNativeConfigurationCodecCreate(type, language, &codec));
             long result = Module1.albetecNativeConfigurationEndpointAddCodec(nativeEndpoint, codec);
             if (result != 0) {
-                release((pb___sort_PB_OBJ*) codec);
+                albetecSystemImp.releaseObject(codec);
                 check(result);
             }
             albetecConfigurationCodec albetecCodec = new albetecConfigurationCodecImp(codec, codecType);
@@ -101,18 +87,18 @@ namespace albetec
             pb___sort_PB_STRING* typeString = Module1.managedStringToNativeString(codecType);
             pb___sort_PB_STRING* str = null;
             long result = Module1.albetecNativeConfigurationEndpointCodecDescription(nativeEndpoint, typeString, &str);
-            release((pb___sort_PB_OBJ*) typeString);
+            albetecSystemImp.releaseObject(typeString);
             check(result);
-            return takeString(str);
+            return albetecSystemImp.takeString(str);
         }
 
         public override unsafe string getCodecFriendly(string codecType) {
             pb___sort_PB_STRING* typeString = Module1.managedStringToNativeString(codecType);
             pb___sort_PB_STRING* str = null;
             long result = Module1.albetecNativeConfigurationEndpointCodecFriendly(nativeEndpoint, typeString, &str);
-            release((pb___sort_PB_OBJ*) typeString);
+            albetecSystemImp.releaseObject(typeString);
             check(result);
-            return takeString(str);
+            return albetecSystemImp.takeString(str);
         }
 
         /// <summary>
@@ -130,25 +116,25 @@ namespace albetec
             pb___sort_PB_STRING* groupString = Module1.managedStringToNativeString(group);
             pb___sort_PB_STRING* str = null;
             long result = Module1.albetecNativeConfigurationEndpointParameterGroupDescription(nativeEndpoint, groupString, &str);
-            release((pb___sort_PB_OBJ*) groupString);
+            albetecSystemImp.releaseObject(groupString);
             check(result);
-            return takeString(str);
+            return albetecSystemImp.takeString(str);
         }
 
         public override unsafe string getParameterGroupFriendly(string group) {
             pb___sort_PB_STRING* groupString = Module1.managedStringToNativeString(group);
             pb___sort_PB_STRING* str = null;
             long result = Module1.albetecNativeConfigurationEndpointParameterGroupFriendly(nativeEndpoint, groupString, &str);
-            release((pb___sort_PB_OBJ*) groupString);
+            albetecSystemImp.releaseObject(groupString);
             check(result);
-            return takeString(str);
+            return albetecSystemImp.takeString(str);
         }
 
         public override unsafe long getParameterGroupIndex(string group) {
             pb___sort_PB_STRING* groupString = Module1.managedStringToNativeString(group);
             long index = 0;
             long result = Module1.albetecNativeConfigurationEndpointParameterGroupIndex(nativeEndpoint, groupString, &index);
-            release((pb___sort_PB_OBJ*) groupString);
+            albetecSystemImp.releaseObject(groupString);
             check(result);
             return index;
         }
@@ -156,13 +142,7 @@ namespace albetec
         public override unsafe List<string> getParameterGroups() {
             pb___sort_PB_VECTOR* vector = null;
             check(Module1.albetecNativeConfigurationEndpointParameterGroups(nativeEndpoint, &vector));
-            List<string> groups = new List<string>();
-            long count = Module1.pbVectorLength(vector);
-            for (long i = 0; i < count; i++) {
-                groups.Add(Module1.nativeStringToManagedString(Module1.pbStringFrom(Module1.pbVectorObjAt(vector, i))));
-            }
-            release((pb___sort_PB_OBJ*) vector);
-            return groups;
+            return albetecSystemImp.takeStrings(vector);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
@@ -179,13 +159,13 @@ namespace albetec
         public override unsafe string getComment() {
             pb___sort_PB_STRING* str = null;
             check(Module1.albetecNativeConfigurationEndpointComment(nativeEndpoint, &str));
-            return takeString(str);
+            return albetecSystemImp.takeString(str);
         }
 
         public override unsafe void setComment(string comment) {
             pb___sort_PB_STRING* commentString = Module1.managedStringToNativeString(comment);
             long result = Module1.albetecNativeConfigurationEndpointSetComment(nativeEndpoint, commentString);
-            release((pb___sort_PB_OBJ*) commentString);
+            albetecSystemImp.releaseObject(commentString);
             check(result);
         }
     

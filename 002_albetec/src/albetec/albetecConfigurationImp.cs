@@ -28,42 +28,12 @@ namespace albetec
             ((albetecSystemImp)system).AddConfig(nativeConfiguration, this);
         }
 
-        unsafe static void release(pb___sort_PB_OBJ* obj)
-        {
-            if (obj != null)
-            {
-                if (Module1.pb___RetainCountDecrement((int*)((nint)obj + 24)) == 0)
-                {
-                    Module1.pb___ObjFree(obj);
-                }
-            }
-        }
-
         static void check(Int64 result)
         {
             if (result != 0)
             {
                 throw new albetecConfigurationException(Module1.nativeConfigurationErrorToManagedError(result));
             }
-        }
-
-        unsafe static string takeString(pb___sort_PB_STRING* str)
-        {
-            string result = Module1.nativeStringToManagedString(str);
-            release((pb___sort_PB_OBJ*)str);
-            return result;
-        }
-
-        unsafe static List<string> takeStrings(pb___sort_PB_VECTOR* vector)
-        {
-            List<string> result = new List<string>();
-            Int64 count = Module1.pbVectorLength(vector);
-            for (Int64 i = 0; i < count; i++)
-            {
-                result.Add(Module1.nativeStringToManagedString(Module1.pbStringFrom(Module1.pbVectorObjAt(vector, i))));
-            }
-            release((pb___sort_PB_OBJ*)vector);
-            return result;
         }
 
         /// <summary>
@@ -79,21 +49,21 @@ namespace albetec
             }
             pb___sort_PB_STRING* typeString = Module1.managedStringToNativeString(endpointType);
             Int64 type = Module1.albetecNativeConfigurationEndpointTypeFromString(typeString);
-            release((pb___sort_PB_OBJ*)typeString);
+            albetecSystemImp.releaseObject(typeString);
             pb___sort_PB_STRING* stackString = Module1.managedStringToNativeString(stack);
             pb___sort_PB_STRING* commentString = Module1.managedStringToNativeString(stackComment);
             albetec_native___sort_ALBETEC_NATIVE_CONFIGURATION_ENDPOINT* endpoint = null;
             Int64 result = Module1.albetecNativeConfigurationEndpointCreate(type, stackString, commentString, language, port, &endpoint);
-            release((pb___sort_PB_OBJ*)commentString);
+            albetecSystemImp.releaseObject(commentString);
             if (result == 0)
             {
                 result = Module1.albetecNativeConfigurationAddEndpoint(nativeConfiguration, stackString, endpoint);
                 if (result != 0)
                 {
-                    release((pb___sort_PB_OBJ*)endpoint);
+                    albetecSystemImp.releaseObject(endpoint);
                 }
             }
-            release((pb___sort_PB_OBJ*)stackString);
+            albetecSystemImp.releaseObject(stackString);
             check(result);
             albetecConfigurationEndpoint albetecEndpoint = new albetecConfigurationEndpointImp(endpoint, stack, endpointType, language);
             endpoints[stack] = albetecEndpoint;
@@ -104,7 +74,7 @@ namespace albetec
         {
             pb___sort_PB_STRING* stackString = Module1.managedStringToNativeString(stack);
             Int64 result = Module1.albetecNativeConfigurationRemoveEndpoint(nativeConfiguration, stackString);
-            release((pb___sort_PB_OBJ*)stackString);
+            albetecSystemImp.releaseObject(stackString);
             check(result);
             albetecConfigurationEndpoint endpoint;
             if (endpoints.TryGetValue(stack, out endpoint))
@@ -118,7 +88,7 @@ namespace albetec
         {
             pb___sort_PB_VECTOR* vector = null;
             check(Module1.albetecNativeConfigurationEndpoints(nativeConfiguration, &vector));
-            return takeStrings(vector);
+            return albetecSystemImp.takeStrings(vector);
         }
 
         public override unsafe string getEndpointDescription(string endpointType)
@@ -126,9 +96,9 @@ namespace albetec
             pb___sort_PB_STRING* typeString = Module1.managedStringToNativeString(endpointType);
             pb___sort_PB_STRING* str = null;
             Int64 result = Module1.albetecNativeConfigurationEndpointDescription(nativeConfiguration, typeString, &str);
-            release((pb___sort_PB_OBJ*)typeString);
+            albetecSystemImp.releaseObject(typeString);
             check(result);
-            return takeString(str);
+            return albetecSystemImp.takeString(str);
         }
 
         public override unsafe string getEndpointFriendly(string endpointType)
@@ -136,9 +106,9 @@ namespace albetec
             pb___sort_PB_STRING* typeString = Module1.managedStringToNativeString(endpointType);
             pb___sort_PB_STRING* str = null;
             Int64 result = Module1.albetecNativeConfigurationEndpointFriendly(nativeConfiguration, typeString, &str);
-            release((pb___sort_PB_OBJ*)typeString);
+            albetecSystemImp.releaseObject(typeString);
             check(result);
-            return takeString(str);
+            return albetecSystemImp.takeString(str);
         }
 
         /// <summary>
@@ -149,9 +119,9 @@ namespace albetec
             pb___sort_PB_STRING* typeString = Module1.managedStringToNativeString(endpointType);
             Int64 flags = 0;
             Int64 result = Module1.albetecNativeConfigurationEndpointFlags(nativeConfiguration, typeString, &flags);
-            release((pb___sort_PB_OBJ*)typeString);
+            albetecSystemImp.releaseObject(typeString);
             check(result);
-            string text = takeString(Module1.albetecNativeConfigurationEndpointFlagsToString(flags));
+            string text = albetecSystemImp.takeString(Module1.albetecNativeConfigurationEndpointFlagsToString(flags));
             return new List<string>(text.Split(new string[] { ", " }, StringSplitOptions.RemoveEmptyEntries));
         }
 
@@ -160,9 +130,9 @@ namespace albetec
             pb___sort_PB_STRING* typeString = Module1.managedStringToNativeString(endpointType);
             pb___sort_PB_STRING* str = null;
             Int64 result = Module1.albetecNativeConfigurationEndpointCountry(nativeConfiguration, typeString, &str);
-            release((pb___sort_PB_OBJ*)typeString);
+            albetecSystemImp.releaseObject(typeString);
             check(result);
-            string country = takeString(str);
+            string country = albetecSystemImp.takeString(str);
             if (country.Length == 0)
             {
                 return null;
@@ -174,7 +144,7 @@ namespace albetec
         {
             pb___sort_PB_VECTOR* vector = null;
             check(Module1.albetecNativeConfigurationFlags(nativeConfiguration, &vector));
-            return takeStrings(vector);
+            return albetecSystemImp.takeStrings(vector);
         }
 
         public override unsafe string getFlagDescription(string flag)
@@ -182,9 +152,9 @@ namespace albetec
             pb___sort_PB_STRING* flagString = Module1.managedStringToNativeString(flag);
             pb___sort_PB_STRING* str = null;
             Int64 result = Module1.albetecNativeConfigurationFlagDescription(nativeConfiguration, flagString, &str);
-            release((pb___sort_PB_OBJ*)flagString);
+            albetecSystemImp.releaseObject(flagString);
             check(result);
-            return takeString(str);
+            return albetecSystemImp.takeString(str);
         }
 
         public override unsafe string getFlagFriendly(string flag)
@@ -192,9 +162,9 @@ namespace albetec
             pb___sort_PB_STRING* flagString = Module1.managedStringToNativeString(flag);
             pb___sort_PB_STRING* str = null;
             Int64 result = Module1.albetecNativeConfigurationFlagFriendly(nativeConfiguration, flagString, &str);
-            release((pb___sort_PB_OBJ*)flagString);
+            albetecSystemImp.releaseObject(flagString);
             check(result);
-            return takeString(str);
+            return albetecSystemImp.takeString(str);
         }
 
         /// <summary>
@@ -208,7 +178,7 @@ namespace albetec
             albetec_native___sort_ALBETEC_NATIVE_CONFIGURATION_CODEC* nativeCodec = null;
             pb___sort_PB_STRING* parameterString = null;
             Int64 result = Module1.albetecNativeConfigurationWriteToFile(nativeConfiguration, fileString, &stackString, &nativeCodec, &parameterString);
-            release((pb___sort_PB_OBJ*)fileString);
+            albetecSystemImp.releaseObject(fileString);
             if (result == 0)
             {
                 return;
@@ -243,9 +213,9 @@ namespace albetec
                     parameter = null;
                 }
             }
-            release((pb___sort_PB_OBJ*)stackString);
-            release((pb___sort_PB_OBJ*)nativeCodec);
-            release((pb___sort_PB_OBJ*)parameterString);
+            albetecSystemImp.releaseObject(stackString);
+            albetecSystemImp.releaseObject(nativeCodec);
+            albetecSystemImp.releaseObject(parameterString);
             throw new albetecConfigurationException(Module1.nativeConfigurationErrorToManagedError(result), endpoint, codec, parameter);
         }
 

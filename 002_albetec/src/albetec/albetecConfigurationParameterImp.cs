@@ -22,12 +22,7 @@ namespace albetec
         unsafe private void destroy() {
             albetec_native___sort_ALBETEC_NATIVE_CONFIGURATION_PARAMETER* temp = nativeParameter;
             nativeParameter = null;
-            if (temp != null) {
-                pb___sort_PB_OBJ* tempPb = (pb___sort_PB_OBJ*) temp;
-                if (Module1.pb___RetainCountDecrement((int*) (((byte*) tempPb) + 24)) == 0) {
-                    Module1.pb___ObjFree(tempPb);
-                }
-            }
+            albetecSystemImp.releaseObject(temp);
         }
 
         private void check(long result) {
@@ -36,29 +31,10 @@ namespace albetec
             }
         }
 
-        /// <summary>
-        /// Converts a native string handed out to this wrapper and releases it.
-        /// </summary>
-        unsafe private static string takeString(pb___sort_PB_STRING* str) {
-            string result = Module1.nativeStringToManagedString(str);
-            if (str != null) {
-                if (Module1.pb___RetainCountDecrement((int*) (((byte*) str) + 24)) == 0) {
-                    Module1.pb___ObjFree((pb___sort_PB_OBJ*) str);
-                }
-            }
-            return result;
-        }
-
-        unsafe private static void releaseString(pb___sort_PB_STRING* str) {
-            if (Module1.pb___RetainCountDecrement((int*) (((byte*) str) + 24)) == 0) {
-                Module1.pb___ObjFree((pb___sort_PB_OBJ*) str);
-            }
-        }
-
         unsafe private void setValueText(string value) {
             pb___sort_PB_STRING* str = Module1.managedStringToNativeString(value);
             long result = Module1.albetecNativeConfigurationParameterSetValue(nativeParameter, str);
-            releaseString(str);
+            albetecSystemImp.releaseObject(str);
             check(result);
         }
 
@@ -72,7 +48,7 @@ namespace albetec
         public override unsafe string getDescription() {
             pb___sort_PB_STRING* str = null;
             check(Module1.albetecNativeConfigurationParameterDescription(nativeParameter, &str));
-            return takeString(str);
+            return albetecSystemImp.takeString(str);
         }
 
         public override unsafe double getDoubleMax() {
@@ -97,32 +73,24 @@ namespace albetec
             pb___sort_PB_STRING* value = Module1.managedStringToNativeString(enumValue);
             pb___sort_PB_STRING* str = null;
             long result = Module1.albetecNativeConfigurationParameterEnumDescription(nativeParameter, value, &str);
-            releaseString(value);
+            albetecSystemImp.releaseObject(value);
             check(result);
-            return takeString(str);
+            return albetecSystemImp.takeString(str);
         }
 
         public override unsafe string getEnumFriendly(string enumValue) {
             pb___sort_PB_STRING* value = Module1.managedStringToNativeString(enumValue);
             pb___sort_PB_STRING* str = null;
             long result = Module1.albetecNativeConfigurationParameterEnumFriendly(nativeParameter, value, &str);
-            releaseString(value);
+            albetecSystemImp.releaseObject(value);
             check(result);
-            return takeString(str);
+            return albetecSystemImp.takeString(str);
         }
 
         public override unsafe List<string> getEnumValues() {
             pb___sort_PB_VECTOR* vector = null;
             check(Module1.albetecNativeConfigurationParameterEnumValues(nativeParameter, &vector));
-            List<string> values = new List<string>();
-            long count = Module1.pbVectorLength(vector);
-            for (long i = 0; i < count; i++) {
-                values.Add(Module1.nativeStringToManagedString(Module1.pbStringFrom(Module1.pbVectorObjAt(vector, i))));
-            }
-            if (Module1.pb___RetainCountDecrement((int*) (((byte*) vector) + 24)) == 0) {
-                Module1.pb___ObjFree((pb___sort_PB_OBJ*) vector);
-            }
-            return values;
+            return albetecSystemImp.takeStrings(vector);
         }
 
         public override unsafe albetecParameterFlags getFlags() {
@@ -134,13 +102,13 @@ namespace albetec
         public override unsafe string getFriendly() {
             pb___sort_PB_STRING* str = null;
             check(Module1.albetecNativeConfigurationParameterFriendly(nativeParameter, &str));
-            return takeString(str);
+            return albetecSystemImp.takeString(str);
         }
 
         public override unsafe string getGroup() {
             pb___sort_PB_STRING* str = null;
             check(Module1.albetecNativeConfigurationParameterGroup(nativeParameter, &str));
-            return takeString(str);
+            return albetecSystemImp.takeString(str);
         }
 
         public override unsafe long getGroupIndex() {
@@ -173,7 +141,7 @@ namespace albetec
         public override unsafe string getName() {
             long name = 0;
             check(Module1.albetecNativeConfigurationParameterName(nativeParameter, &name));
-            return takeString(Module1.albetecNativeConfigurationParameterNameToString(name));
+            return albetecSystemImp.takeString(Module1.albetecNativeConfigurationParameterNameToString(name));
         }
 
         public override unsafe albetecParameterPresence getPresence() {
@@ -185,7 +153,7 @@ namespace albetec
         public override unsafe string getRange() {
             pb___sort_PB_STRING* str = null;
             check(Module1.albetecNativeConfigurationParameterRange(nativeParameter, &str));
-            return takeString(str);
+            return albetecSystemImp.takeString(str);
         }
 
         public override unsafe albetecParameterType getType() {
@@ -197,13 +165,13 @@ namespace albetec
         public override unsafe string getValue() {
             pb___sort_PB_STRING* str = null;
             check(Module1.albetecNativeConfigurationParameterValue(nativeParameter, &str));
-            return takeString(str);
+            return albetecSystemImp.takeString(str);
         }
 
         public override unsafe string getValueHint() {
             pb___sort_PB_STRING* str = null;
             check(Module1.albetecNativeConfigurationParameterValueHint(nativeParameter, &str));
-            return takeString(str);
+            return albetecSystemImp.takeString(str);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]

@@ -38,13 +38,11 @@ class albetecAudioDeviceInfoImp : albetecAudioDeviceInfo
 	unsafe public albetecAudioDeviceInfoImp(albetec_native___sort_ALBETEC_NATIVE_AUDIO_DEVICE_INFO* info) {
 		pb___sort_PB_STRING* str = null;
 		albetecSystemImp.checkError(Module1.albetecNativeAudioDeviceInfoId(info, &str));
-		this.id = Module1.nativeStringToManagedString(str);
-		albetecSystemImp.releaseObject(str);
+		this.id = albetecSystemImp.takeString(str);
 
 		str = null;
 		albetecSystemImp.checkError(Module1.albetecNativeAudioDeviceInfoName(info, &str));
-		this.name = Module1.nativeStringToManagedString(str);
-		albetecSystemImp.releaseObject(str);
+		this.name = albetecSystemImp.takeString(str);
 
 		long value = 0;
 		albetecSystemImp.checkError(Module1.albetecNativeAudioDeviceInfoFramework(info, &value));
@@ -73,8 +71,7 @@ class albetecAudioDeviceInfoImp : albetecAudioDeviceInfo
 		for (long i = 0; i < count; i++) {
 			pb___sort_PB_STRING* str = null;
 			albetecSystemImp.checkError(Module1.albetecNativeAudioDeviceInfoChannelName(info, direction, i, &str));
-			names.Add(Module1.nativeStringToManagedString(str));
-			albetecSystemImp.releaseObject(str);
+			names.Add(albetecSystemImp.takeString(str));
 		}
 		return names;
 	}
@@ -557,12 +554,35 @@ partial class albetecSystemImp : albetecSystem
 			Module1.pb___ObjFree((pb___sort_PB_OBJ*)obj);
 	}
 
-	unsafe private static List<String> nativeStringVectorToList(pb___sort_PB_VECTOR* vector) {
+	/// <summary>
+	/// A non-zero result of a device or bdsound function becomes an albetecAudioDeviceException
+	/// with the error the engine reported through the function's trailing long*.
+	/// </summary>
+	internal static void checkAudioDeviceError(long result, long error) {
+		if (result != 0)
+			throw new albetecAudioDeviceException(Module1.nativeAudioDeviceErrorToManagedType(error));
+	}
+
+	/// <summary>
+	/// Converts a native string handed out to the wrapper (an out-parameter or a new string) and
+	/// releases it.
+	/// </summary>
+	unsafe internal static String takeString(pb___sort_PB_STRING* str) {
+		String result = Module1.nativeStringToManagedString(str);
+		releaseObject(str);
+		return result;
+	}
+
+	/// <summary>
+	/// Converts a native vector of strings handed out to the wrapper and releases the vector.
+	/// </summary>
+	unsafe internal static List<String> takeStrings(pb___sort_PB_VECTOR* vector) {
 		List<String> list = new List<String>();
 		long count = Module1.pbVectorLength(vector);
 		for (long i = 0; i < count; i++) {
 			list.Add(Module1.nativeStringToManagedString(Module1.pbStringFrom(Module1.pbVectorObjAt(vector, i))));
 		}
+		releaseObject(vector);
 		return list;
 	}
 
@@ -757,9 +777,7 @@ partial class albetecSystemImp : albetecSystem
 		long error = Module1.albetecNativeSystemNativeStackRegistration(nativeStack, &registration);
 		releaseObject(nativeStack);
 		checkError(error);
-		String result = Module1.nativeStringToManagedString(registration);
-		releaseObject(registration);
-		return result;
+		return takeString(registration);
 	}
 
 	unsafe override public albetecRegistrationState getRegistrationState(String registration) {
@@ -806,9 +824,7 @@ partial class albetecSystemImp : albetecSystem
 
 		pb___sort_PB_STRING* version = null;
 		checkError(Module1.albetecNativeSystemVersion(&version));
-		String result = Module1.nativeStringToManagedString(version);
-		releaseObject(version);
-		return result;
+		return takeString(version);
 	}
 
 	unsafe override public String getProduct() {
@@ -817,9 +833,7 @@ partial class albetecSystemImp : albetecSystem
 
 		pb___sort_PB_STRING* product = null;
 		checkError(Module1.albetecNativeSystemProduct(&product));
-		String result = Module1.nativeStringToManagedString(product);
-		releaseObject(product);
-		return result;
+		return takeString(product);
 	}
 
 	/// <summary>
@@ -832,10 +846,8 @@ partial class albetecSystemImp : albetecSystem
 		pb___sort_PB_VECTOR* playback = null;
 		pb___sort_PB_VECTOR* record = null;
 		checkError(Module1.albetecNativeSystemBdsoundAudioIds(&playback, &record));
-		playbackIds.AddRange(nativeStringVectorToList(playback));
-		recordIds.AddRange(nativeStringVectorToList(record));
-		releaseObject(playback);
-		releaseObject(record);
+		playbackIds.AddRange(takeStrings(playback));
+		recordIds.AddRange(takeStrings(record));
 	}
 
 	unsafe override public List<albetecNetworkInterfaceInfo> getNetworkInterfaces() {
@@ -859,9 +871,7 @@ partial class albetecSystemImp : albetecSystem
 
 		pb___sort_PB_VECTOR* ids = null;
 		checkError(Module1.albetecNativeSystemSystemIds(&ids));
-		List<String> list = nativeStringVectorToList(ids);
-		releaseObject(ids);
-		return list;
+		return takeStrings(ids);
 	}
 
 	unsafe override public String getSystemIdDescription(String id) {
@@ -873,9 +883,7 @@ partial class albetecSystemImp : albetecSystem
 		long error = Module1.albetecNativeSystemSystemIdDescription(nativeId, &description);
 		releaseObject(nativeId);
 		checkError(error);
-		String result = Module1.nativeStringToManagedString(description);
-		releaseObject(description);
-		return result;
+		return takeString(description);
 	}
 
 	unsafe override public List<String> getStacks() {
@@ -884,9 +892,7 @@ partial class albetecSystemImp : albetecSystem
 
 		pb___sort_PB_VECTOR* stacks = null;
 		checkError(Module1.albetecNativeSystemStacks(&stacks));
-		List<String> list = nativeStringVectorToList(stacks);
-		releaseObject(stacks);
-		return list;
+		return takeStrings(stacks);
 	}
 
 	unsafe override public String getStackComment(String stack) {
@@ -898,9 +904,7 @@ partial class albetecSystemImp : albetecSystem
 		long error = Module1.albetecNativeSystemStackComment(nativeStack, &comment);
 		releaseObject(nativeStack);
 		checkError(error);
-		String result = Module1.nativeStringToManagedString(comment);
-		releaseObject(comment);
-		return result;
+		return takeString(comment);
 	}
 
 	/// <summary>
@@ -1198,35 +1202,27 @@ partial class albetecAudioSourceImp : albetecAudioSource
 	unsafe public override long getSamplerate() {
 		checkDisposed(true);
 		long samplerate = 0;
-		long result = Module1.albetecNativeAudioSourceSamplerate(this.source, &samplerate);
-		if (result != 0)
-			throw new albetecException(Module1.nativeErrorToManagedError(result));
+		albetecSystemImp.checkError(Module1.albetecNativeAudioSourceSamplerate(this.source, &samplerate));
 		return samplerate;
 	}
 
 	unsafe public override long getChannels() {
 		checkDisposed(true);
 		long channels = 0;
-		long result = Module1.albetecNativeAudioSourceChannels(this.source, &channels);
-		if (result != 0)
-			throw new albetecException(Module1.nativeErrorToManagedError(result));
+		albetecSystemImp.checkError(Module1.albetecNativeAudioSourceChannels(this.source, &channels));
 		return channels;
 	}
 
 	unsafe public override double getVolumeFactor() {
 		checkDisposed(true);
 		double factor = 0;
-		long result = Module1.albetecNativeAudioSourceVolumeFactor(this.source, &factor);
-		if (result != 0)
-			throw new albetecException(Module1.nativeErrorToManagedError(result));
+		albetecSystemImp.checkError(Module1.albetecNativeAudioSourceVolumeFactor(this.source, &factor));
 		return factor;
 	}
 
 	unsafe public override void setVolumeFactor(double factor) {
 		checkDisposed(true);
-		long result = Module1.albetecNativeAudioSourceSetVolumeFactor(this.source, factor);
-		if (result != 0)
-			throw new albetecException(Module1.nativeErrorToManagedError(result));
+		albetecSystemImp.checkError(Module1.albetecNativeAudioSourceSetVolumeFactor(this.source, factor));
 	}
 
 	/// <summary>
@@ -1239,9 +1235,7 @@ partial class albetecAudioSourceImp : albetecAudioSource
 		if (factors.Length == 0)
 			return factors;
 		fixed (double* nativeFactors = factors) {
-			long result = Module1.albetecNativeAudioSourceVolumeFactors(this.source, nativeFactors, factors.Length);
-			if (result != 0)
-				throw new albetecException(Module1.nativeErrorToManagedError(result));
+			albetecSystemImp.checkError(Module1.albetecNativeAudioSourceVolumeFactors(this.source, nativeFactors, factors.Length));
 		}
 		return factors;
 	}
@@ -1258,9 +1252,7 @@ partial class albetecAudioSourceImp : albetecAudioSource
 		if (count == 0)
 			return;
 		fixed (double* nativeFactors = factors) {
-			long result = Module1.albetecNativeAudioSourceSetVolumeFactors(this.source, nativeFactors, count);
-			if (result != 0)
-				throw new albetecException(Module1.nativeErrorToManagedError(result));
+			albetecSystemImp.checkError(Module1.albetecNativeAudioSourceSetVolumeFactors(this.source, nativeFactors, count));
 		}
 	}
 
@@ -1273,9 +1265,7 @@ partial class albetecAudioSourceImp : albetecAudioSource
 		if (peaks.Length == 0)
 			return peaks;
 		fixed (double* nativePeaks = peaks) {
-			long result = Module1.albetecNativeAudioSourcePeaks(this.source, nativePeaks, peaks.Length);
-			if (result != 0)
-				throw new albetecException(Module1.nativeErrorToManagedError(result));
+			albetecSystemImp.checkError(Module1.albetecNativeAudioSourcePeaks(this.source, nativePeaks, peaks.Length));
 		}
 		return peaks;
 	}
@@ -1338,8 +1328,7 @@ partial class albetecAudioSourceImp : albetecAudioSource
 	unsafe private void TlsDispose() {
 		albetec_native___sort_ALBETEC_NATIVE_AUDIO_SOURCE* nativeSource = this.source;
 		this.source = null;
-		if (nativeSource != null && Module1.pb___RetainCountDecrement((int*)(((byte*)nativeSource) + 24)) == 0)
-			Module1.pb___ObjFree((pb___sort_PB_OBJ*)nativeSource);
+		albetecSystemImp.releaseObject(nativeSource);
 	}
 
 	#endregion
@@ -1368,35 +1357,27 @@ partial class albetecAudioSinkImp : albetecAudioSink
 	unsafe public override long getSamplerate() {
 		checkDisposed(true);
 		long samplerate = 0;
-		long result = Module1.albetecNativeAudioSinkSamplerate(this.sink, &samplerate);
-		if (result != 0)
-			throw new albetecException(Module1.nativeErrorToManagedError(result));
+		albetecSystemImp.checkError(Module1.albetecNativeAudioSinkSamplerate(this.sink, &samplerate));
 		return samplerate;
 	}
 
 	unsafe public override long getChannels() {
 		checkDisposed(true);
 		long channels = 0;
-		long result = Module1.albetecNativeAudioSinkChannels(this.sink, &channels);
-		if (result != 0)
-			throw new albetecException(Module1.nativeErrorToManagedError(result));
+		albetecSystemImp.checkError(Module1.albetecNativeAudioSinkChannels(this.sink, &channels));
 		return channels;
 	}
 
 	unsafe public override double getVolumeFactor() {
 		checkDisposed(true);
 		double factor = 0;
-		long result = Module1.albetecNativeAudioSinkVolumeFactor(this.sink, &factor);
-		if (result != 0)
-			throw new albetecException(Module1.nativeErrorToManagedError(result));
+		albetecSystemImp.checkError(Module1.albetecNativeAudioSinkVolumeFactor(this.sink, &factor));
 		return factor;
 	}
 
 	unsafe public override void setVolumeFactor(double factor) {
 		checkDisposed(true);
-		long result = Module1.albetecNativeAudioSinkSetVolumeFactor(this.sink, factor);
-		if (result != 0)
-			throw new albetecException(Module1.nativeErrorToManagedError(result));
+		albetecSystemImp.checkError(Module1.albetecNativeAudioSinkSetVolumeFactor(this.sink, factor));
 	}
 
 	/// <summary>
@@ -1409,9 +1390,7 @@ partial class albetecAudioSinkImp : albetecAudioSink
 		if (factors.Length == 0)
 			return factors;
 		fixed (double* nativeFactors = factors) {
-			long result = Module1.albetecNativeAudioSinkVolumeFactors(this.sink, nativeFactors, factors.Length);
-			if (result != 0)
-				throw new albetecException(Module1.nativeErrorToManagedError(result));
+			albetecSystemImp.checkError(Module1.albetecNativeAudioSinkVolumeFactors(this.sink, nativeFactors, factors.Length));
 		}
 		return factors;
 	}
@@ -1428,9 +1407,7 @@ partial class albetecAudioSinkImp : albetecAudioSink
 		if (count == 0)
 			return;
 		fixed (double* nativeFactors = factors) {
-			long result = Module1.albetecNativeAudioSinkSetVolumeFactors(this.sink, nativeFactors, count);
-			if (result != 0)
-				throw new albetecException(Module1.nativeErrorToManagedError(result));
+			albetecSystemImp.checkError(Module1.albetecNativeAudioSinkSetVolumeFactors(this.sink, nativeFactors, count));
 		}
 	}
 
@@ -1443,9 +1420,7 @@ partial class albetecAudioSinkImp : albetecAudioSink
 		if (peaks.Length == 0)
 			return peaks;
 		fixed (double* nativePeaks = peaks) {
-			long result = Module1.albetecNativeAudioSinkPeaks(this.sink, nativePeaks, peaks.Length);
-			if (result != 0)
-				throw new albetecException(Module1.nativeErrorToManagedError(result));
+			albetecSystemImp.checkError(Module1.albetecNativeAudioSinkPeaks(this.sink, nativePeaks, peaks.Length));
 		}
 		return peaks;
 	}
@@ -1508,8 +1483,7 @@ partial class albetecAudioSinkImp : albetecAudioSink
 	unsafe private void TlsDispose() {
 		albetec_native___sort_ALBETEC_NATIVE_AUDIO_SINK* nativeSink = this.sink;
 		this.sink = null;
-		if (nativeSink != null && Module1.pb___RetainCountDecrement((int*)(((byte*)nativeSink) + 24)) == 0)
-			Module1.pb___ObjFree((pb___sort_PB_OBJ*)nativeSink);
+		albetecSystemImp.releaseObject(nativeSink);
 	}
 
 	#endregion
@@ -1542,8 +1516,7 @@ partial class albetecAudioDeviceImp : albetecAudioDevice
 		long error = 0;
 		pb___sort_PB_STRING* nativeDeviceId = Module1.managedStringToNativeString(deviceId);
 		long result = Module1.albetecNativeAudioDeviceCreate(nativeDeviceId, samplerate, &nativeDevice, &error);
-		if (Module1.pb___RetainCountDecrement((int*)(((byte*)nativeDeviceId) + 24)) == 0)
-			Module1.pb___ObjFree((pb___sort_PB_OBJ*)nativeDeviceId);
+		albetecSystemImp.releaseObject(nativeDeviceId);
 		albetecAudioDeviceInit(system, deviceId, samplerate, result, error, nativeDevice);
 	}
 
@@ -1555,8 +1528,7 @@ partial class albetecAudioDeviceImp : albetecAudioDevice
 		long error = 0;
 		pb___sort_PB_STRING* nativeDeviceId = Module1.managedStringToNativeString(deviceId);
 		long result = Module1.albetecNativeAudioDeviceCreateWithCount(nativeDeviceId, samplerate, rxChannelCount, txChannelCount, &nativeDevice, &error);
-		if (Module1.pb___RetainCountDecrement((int*)(((byte*)nativeDeviceId) + 24)) == 0)
-			Module1.pb___ObjFree((pb___sort_PB_OBJ*)nativeDeviceId);
+		albetecSystemImp.releaseObject(nativeDeviceId);
 		albetecAudioDeviceInit(system, deviceId, samplerate, result, error, nativeDevice);
 	}
 
@@ -1575,8 +1547,7 @@ partial class albetecAudioDeviceImp : albetecAudioDevice
 				txMap, txChannelMap == null ? 0 : txChannelMap.Length,
 				&nativeDevice, &error);
 		}
-		if (Module1.pb___RetainCountDecrement((int*)(((byte*)nativeDeviceId) + 24)) == 0)
-			Module1.pb___ObjFree((pb___sort_PB_OBJ*)nativeDeviceId);
+		albetecSystemImp.releaseObject(nativeDeviceId);
 		albetecAudioDeviceInit(system, deviceId, samplerate, result, error, nativeDevice);
 	}
 
@@ -1629,9 +1600,7 @@ partial class albetecAudioDeviceImp : albetecAudioDevice
 	unsafe public override albetecAudioDeviceError getError() {
 		checkDisposed(true);
 		long error = 0;
-		long result = Module1.albetecNativeAudioDeviceError(this.device, &error);
-		if (result != 0)
-			throw new albetecException(Module1.nativeErrorToManagedError(result));
+		albetecSystemImp.checkError(Module1.albetecNativeAudioDeviceError(this.device, &error));
 		return Module1.nativeAudioDeviceErrorToManagedType(error);
 	}
 
@@ -1639,9 +1608,7 @@ partial class albetecAudioDeviceImp : albetecAudioDevice
 	unsafe public override Boolean isEnded() {
 		checkDisposed(true);
 		int ended = 0;
-		long result = Module1.albetecNativeAudioDeviceEnd(this.device, &ended);
-		if (result != 0)
-			throw new albetecException(Module1.nativeErrorToManagedError(result));
+		albetecSystemImp.checkError(Module1.albetecNativeAudioDeviceEnd(this.device, &ended));
 		return ended != 0;
 	}
 
@@ -1737,8 +1704,7 @@ partial class albetecAudioDeviceImp : albetecAudioDevice
 	/// registers it with the system, whose event loop then finds it for pushEnded.
 	/// </summary>
 	unsafe private void albetecAudioDeviceInit(albetecSystem system, String deviceId, long samplerate, long result, long error, albetec_native___sort_ALBETEC_NATIVE_AUDIO_DEVICE* nativeDevice) {
-		if (result != 0)
-			throw new albetecAudioDeviceException(Module1.nativeAudioDeviceErrorToManagedType(error));
+		albetecSystemImp.checkAudioDeviceError(result, error);
 		this.device = nativeDevice;
 		this.source = null;
 		this.sink = null;
@@ -1781,17 +1747,13 @@ partial class albetecAudioDeviceImp : albetecAudioDevice
 	/// Finalizer path: releases the native references only.
 	/// </summary>
 	unsafe private void TlsDispose() {
-		if (this.source != null && Module1.pb___RetainCountDecrement((int*)(((byte*)this.source) + 24)) == 0)
-			Module1.pb___ObjFree((pb___sort_PB_OBJ*)this.source);
+		albetecSystemImp.releaseObject(this.source);
 		this.source = null;
-		if (this.sink != null && Module1.pb___RetainCountDecrement((int*)(((byte*)this.sink) + 24)) == 0)
-			Module1.pb___ObjFree((pb___sort_PB_OBJ*)this.sink);
+		albetecSystemImp.releaseObject(this.sink);
 		this.sink = null;
-		if (this.device != null && Module1.pb___RetainCountDecrement((int*)(((byte*)this.device) + 24)) == 0)
-			Module1.pb___ObjFree((pb___sort_PB_OBJ*)this.device);
+		albetecSystemImp.releaseObject(this.device);
 		this.device = null;
-		if (this.monitor != null && Module1.pb___RetainCountDecrement((int*)(((byte*)this.monitor) + 24)) == 0)
-			Module1.pb___ObjFree((pb___sort_PB_OBJ*)this.monitor);
+		albetecSystemImp.releaseObject(this.monitor);
 		this.monitor = null;
 	}
 
