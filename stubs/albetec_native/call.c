@@ -13,10 +13,6 @@
 
 #include "stub.h"
 
-/* audio.c */
-void *stub_audio_source_new(int64_t samplerate, int64_t channels);
-void *stub_audio_sink_new(int64_t samplerate, int64_t channels);
-
 typedef struct stub_call {
 	stub_obj obj;
 	int incoming, privacy, held;

@@ -15,13 +15,8 @@
 #include <string.h>
 #include <time.h>
 
-/* Shared with system.c (declared there). */
 pthread_mutex_t stub_lock = PTHREAD_MUTEX_INITIALIZER;
 pthread_cond_t stub_cond = PTHREAD_COND_INITIALIZER;
-int stub_signal_asserted(void *signal);
-int stub_cond_wait_ms(int64_t ms, const struct timespec *deadline);
-void stub_deadline(int64_t ms, struct timespec *deadline);
-void *stub_in_address_new(const void *bytes, int64_t length);
 
 /* ---- objects ---------------------------------------------------------------------------- */
 

@@ -17,8 +17,10 @@
 #ifndef ALBETEC_STUB_H
 #define ALBETEC_STUB_H
 
+#include <pthread.h>
 #include <stddef.h>
 #include <stdint.h>
+#include <time.h>
 
 #define STUB_EXPORT __attribute__((visibility("default")))
 
@@ -78,6 +80,16 @@ stub_vector *stub_vector_new(void);
 void stub_vector_push(stub_vector *v, void *obj);          /* takes over the caller's reference */
 void stub_vector_push_string(stub_vector *v, const char *utf8);
 
+/* Signals and the event queue share one lock and condition variable, so that
+ * albetecNativeSystemEventWait can wait for an event and an abort signal at once. */
+extern pthread_mutex_t stub_lock;
+extern pthread_cond_t stub_cond;
+int stub_signal_asserted(void *signal);                            /* call with stub_lock held */
+void stub_deadline(int64_t ms, struct timespec *deadline);         /* now + ms */
+int stub_cond_wait_ms(int64_t ms, const struct timespec *deadline); /* one wait on stub_cond; 0 once the deadline passed (ms < 0: none) */
+
+void *stub_in_address_new(const void *bytes, int64_t length);      /* 4 or 16 bytes */
+
 /* ---- system (system.c) ------------------------------------------------------------------- */
 
 /* Event types, as albetecNativeSystemEventWait hands them out. */
@@ -113,6 +125,12 @@ typedef struct stub_stack_def {
  * albetecNativeConfigurationWriteToFile. Returns 0 and a malloc'd array (names and comments
  * malloc'd too), -1 when the file can't be opened, -2 when it is malformed. */
 int stub_config_read_stacks(const char *path, stub_stack_def **stacks, int64_t *count);
+
+/* ---- audio (audio.c) -------------------------------------------------------------------- */
+
+/* A source or sink of the given format (a call's own, made on first ask). */
+void *stub_audio_source_new(int64_t samplerate, int64_t channels);
+void *stub_audio_sink_new(int64_t samplerate, int64_t channels);
 
 /* ---- the stand-in's devices -------------------------------------------------------------- */
 

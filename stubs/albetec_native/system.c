@@ -32,14 +32,6 @@
 #include <time.h>
 #include <unistd.h>
 
-/* From pb.c. */
-extern pthread_mutex_t stub_lock;
-extern pthread_cond_t stub_cond;
-int stub_signal_asserted(void *signal);
-int stub_cond_wait_ms(int64_t ms, const struct timespec *deadline);
-void stub_deadline(int64_t ms, struct timespec *deadline);
-void *stub_in_address_new(const void *bytes, int64_t length);
-
 static char *utf8(stub_string *s)
 {
 	return stub_string_utf8(s);
