@@ -228,7 +228,15 @@ internal partial class Module1
 
         // The lookup works by the parameter's name string, so that text has to match the native
         // name exactly.
-        albetec.albetecConfigurationParameter param = endpoint.getParameterByName("ALBETEC_NATIVE_CONFIGURATION_PARAMETER_NAME_NETWORK_SIGNALLING_PORT");
+        albetec.albetecConfigurationParameter param;
+        try
+        {
+            param = endpoint.getParameterByName("ALBETEC_NATIVE_CONFIGURATION_PARAMETER_NAME_NETWORK_SIGNALLING_PORT");
+        }
+        catch (albetec.albetecConfigurationException)
+        {
+            param = null;
+        }
         if (param != null)
         {
             port = param.getLongValue();

@@ -590,11 +590,13 @@ namespace albetec
         {
             // Only the first getInstance call's arguments take effect. A later call with different
             // flags or application details gets back the existing object unchanged. The null check
-            // and the assignment are not locked, so two threads calling at once can each create an
-            // instance.
-            if (singleton == null)
+            // and the assignment are locked, so two threads calling at once get the same instance.
+            lock (typeof(albetecSystem))
             {
-                singleton = new albetecSystemImp(albetecStartupFlags.None, null, null, null);
+                if (singleton == null)
+                {
+                    singleton = new albetecSystemImp(albetecStartupFlags.None, null, null, null);
+                }
             }
             return singleton;
         }
@@ -603,9 +605,12 @@ namespace albetec
         /// </summary>
         public static albetecSystem? getInstance(albetecStartupFlags flags)
         {
-            if (singleton == null)
+            lock (typeof(albetecSystem))
             {
-                singleton = new albetecSystemImp(flags, null, null, null);
+                if (singleton == null)
+                {
+                    singleton = new albetecSystemImp(flags, null, null, null);
+                }
             }
             return singleton;
         }
@@ -617,9 +622,12 @@ namespace albetec
         string? appFriendly, string? appVersion)
         
         {
-            if (singleton == null)
+            lock (typeof(albetecSystem))
             {
-                singleton = new albetecSystemImp(flags, appId, appFriendly, appVersion);
+                if (singleton == null)
+                {
+                    singleton = new albetecSystemImp(flags, appId, appFriendly, appVersion);
+                }
             }
             return singleton;
         }

@@ -273,7 +273,15 @@ namespace albetec
                 foreach (albetecConfigurationEndpoint current in this.endpoints.Values)
                 {
                     Int64 portValue;
-                    albetecConfigurationParameter parameter = current.getParameterByName("ALBETEC_NATIVE_CONFIGURATION_PARAMETER_NAME_NETWORK_SIGNALLING_PORT");
+                    albetecConfigurationParameter parameter;
+                    try
+                    {
+                        parameter = current.getParameterByName("ALBETEC_NATIVE_CONFIGURATION_PARAMETER_NAME_NETWORK_SIGNALLING_PORT");
+                    }
+                    catch (albetecConfigurationException)
+                    {
+                        parameter = null;
+                    }
                     if (parameter != null)
                     {
                         portValue = parameter.getLongValue();
@@ -309,7 +317,15 @@ namespace albetec
             while (enumerator.MoveNext())
             {
                 albetecConfigurationEndpoint current = (albetecConfigurationEndpoint)enumerator.Current;
-                albetecConfigurationParameter parameter = current.getParameterByName("ALBETEC_NATIVE_CONFIGURATION_PARAMETER_NAME_NETWORK_SIGNALLING_PORT");
+                albetecConfigurationParameter parameter;
+                try
+                {
+                    parameter = current.getParameterByName("ALBETEC_NATIVE_CONFIGURATION_PARAMETER_NAME_NETWORK_SIGNALLING_PORT");
+                }
+                catch (albetecConfigurationException)
+                {
+                    parameter = null;
+                }
                 var spec = parameter != null ? parameter.getLongValue() : 0L;
                 if (spec == port)
                 {
