@@ -97,6 +97,13 @@ namespace albetec.Tests
         }
 
         [Fact]
+        public void AnIncomingCallWhoseIriHasNoAtIsStillAnswered()
+        {
+            backend backend = Answered("sip:pbx.example");
+            Assert.Equal(albetecCallCallState.Active, Field<albetecCall>(backend, "inCall").getCallState());
+        }
+
+        [Fact]
         public void GreetingPlaysWhenActiveAgainOnKey1AndStopsOnKey3()
         {
             backend backend = Answered();

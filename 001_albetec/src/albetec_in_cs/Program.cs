@@ -19,9 +19,10 @@ namespace albetec_in_cs
             
             // The number is the text between "sip:" and the last "@". With no "sip:", IndexOf
             // gives -1 and start becomes 3; with no "@", end is -1 and Substring throws before any
-            // TCP send.
+            // TCP send, so the catch below prints the error and the call is still answered.
             String s = call.getRemoteIri();
 
+            try {
             // parse the sip no from the call sender
             int start = s.IndexOf("sip:")+ "sip:".Length;
             int end =  s.LastIndexOf("@");
@@ -29,7 +30,6 @@ namespace albetec_in_cs
 
 
             // sent the PBX server sip no to the client
-            try {
             // A fresh connection per call; if the point-of-sale program is not listening, the
             // error is only printed and the call is still answered below.
             TcpClient client = new TcpClient("127.0.0.1", 8095);
