@@ -1339,7 +1339,7 @@ internal partial class Module1
     /// Always throws, carrying both the primary exception and the later nested one.
     /// </summary>
     internal static void ReportUnhandledInnerExceptionAsNested(System.Exception innerException, System.Exception nestedException) {
-        throw new b.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n",
+        throw new CrtImplementationDetails.ModuleLoadExceptionHandlerException("A nested exception occurred after the primary exception that caused the C++ module to fail to load.\n",
       innerException, nestedException);
     }
 }

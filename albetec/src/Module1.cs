@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using System.Security;
 using System.Runtime.ConstrainedExecution;
 using std;
-using b;
+using CrtImplementationDetails;
 
 internal partial class Module1
 {

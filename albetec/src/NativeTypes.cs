@@ -92,7 +92,7 @@ namespace albetec
 	}
 }
 
-namespace b
+namespace CrtImplementationDetails
 {
 	/// <summary>
 	/// Exception thrown when a further exception occurs after the one that made the module fail to load.

@@ -1,6 +1,6 @@
 using System;
 
-namespace b
+namespace CrtImplementationDetails
 {
     /*! @brief Exception thrown if using OpenMP with unloads of appdomains.
      *
