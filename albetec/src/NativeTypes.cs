@@ -3,9 +3,9 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Security;
 
-// Declarations that the first commit's files use and that nothing else holds: the engine's opaque
-// native types (only ever used through pointers), the C++ runtime types that Module1.2.cs names,
-// and the few module members beside them.
+// Declarations that the library's files use and that nothing else holds: the engine's opaque
+// native types (only ever used through pointers), the C++ runtime types that
+// NativeMethods.Conversions.cs names, and the few NativeMethods members beside them.
 
 internal struct pb___sort_PB_BUFFER { }
 internal struct pb___sort_PB_MONITOR { }
@@ -112,7 +112,7 @@ namespace CrtImplementationDetails
 	}
 }
 
-internal partial class Module1
+internal partial class NativeMethods
 {
 	/// <summary>
 	/// The DllMain notification being handled; 0xFFFFFFFF means none.

@@ -4,7 +4,7 @@
  * This is NOT the native SIP telephony engine: that engine can't be had here. The stand-in is a
  * plain replacement that lets the albetec wrapper and albetec_in run: it keeps what it is told and
  * answers from it, moves no sound and speaks no SIP. This header is shared by its .c files only;
- * the wrapper sees nothing but the exported functions that Module1.cs imports.
+ * the wrapper sees nothing but the exported functions that NativeMethods.Imports.cs imports.
  *
  * Conventions of all files:
  * - C# long is int64_t, C# int is int32_t, C# double is double, pointers are pointers.
@@ -141,7 +141,7 @@ void *stub_audio_sink_new(int64_t samplerate, int64_t channels);
 
 /* ---- error numbers ----------------------------------------------------------------------- */
 
-/* System and call functions (Module1.2.cs nativeErrorToManagedError). */
+/* System and call functions (NativeMethods.Conversions.cs nativeErrorToManagedError). */
 #define STUB_ERR_ERROR 1
 #define STUB_ERR_INVALID_ARGUMENT 2
 #define STUB_ERR_INVALID_STATE 3

@@ -180,12 +180,12 @@ namespace albetec.Tests
         [Fact]
         public void NativeErrorNumbersMapToTheManagedCodes()
         {
-            Assert.Equal(albetecError.License, Module1.nativeErrorToManagedError(19));
-            Assert.Equal(albetecError.Error, Module1.nativeErrorToManagedError(22));
-            Assert.Equal(albetecConfigurationError.ParameterIsConst, Module1.nativeConfigurationErrorToManagedError(12));
-            Assert.Equal(albetecAudioDeviceError.InvalidSampleRate, Module1.nativeAudioDeviceErrorToManagedType(9997));
-            Assert.Equal(albetecAudioCodec.PCM, Module1.nativeAudioCodecToManagedType(0));
-            Assert.Equal(albetecCallCallState.Terminated, Module1.nativeCallStateToManagedCallState(9));
+            Assert.Equal(albetecError.License, NativeMethods.nativeErrorToManagedError(19));
+            Assert.Equal(albetecError.Error, NativeMethods.nativeErrorToManagedError(22));
+            Assert.Equal(albetecConfigurationError.ParameterIsConst, NativeMethods.nativeConfigurationErrorToManagedError(12));
+            Assert.Equal(albetecAudioDeviceError.InvalidSampleRate, NativeMethods.nativeAudioDeviceErrorToManagedType(9997));
+            Assert.Equal(albetecAudioCodec.PCM, NativeMethods.nativeAudioCodecToManagedType(0));
+            Assert.Equal(albetecCallCallState.Terminated, NativeMethods.nativeCallStateToManagedCallState(9));
         }
     }
 }

@@ -21,7 +21,7 @@ namespace albetec
         // constructors
         public albetecConfigurationException(albetecConfigurationError errorCode,
         albetecConfigurationEndpoint? endpoint, albetecConfigurationCodec? codec,
-        albetecConfigurationParameter? parameter) : base(Module1.albetecConfigurationErrorToString(errorCode))
+        albetecConfigurationParameter? parameter) : base(NativeMethods.albetecConfigurationErrorToString(errorCode))
         
         {
             this.errorCode = errorCode;
@@ -32,7 +32,7 @@ namespace albetec
         /// <summary>
         /// With this constructor, endpoint, codec and parameter stay null.
         /// </summary>
-        public albetecConfigurationException(albetecConfigurationError errorCode) : base(Module1.albetecConfigurationErrorToString(errorCode))
+        public albetecConfigurationException(albetecConfigurationError errorCode) : base(NativeMethods.albetecConfigurationErrorToString(errorCode))
         {
             this.errorCode = errorCode;
         }
@@ -280,7 +280,7 @@ namespace albetec
         {
             this.errorCode = errorCode;
         }
-        public albetecException(albetecError errorCode) : base(Module1.albetecErrorToString(errorCode))
+        public albetecException(albetecError errorCode) : base(NativeMethods.albetecErrorToString(errorCode))
         {
             this.errorCode = errorCode;
         }
@@ -332,7 +332,7 @@ namespace albetec
 
         }
         /// <summary>
-        /// Without a reason phrase, the message comes from Module1.mw for ResultCode.
+        /// Without a reason phrase, the message comes from NativeMethods.mw for ResultCode.
         /// </summary>
         public albetecExceptionReason(long sipStatusCode) : base(albetecError.ResultCode)
         {
@@ -384,7 +384,7 @@ namespace albetec
         protected albetecAudioFileError audioFileError;
         // constructors
         public albetecAudioFileException(albetecAudioFileError audioFileError)
-        : base(albetecError.FileOpen, Module1.albetecAudioFileErrorToString(audioFileError))
+        : base(albetecError.FileOpen, NativeMethods.albetecAudioFileErrorToString(audioFileError))
         {
 
             try
@@ -435,7 +435,7 @@ namespace albetec
         protected albetecAudioDeviceError audioDeviceError;
         // constructors
         public albetecAudioDeviceException(albetecAudioDeviceError audioDeviceError)
-        : base(albetecError.AudioDevice, Module1.albetecAudioDeviceErrorToString(audioDeviceError))
+        : base(albetecError.AudioDevice, NativeMethods.albetecAudioDeviceErrorToString(audioDeviceError))
         {
 
             try

@@ -28,8 +28,8 @@ namespace albetec
         {
             albetec_native___sort_ALBETEC_NATIVE_AUDIO_FILE_READER* nativeReader = null;
             long error = 0;
-            pb___sort_PB_STRING* nativeFilename = Module1.managedStringToNativeString(filename);
-            long result = Module1.albetecNativeAudioFileReaderCreate(nativeFilename, loop ? 1 : 0, &nativeReader, &error);
+            pb___sort_PB_STRING* nativeFilename = NativeMethods.managedStringToNativeString(filename);
+            long result = NativeMethods.albetecNativeAudioFileReaderCreate(nativeFilename, loop ? 1 : 0, &nativeReader, &error);
             albetecSystemImp.releaseObject(nativeFilename);
             albetecAudioFileReaderInit(system, filename, result, error, nativeReader);
         }
@@ -41,8 +41,8 @@ namespace albetec
         {
             albetec_native___sort_ALBETEC_NATIVE_AUDIO_FILE_READER* nativeReader = null;
             long error = 0;
-            pb___sort_PB_STRING* nativeFilename = Module1.managedStringToNativeString(filename);
-            long result = Module1.albetecNativeAudioFileReaderCreateFormat(nativeFilename, samplerate, channels, (long)encoding, loop ? 1 : 0, &nativeReader, &error);
+            pb___sort_PB_STRING* nativeFilename = NativeMethods.managedStringToNativeString(filename);
+            long result = NativeMethods.albetecNativeAudioFileReaderCreateFormat(nativeFilename, samplerate, channels, (long)encoding, loop ? 1 : 0, &nativeReader, &error);
             albetecSystemImp.releaseObject(nativeFilename);
             albetecAudioFileReaderInit(system, filename, result, error, nativeReader);
         }
@@ -55,13 +55,13 @@ namespace albetec
         unsafe private void albetecAudioFileReaderInit(albetecSystem system, String filename, long result, long error, albetec_native___sort_ALBETEC_NATIVE_AUDIO_FILE_READER* nativeReader)
         {
             if (result != 0) {
-                throw new albetecAudioFileException(Module1.nativeAudioFileErrorToManagedType(error));
+                throw new albetecAudioFileException(NativeMethods.nativeAudioFileErrorToManagedType(error));
             }
             reader = nativeReader;
             source = null;
             sourceImp = null;
-            monitor = Module1.pbMonitorCreate();
-            endSignal = Module1.pbSignalCreate();
+            monitor = NativeMethods.pbMonitorCreate();
+            endSignal = NativeMethods.pbSignalCreate();
             cbFileReaderEnded = null;
             contextFileReaderEnded = null;
             _filename = filename;
@@ -76,21 +76,21 @@ namespace albetec
         unsafe override public albetecAudioSource getAudioSource()
         {
             checkDisposed(true);
-            Module1.pbMonitorEnter(monitor);
+            NativeMethods.pbMonitorEnter(monitor);
             try {
                 if (sourceImp == null) {
                     if (source == null) {
                         albetec_native___sort_ALBETEC_NATIVE_AUDIO_SOURCE* nativeSource = null;
-                        albetecSystemImp.checkError(Module1.albetecNativeAudioFileReaderSource(reader, &nativeSource));
+                        albetecSystemImp.checkError(NativeMethods.albetecNativeAudioFileReaderSource(reader, &nativeSource));
                         source = nativeSource;
                     }
-                    Module1.pb___RetainCountIncrement((int*) (((byte*) source) + 24));
+                    NativeMethods.pb___RetainCountIncrement((int*) (((byte*) source) + 24));
                     sourceImp = new albetecAudioSourceImp(_system, source);
                 }
                 return sourceImp;
             }
             finally {
-                Module1.pbMonitorLeave(monitor);
+                NativeMethods.pbMonitorLeave(monitor);
             }
         }
 
@@ -98,7 +98,7 @@ namespace albetec
         {
             checkDisposed(true);
             long channels = 0;
-            albetecSystemImp.checkError(Module1.albetecNativeAudioFileReaderChannels(reader, &channels));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeAudioFileReaderChannels(reader, &channels));
             return channels;
         }
 
@@ -106,7 +106,7 @@ namespace albetec
         {
             checkDisposed(true);
             long samplerate = 0;
-            albetecSystemImp.checkError(Module1.albetecNativeAudioFileReaderSamplerate(reader, &samplerate));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeAudioFileReaderSamplerate(reader, &samplerate));
             return samplerate;
         }
 
@@ -114,15 +114,15 @@ namespace albetec
         {
             checkDisposed(true);
             long fileType = 0;
-            albetecSystemImp.checkError(Module1.albetecNativeAudioFileReaderFileType(reader, &fileType));
-            return Module1.nativeAudioFileTypeToManagedType(fileType);
+            albetecSystemImp.checkError(NativeMethods.albetecNativeAudioFileReaderFileType(reader, &fileType));
+            return NativeMethods.nativeAudioFileTypeToManagedType(fileType);
         }
 
         unsafe override public long getPosition()
         {
             checkDisposed(true);
             long position = 0;
-            albetecSystemImp.checkError(Module1.albetecNativeAudioFileReaderPosition(reader, &position));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeAudioFileReaderPosition(reader, &position));
             return position;
         }
 
@@ -130,8 +130,8 @@ namespace albetec
         {
             checkDisposed(true);
             long error = 0;
-            albetecSystemImp.checkError(Module1.albetecNativeAudioFileReaderError(reader, &error));
-            return Module1.nativeAudioFileErrorToManagedType(error);
+            albetecSystemImp.checkError(NativeMethods.albetecNativeAudioFileReaderError(reader, &error));
+            return NativeMethods.nativeAudioFileErrorToManagedType(error);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
@@ -139,7 +139,7 @@ namespace albetec
         {
             checkDisposed(true);
             int ended = 0;
-            albetecSystemImp.checkError(Module1.albetecNativeAudioFileReaderEnd(reader, &ended));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeAudioFileReaderEnd(reader, &ended));
             return ended != 0;
         }
 
@@ -150,16 +150,16 @@ namespace albetec
         unsafe override public bool waitEnded(long timeout)
         {
             checkDisposed(true);
-            return Module1.pbSignalWaitTimed(endSignal, timeout) != 0;
+            return NativeMethods.pbSignalWaitTimed(endSignal, timeout) != 0;
         }
 
         unsafe override public void setEndedNotification(albetecOnFileReaderEnded ntf, object context)
         {
             checkDisposed(true);
-            Module1.pbMonitorEnter(monitor);
+            NativeMethods.pbMonitorEnter(monitor);
             cbFileReaderEnded = ntf;
             contextFileReaderEnded = context;
-            Module1.pbMonitorLeave(monitor);
+            NativeMethods.pbMonitorLeave(monitor);
         }
 
         /// <summary>
@@ -176,7 +176,7 @@ namespace albetec
             if (!((albetecSystemImp)_system).checkDisposed(false)) {
                 ((albetecSystemImp)_system).RemoveFileReader(reader);
             }
-            Module1.albetecNativeAudioFileReaderTerminate(reader);
+            NativeMethods.albetecNativeAudioFileReaderTerminate(reader);
             if (sourceImp != null) {
                 sourceImp.Dispose();
                 sourceImp = null;
@@ -209,7 +209,7 @@ namespace albetec
             albetecOnFileReaderEnded tempCbFileReaderEnded;
             pb___sort_PB_SIGNAL * ep = endSignal;
             if (ep != null) {
-                Module1.pb___RetainCountIncrement((int*) (((byte*) ep) + 24));
+                NativeMethods.pb___RetainCountIncrement((int*) (((byte*) ep) + 24));
                 tempEndSignal = (pb___sort_PB_SIGNAL *) endSignal;
             }
             else {
@@ -217,19 +217,19 @@ namespace albetec
             }
             // Callback and context are copied under the monitor, and the callback runs outside it,
             // so a handler may re-register or dispose without deadlocking.
-            Module1.pbMonitorEnter(monitor);
+            NativeMethods.pbMonitorEnter(monitor);
             tempCbFileReaderEnded = cbFileReaderEnded;
             object tempContextFileReaderEnded = contextFileReaderEnded;
-            Module1.pbMonitorLeave(monitor);
+            NativeMethods.pbMonitorLeave(monitor);
             if (tempCbFileReaderEnded != null) {
                 tempCbFileReaderEnded(this, tempContextFileReaderEnded);
             }
             // Asserted after the callback, so a waiter on the signal wakes only once the handler
             // has returned.
-            Module1.pbSignalAssert(tempEndSignal);
+            NativeMethods.pbSignalAssert(tempEndSignal);
             // Drops the extra reference taken above and frees the signal if it was the last one.
-            if (tempEndSignal != null && Module1.pb___RetainCountDecrement((int*) (((byte*) tempEndSignal) + 24)) == 0) {
-                Module1.pb___ObjFree((pb___sort_PB_OBJ *) tempEndSignal);
+            if (tempEndSignal != null && NativeMethods.pb___RetainCountDecrement((int*) (((byte*) tempEndSignal) + 24)) == 0) {
+                NativeMethods.pb___ObjFree((pb___sort_PB_OBJ *) tempEndSignal);
             }
         }
     

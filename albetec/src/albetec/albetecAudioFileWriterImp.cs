@@ -34,17 +34,17 @@ namespace albetec
         {
             albetec_native___sort_ALBETEC_NATIVE_AUDIO_FILE_WRITER* nativeWriter = null;
             long error = 0;
-            pb___sort_PB_STRING* nativeFilename = Module1.managedStringToNativeString(filename);
-            long result = Module1.albetecNativeAudioFileWriterCreateFormat(nativeFilename, (long)fileType, samplerate, channels, (long)encoding, maxDuration, append ? 1 : 0, &nativeWriter, &error);
+            pb___sort_PB_STRING* nativeFilename = NativeMethods.managedStringToNativeString(filename);
+            long result = NativeMethods.albetecNativeAudioFileWriterCreateFormat(nativeFilename, (long)fileType, samplerate, channels, (long)encoding, maxDuration, append ? 1 : 0, &nativeWriter, &error);
             albetecSystemImp.releaseObject(nativeFilename);
             if (result != 0) {
-                throw new albetecAudioFileException(Module1.nativeAudioFileErrorToManagedType(error));
+                throw new albetecAudioFileException(NativeMethods.nativeAudioFileErrorToManagedType(error));
             }
             writer = nativeWriter;
             sink = null;
             sinkImp = null;
-            monitor = Module1.pbMonitorCreate();
-            endSignal = Module1.pbSignalCreate();
+            monitor = NativeMethods.pbMonitorCreate();
+            endSignal = NativeMethods.pbSignalCreate();
             cbFileWriterEnded = null;
             contextFileWriterEnded = null;
             this.fileType = fileType;
@@ -62,21 +62,21 @@ namespace albetec
         unsafe override public albetecAudioSink getAudioSink()
         {
             checkDisposed(true);
-            Module1.pbMonitorEnter(monitor);
+            NativeMethods.pbMonitorEnter(monitor);
             try {
                 if (sinkImp == null) {
                     if (sink == null) {
                         albetec_native___sort_ALBETEC_NATIVE_AUDIO_SINK* nativeSink = null;
-                        albetecSystemImp.checkError(Module1.albetecNativeAudioFileWriterSink(writer, &nativeSink));
+                        albetecSystemImp.checkError(NativeMethods.albetecNativeAudioFileWriterSink(writer, &nativeSink));
                         sink = nativeSink;
                     }
-                    Module1.pb___RetainCountIncrement((int*) (((byte*) sink) + 24));
+                    NativeMethods.pb___RetainCountIncrement((int*) (((byte*) sink) + 24));
                     sinkImp = new albetecAudioSinkImp(_system, sink);
                 }
                 return sinkImp;
             }
             finally {
-                Module1.pbMonitorLeave(monitor);
+                NativeMethods.pbMonitorLeave(monitor);
             }
         }
 
@@ -84,7 +84,7 @@ namespace albetec
         {
             checkDisposed(true);
             long duration = 0;
-            albetecSystemImp.checkError(Module1.albetecNativeAudioFileWriterDuration(writer, &duration));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeAudioFileWriterDuration(writer, &duration));
             return duration;
         }
 
@@ -92,8 +92,8 @@ namespace albetec
         {
             checkDisposed(true);
             long error = 0;
-            albetecSystemImp.checkError(Module1.albetecNativeAudioFileWriterError(writer, &error));
-            return Module1.nativeAudioFileErrorToManagedType(error);
+            albetecSystemImp.checkError(NativeMethods.albetecNativeAudioFileWriterError(writer, &error));
+            return NativeMethods.nativeAudioFileErrorToManagedType(error);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
@@ -101,7 +101,7 @@ namespace albetec
         {
             checkDisposed(true);
             int ended = 0;
-            albetecSystemImp.checkError(Module1.albetecNativeAudioFileWriterEnd(writer, &ended));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeAudioFileWriterEnd(writer, &ended));
             return ended != 0;
         }
 
@@ -112,16 +112,16 @@ namespace albetec
         unsafe override public bool waitEnded(long timeout)
         {
             checkDisposed(true);
-            return Module1.pbSignalWaitTimed(endSignal, timeout) != 0;
+            return NativeMethods.pbSignalWaitTimed(endSignal, timeout) != 0;
         }
 
         unsafe override public void setEndedNotification(albetecOnFileWriterEnded ntf, object context)
         {
             checkDisposed(true);
-            Module1.pbMonitorEnter(monitor);
+            NativeMethods.pbMonitorEnter(monitor);
             cbFileWriterEnded = ntf;
             contextFileWriterEnded = context;
-            Module1.pbMonitorLeave(monitor);
+            NativeMethods.pbMonitorLeave(monitor);
         }
 
         /// <summary>
@@ -137,7 +137,7 @@ namespace albetec
             if (!((albetecSystemImp)_system).checkDisposed(false)) {
                 ((albetecSystemImp)_system).RemoveFileWriter(writer);
             }
-            Module1.albetecNativeAudioFileWriterTerminate(writer);
+            NativeMethods.albetecNativeAudioFileWriterTerminate(writer);
             if (sinkImp != null) {
                 sinkImp.Dispose();
                 sinkImp = null;
@@ -200,7 +200,7 @@ namespace albetec
             albetecOnFileWriterEnded tempCbFileWriterEnded;
             pb___sort_PB_SIGNAL * ep = endSignal;
             if (ep != null) {
-                Module1.pb___RetainCountIncrement((int*) (((byte*) ep) + 24));
+                NativeMethods.pb___RetainCountIncrement((int*) (((byte*) ep) + 24));
                 tempEndSignal = (pb___sort_PB_SIGNAL *) endSignal;
             }
             else {
@@ -208,20 +208,20 @@ namespace albetec
             }
             // The callback and its context are read together under the monitor so they always form
             // a matching pair.
-            Module1.pbMonitorEnter(monitor);
+            NativeMethods.pbMonitorEnter(monitor);
             tempCbFileWriterEnded = cbFileWriterEnded;
             object tempContextFileWriterEnded = contextFileWriterEnded;
-            Module1.pbMonitorLeave(monitor);
+            NativeMethods.pbMonitorLeave(monitor);
             if (tempCbFileWriterEnded != null) {
                 tempCbFileWriterEnded(this, tempContextFileWriterEnded);
             }
             // The signal is asserted after the callback returns, so anyone waiting on it sees the
             // handler's effects.
-            Module1.pbSignalAssert(tempEndSignal);
+            NativeMethods.pbSignalAssert(tempEndSignal);
             // Balances the retain taken at the start; whoever drops the count to zero frees the
             // object.
-            if (tempEndSignal != null && Module1.pb___RetainCountDecrement((int*) (((byte*) tempEndSignal) + 24)) == 0) {
-                Module1.pb___ObjFree((pb___sort_PB_OBJ *) tempEndSignal);
+            if (tempEndSignal != null && NativeMethods.pb___RetainCountDecrement((int*) (((byte*) tempEndSignal) + 24)) == 0) {
+                NativeMethods.pb___ObjFree((pb___sort_PB_OBJ *) tempEndSignal);
             }
         }
     

@@ -23,7 +23,7 @@ namespace albetec
         unsafe internal albetecAudioStreamImp(albetecSystem system, albetecAudioSource src, long srcMask, albetecAudioSink sink, long sinkMask, long maxBuffer)
         {
             albetec_native___sort_ALBETEC_NATIVE_AUDIO_STREAM* nativeStream = null;
-            albetecSystemImp.checkError(Module1.albetecNativeAudioStreamCreateEx(((albetecAudioSourceImp)src).source, srcMask, ((albetecAudioSinkImp)sink).sink, sinkMask, maxBuffer, &nativeStream));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeAudioStreamCreateEx(((albetecAudioSourceImp)src).source, srcMask, ((albetecAudioSinkImp)sink).sink, sinkMask, maxBuffer, &nativeStream));
             stream = nativeStream;
             _system = system;
         }
@@ -37,21 +37,21 @@ namespace albetec
         {
             checkDisposed(true);
             double factor = 0;
-            albetecSystemImp.checkError(Module1.albetecNativeAudioStreamVolumeFactor(stream, &factor));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeAudioStreamVolumeFactor(stream, &factor));
             return factor;
         }
 
         unsafe override public void setVolumeFactor(double factor)
         {
             checkDisposed(true);
-            albetecSystemImp.checkError(Module1.albetecNativeAudioStreamSetVolumeFactor(stream, factor));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeAudioStreamSetVolumeFactor(stream, factor));
         }
 
         unsafe override public long getDroppedFrames()
         {
             checkDisposed(true);
             long frames = 0;
-            albetecSystemImp.checkError(Module1.albetecNativeAudioStreamDroppedFrames(stream, &frames));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeAudioStreamDroppedFrames(stream, &frames));
             return frames;
         }
 
@@ -59,7 +59,7 @@ namespace albetec
         {
             checkDisposed(true);
             long frames = 0;
-            albetecSystemImp.checkError(Module1.albetecNativeAudioStreamMaxFramesBuffered(stream, &frames));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeAudioStreamMaxFramesBuffered(stream, &frames));
             return frames;
         }
 

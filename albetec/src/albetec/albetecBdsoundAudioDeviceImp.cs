@@ -34,11 +34,11 @@ namespace albetec
         {
             albetec_native___sort_ALBETEC_NATIVE_BDSOUND_AUDIO_DEVICE* nativeDevice = null;
             long error = 0;
-            pb___sort_PB_STRING* nativePlaybackId = Module1.managedStringToNativeString(playbackId);
-            pb___sort_PB_STRING* nativeRecordId = Module1.managedStringToNativeString(recordId);
-            pb___sort_PB_STRING* nativeLicenceCode = Module1.managedStringToNativeString(licenceCode);
-            pb___sort_PB_STRING* nativeDiagnosticFolder = Module1.managedStringToNativeString(diagnosticFolder);
-            long result = Module1.albetecNativeBdsoundAudioDeviceCreate(nativePlaybackId, nativeRecordId, samplerate, frameDuration, nativeLicenceCode, nativeDiagnosticFolder, &nativeDevice, &error);
+            pb___sort_PB_STRING* nativePlaybackId = NativeMethods.managedStringToNativeString(playbackId);
+            pb___sort_PB_STRING* nativeRecordId = NativeMethods.managedStringToNativeString(recordId);
+            pb___sort_PB_STRING* nativeLicenceCode = NativeMethods.managedStringToNativeString(licenceCode);
+            pb___sort_PB_STRING* nativeDiagnosticFolder = NativeMethods.managedStringToNativeString(diagnosticFolder);
+            long result = NativeMethods.albetecNativeBdsoundAudioDeviceCreate(nativePlaybackId, nativeRecordId, samplerate, frameDuration, nativeLicenceCode, nativeDiagnosticFolder, &nativeDevice, &error);
             albetecSystemImp.releaseObject(nativePlaybackId);
             albetecSystemImp.releaseObject(nativeRecordId);
             albetecSystemImp.releaseObject(nativeLicenceCode);
@@ -49,7 +49,7 @@ namespace albetec
             sink = null;
             sourceImp = null;
             sinkImp = null;
-            monitor = Module1.pbMonitorCreate();
+            monitor = NativeMethods.pbMonitorCreate();
             cbBdsoundAudioDeviceEnded = null;
             contextBdsoundAudioDeviceEnded = null;
             _playbackId = playbackId;
@@ -66,21 +66,21 @@ namespace albetec
         unsafe override public albetecAudioSource getAudioSource()
         {
             checkDisposed(true);
-            Module1.pbMonitorEnter(monitor);
+            NativeMethods.pbMonitorEnter(monitor);
             try {
                 if (sourceImp == null) {
                     if (source == null) {
                         albetec_native___sort_ALBETEC_NATIVE_AUDIO_SOURCE* nativeSource = null;
-                        albetecSystemImp.checkError(Module1.albetecNativeBdsoundAudioDeviceSource(device, &nativeSource));
+                        albetecSystemImp.checkError(NativeMethods.albetecNativeBdsoundAudioDeviceSource(device, &nativeSource));
                         source = nativeSource;
                     }
-                    Module1.pb___RetainCountIncrement((int*) (((byte*) source) + 24));
+                    NativeMethods.pb___RetainCountIncrement((int*) (((byte*) source) + 24));
                     sourceImp = new albetecAudioSourceImp(_system, source);
                 }
                 return sourceImp;
             }
             finally {
-                Module1.pbMonitorLeave(monitor);
+                NativeMethods.pbMonitorLeave(monitor);
             }
         }
 
@@ -90,21 +90,21 @@ namespace albetec
         unsafe override public albetecAudioSink getAudioSink()
         {
             checkDisposed(true);
-            Module1.pbMonitorEnter(monitor);
+            NativeMethods.pbMonitorEnter(monitor);
             try {
                 if (sinkImp == null) {
                     if (sink == null) {
                         albetec_native___sort_ALBETEC_NATIVE_AUDIO_SINK* nativeSink = null;
-                        albetecSystemImp.checkError(Module1.albetecNativeBdsoundAudioDeviceSink(device, &nativeSink));
+                        albetecSystemImp.checkError(NativeMethods.albetecNativeBdsoundAudioDeviceSink(device, &nativeSink));
                         sink = nativeSink;
                     }
-                    Module1.pb___RetainCountIncrement((int*) (((byte*) sink) + 24));
+                    NativeMethods.pb___RetainCountIncrement((int*) (((byte*) sink) + 24));
                     sinkImp = new albetecAudioSinkImp(_system, sink);
                 }
                 return sinkImp;
             }
             finally {
-                Module1.pbMonitorLeave(monitor);
+                NativeMethods.pbMonitorLeave(monitor);
             }
         }
 
@@ -112,8 +112,8 @@ namespace albetec
         {
             checkDisposed(true);
             long error = 0;
-            albetecSystemImp.checkError(Module1.albetecNativeBdsoundAudioDeviceError(device, &error));
-            return Module1.nativeAudioDeviceErrorToManagedType(error);
+            albetecSystemImp.checkError(NativeMethods.albetecNativeBdsoundAudioDeviceError(device, &error));
+            return NativeMethods.nativeAudioDeviceErrorToManagedType(error);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
@@ -121,7 +121,7 @@ namespace albetec
         {
             checkDisposed(true);
             int ended = 0;
-            albetecSystemImp.checkError(Module1.albetecNativeBdsoundAudioDeviceEnd(device, &ended));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeBdsoundAudioDeviceEnd(device, &ended));
             return ended != 0;
         }
 
@@ -135,7 +135,7 @@ namespace albetec
             checkDisposed(true);
             int lec = 0;
             long error = 0;
-            long result = Module1.albetecNativeBdsoundAudioDeviceLecEx(device, &lec, &error);
+            long result = NativeMethods.albetecNativeBdsoundAudioDeviceLecEx(device, &lec, &error);
             albetecSystemImp.checkAudioDeviceError(result, error);
             return lec != 0;
         }
@@ -144,7 +144,7 @@ namespace albetec
         {
             checkDisposed(true);
             long error = 0;
-            long result = Module1.albetecNativeBdsoundAudioDeviceSetLecEx(device, lec ? 1 : 0, &error);
+            long result = NativeMethods.albetecNativeBdsoundAudioDeviceSetLecEx(device, lec ? 1 : 0, &error);
             albetecSystemImp.checkAudioDeviceError(result, error);
         }
 
@@ -156,7 +156,7 @@ namespace albetec
             checkDisposed(true);
             double attenuation = 0;
             long error = 0;
-            long result = Module1.albetecNativeBdsoundAudioDeviceLecAttenuationEx(device, &attenuation, &error);
+            long result = NativeMethods.albetecNativeBdsoundAudioDeviceLecAttenuationEx(device, &attenuation, &error);
             albetecSystemImp.checkAudioDeviceError(result, error);
             return (Single)attenuation;
         }
@@ -165,7 +165,7 @@ namespace albetec
         {
             checkDisposed(true);
             long error = 0;
-            long result = Module1.albetecNativeBdsoundAudioDeviceSetLecAttenuationEx(device, (double)attenuation, &error);
+            long result = NativeMethods.albetecNativeBdsoundAudioDeviceSetLecAttenuationEx(device, (double)attenuation, &error);
             albetecSystemImp.checkAudioDeviceError(result, error);
         }
 
@@ -175,7 +175,7 @@ namespace albetec
             checkDisposed(true);
             int aec = 0;
             long error = 0;
-            long result = Module1.albetecNativeBdsoundAudioDeviceAecEx(device, &aec, &error);
+            long result = NativeMethods.albetecNativeBdsoundAudioDeviceAecEx(device, &aec, &error);
             albetecSystemImp.checkAudioDeviceError(result, error);
             return aec != 0;
         }
@@ -184,7 +184,7 @@ namespace albetec
         {
             checkDisposed(true);
             long error = 0;
-            long result = Module1.albetecNativeBdsoundAudioDeviceSetAecEx(device, aec ? 1 : 0, &error);
+            long result = NativeMethods.albetecNativeBdsoundAudioDeviceSetAecEx(device, aec ? 1 : 0, &error);
             albetecSystemImp.checkAudioDeviceError(result, error);
         }
 
@@ -192,7 +192,7 @@ namespace albetec
         {
             checkDisposed(true);
             long error = 0;
-            long result = Module1.albetecNativeBdsoundAudioDeviceSetMicControlEx(device, mic ? 1 : 0, &error);
+            long result = NativeMethods.albetecNativeBdsoundAudioDeviceSetMicControlEx(device, mic ? 1 : 0, &error);
             albetecSystemImp.checkAudioDeviceError(result, error);
         }
 
@@ -200,7 +200,7 @@ namespace albetec
         {
             checkDisposed(true);
             long error = 0;
-            long result = Module1.albetecNativeBdsoundAudioDeviceSuspend(device, &error);
+            long result = NativeMethods.albetecNativeBdsoundAudioDeviceSuspend(device, &error);
             albetecSystemImp.checkAudioDeviceError(result, error);
         }
 
@@ -208,8 +208,8 @@ namespace albetec
         {
             checkDisposed(true);
             long error = 0;
-            pb___sort_PB_STRING* nativeDiagnostics = Module1.managedStringToNativeString(diagnostics);
-            long result = Module1.albetecNativeBdsoundAudioDeviceResumeWithDiagnostics(device, nativeDiagnostics, &error);
+            pb___sort_PB_STRING* nativeDiagnostics = NativeMethods.managedStringToNativeString(diagnostics);
+            long result = NativeMethods.albetecNativeBdsoundAudioDeviceResumeWithDiagnostics(device, nativeDiagnostics, &error);
             albetecSystemImp.releaseObject(nativeDiagnostics);
             albetecSystemImp.checkAudioDeviceError(result, error);
         }
@@ -218,7 +218,7 @@ namespace albetec
         {
             checkDisposed(true);
             long error = 0;
-            long result = Module1.albetecNativeBdsoundAudioDeviceResume(device, &error);
+            long result = NativeMethods.albetecNativeBdsoundAudioDeviceResume(device, &error);
             albetecSystemImp.checkAudioDeviceError(result, error);
         }
 
@@ -228,7 +228,7 @@ namespace albetec
             checkDisposed(true);
             long error = 0;
             int suspended = 0;
-            long result = Module1.albetecNativeBdsoundAudioDeviceSuspended(device, &error, &suspended);
+            long result = NativeMethods.albetecNativeBdsoundAudioDeviceSuspended(device, &error, &suspended);
             albetecSystemImp.checkAudioDeviceError(result, error);
             return suspended != 0;
         }
@@ -236,10 +236,10 @@ namespace albetec
         unsafe override public void setEndedNotification(albetecOnBdsoundAudioDeviceEnded ntf, object context)
         {
             checkDisposed(true);
-            Module1.pbMonitorEnter(monitor);
+            NativeMethods.pbMonitorEnter(monitor);
             cbBdsoundAudioDeviceEnded = ntf;
             contextBdsoundAudioDeviceEnded = context;
-            Module1.pbMonitorLeave(monitor);
+            NativeMethods.pbMonitorLeave(monitor);
         }
 
         /// <summary>
@@ -256,7 +256,7 @@ namespace albetec
             if (!((albetecSystemImp)_system).checkDisposed(false)) {
                 ((albetecSystemImp)_system).RemoveBdsoundAudioDevice(device);
             }
-            Module1.albetecNativeBdsoundAudioDeviceTerminate(device);
+            NativeMethods.albetecNativeBdsoundAudioDeviceTerminate(device);
             if (sourceImp != null) {
                 sourceImp.Dispose();
                 sourceImp = null;
@@ -303,10 +303,10 @@ namespace albetec
         /// monitor and called outside it.
         /// </summary>
         unsafe internal void pushEnded() {
-            Module1.pbMonitorEnter(monitor);
+            NativeMethods.pbMonitorEnter(monitor);
             albetecOnBdsoundAudioDeviceEnded tempCbBdsoundAudioDeviceEnded = cbBdsoundAudioDeviceEnded;
             object tempContextBdsoundAudioDeviceEnded = contextBdsoundAudioDeviceEnded;
-            Module1.pbMonitorLeave(monitor);
+            NativeMethods.pbMonitorLeave(monitor);
             if (tempCbBdsoundAudioDeviceEnded != null) {
                 tempCbBdsoundAudioDeviceEnded(this, tempContextBdsoundAudioDeviceEnded);
             }

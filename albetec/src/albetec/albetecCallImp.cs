@@ -86,10 +86,10 @@ namespace albetec
         /// are dropped, as worked out below.
         /// </summary>
         unsafe internal void pushCallState(long callState) {
-            Module1.pbMonitorEnter(monitor);
-            albetecCallCallState xCallState = Module1.nativeCallStateToManagedCallState(callState);
+            NativeMethods.pbMonitorEnter(monitor);
+            albetecCallCallState xCallState = NativeMethods.nativeCallStateToManagedCallState(callState);
             if (this.callState == xCallState) {
-                Module1.pbMonitorLeave(monitor);
+                NativeMethods.pbMonitorLeave(monitor);
                 return;
             }
             // Discards stale or backward updates: while the current state is Active (3) a new
@@ -97,7 +97,7 @@ namespace albetec
             // Terminated (5) also Terminating, while Ringing (2) Idle or Establishing, and while
             // Establishing (1) Idle. Every early return must leave the monitor.
             if ((((long)this.callState == 3) && ((xCallState == albetecCallCallState.Idle) || (xCallState == albetecCallCallState.Establishing) || (xCallState == albetecCallCallState.Ringing))) || (((long)this.callState == 4) && ((xCallState == albetecCallCallState.Idle) || (xCallState == albetecCallCallState.Establishing) || (xCallState == albetecCallCallState.Ringing) || (xCallState == albetecCallCallState.Active))) || (((long)this.callState == 5) && ((xCallState == albetecCallCallState.Idle) || (xCallState == albetecCallCallState.Establishing) || (xCallState == albetecCallCallState.Ringing) || (xCallState == albetecCallCallState.Active) || (xCallState == albetecCallCallState.Terminating))) || (((long)this.callState == 2) && ((xCallState == albetecCallCallState.Idle) || (xCallState == albetecCallCallState.Establishing))) || (((long)this.callState == 1) && (xCallState == albetecCallCallState.Idle))) {
-                Module1.pbMonitorLeave(monitor);
+                NativeMethods.pbMonitorLeave(monitor);
                 return;
             }
             // State and callback are captured under one lock, so the callback receives exactly the
@@ -105,13 +105,13 @@ namespace albetec
             this.callState = xCallState;
             albetecOnCallStateChanged tempCbCallStateChanged = cbCallStateChanged;
             object tempContextCallStateChanged = contextCallStateChanged;
-            Module1.pbMonitorLeave(monitor);
+            NativeMethods.pbMonitorLeave(monitor);
             // Both signals are retained before the callback, so they outlive a dispose that
             // happens inside the handler.
             pb___sort_PB_SIGNAL * tempActiveSignal;
             pb___sort_PB_SIGNAL * ep = activeSignal;
             if (ep != null) {
-                Module1.pb___RetainCountIncrement((int*) (((byte*) ep) + 24));
+                NativeMethods.pb___RetainCountIncrement((int*) (((byte*) ep) + 24));
                 tempActiveSignal = (pb___sort_PB_SIGNAL *) activeSignal;
             }
             else {
@@ -120,7 +120,7 @@ namespace albetec
             pb___sort_PB_SIGNAL * tempTerminatedSignal;
             pb___sort_PB_SIGNAL * ep2 = terminatedSignal;
             if (ep2 != null) {
-                Module1.pb___RetainCountIncrement((int*) (((byte*) ep2) + 24));
+                NativeMethods.pb___RetainCountIncrement((int*) (((byte*) ep2) + 24));
                 tempTerminatedSignal = (pb___sort_PB_SIGNAL *) terminatedSignal;
             }
             else {
@@ -131,48 +131,48 @@ namespace albetec
             }
             // Active and Terminated each wake their own signal, after the callback has run.
             if (xCallState == albetecCallCallState.Active) {
-                Module1.pbSignalAssert(tempActiveSignal);
+                NativeMethods.pbSignalAssert(tempActiveSignal);
             }
             else if (xCallState == albetecCallCallState.Terminated) {
-                Module1.pbSignalAssert(tempTerminatedSignal);
+                NativeMethods.pbSignalAssert(tempTerminatedSignal);
             }
             // Releases the references taken above, in any order; each is freed only when its count
             // reaches zero.
-            if (tempTerminatedSignal != null && Module1.pb___RetainCountDecrement((int*) (((byte*) tempTerminatedSignal) + 24)) == 0) {
-                Module1.pb___ObjFree((pb___sort_PB_OBJ *) tempTerminatedSignal);
+            if (tempTerminatedSignal != null && NativeMethods.pb___RetainCountDecrement((int*) (((byte*) tempTerminatedSignal) + 24)) == 0) {
+                NativeMethods.pb___ObjFree((pb___sort_PB_OBJ *) tempTerminatedSignal);
             }
-            if (tempActiveSignal != null && Module1.pb___RetainCountDecrement((int*) (((byte*) tempActiveSignal) + 24)) == 0) {
-                Module1.pb___ObjFree((pb___sort_PB_OBJ *) tempActiveSignal);
+            if (tempActiveSignal != null && NativeMethods.pb___RetainCountDecrement((int*) (((byte*) tempActiveSignal) + 24)) == 0) {
+                NativeMethods.pb___ObjFree((pb___sort_PB_OBJ *) tempActiveSignal);
             }
         }
     
         unsafe internal void pushRemoteIriChanged(pb___sort_PB_STRING * iri) {
-            Module1.pbMonitorEnter(monitor);
+            NativeMethods.pbMonitorEnter(monitor);
             albetecOnCallRemoteIriChanged tempCbRemoteIriChanged = cbRemoteIriChanged;
             object tempContextRemoteIriChanged = contextRemoteIriChanged;
-            Module1.pbMonitorLeave(monitor);
+            NativeMethods.pbMonitorLeave(monitor);
             if (tempCbRemoteIriChanged != null) {
-                tempCbRemoteIriChanged(this, Module1.nativeStringToManagedString(iri), tempContextRemoteIriChanged);
+                tempCbRemoteIriChanged(this, NativeMethods.nativeStringToManagedString(iri), tempContextRemoteIriChanged);
             }
         }
     
         unsafe internal void pushRemoteDisplayChanged(pb___sort_PB_STRING * display) {
-            Module1.pbMonitorEnter(monitor);
+            NativeMethods.pbMonitorEnter(monitor);
             albetecOnCallRemoteDisplayNameChanged tempCbRemoteDisplayNameChanged = cbRemoteDisplayNameChanged;
             object tempContextRemoteDisplayNameChanged = contextRemoteDisplayNameChanged;
-            Module1.pbMonitorLeave(monitor);
+            NativeMethods.pbMonitorLeave(monitor);
             if (tempCbRemoteDisplayNameChanged != null) {
-                tempCbRemoteDisplayNameChanged(this, Module1.nativeStringToManagedString(display), tempContextRemoteDisplayNameChanged);
+                tempCbRemoteDisplayNameChanged(this, NativeMethods.nativeStringToManagedString(display), tempContextRemoteDisplayNameChanged);
             }
         }
     
         unsafe internal void pushDTMFReceived(pb___sort_PB_STRING * dtmf) {
-            Module1.pbMonitorEnter(monitor);
+            NativeMethods.pbMonitorEnter(monitor);
             albetecOnCallDtmfReceived tempCbDtmfReceived = cbDtmfReceived;
             object tempContextDtmfReceived = contextDtmfReceived;
-            Module1.pbMonitorLeave(monitor);
+            NativeMethods.pbMonitorLeave(monitor);
             if (tempCbDtmfReceived != null) {
-                tempCbDtmfReceived(this, Module1.nativeStringToManagedString(dtmf), tempContextDtmfReceived);
+                tempCbDtmfReceived(this, NativeMethods.nativeStringToManagedString(dtmf), tempContextDtmfReceived);
             }
         }
     
@@ -181,14 +181,14 @@ namespace albetec
         /// nobody will read.
         /// </summary>
         unsafe internal void pushSipInfoReceived(pb___sort_PB_STRING * mimeType, pb___sort_PB_BUFFER * buffer) {
-            Module1.pbMonitorEnter(monitor);
+            NativeMethods.pbMonitorEnter(monitor);
             albetecOnCallSipInfoReceived tempCbSipInfoReceived = cbSipInfoReceived;
             byte[] byteBuff;
             object tempContextSipInfoReceived = contextSipInfoReceived;
-            Module1.pbMonitorLeave(monitor);
+            NativeMethods.pbMonitorLeave(monitor);
             if (tempCbSipInfoReceived != null) {
-                byteBuff = Module1.nativeBufferToManagedByteArray(buffer);
-                tempCbSipInfoReceived(this, Module1.nativeStringToManagedString(mimeType), byteBuff, tempContextSipInfoReceived);
+                byteBuff = NativeMethods.nativeBufferToManagedByteArray(buffer);
+                tempCbSipInfoReceived(this, NativeMethods.nativeStringToManagedString(mimeType), byteBuff, tempContextSipInfoReceived);
             }
         }
         
@@ -196,10 +196,10 @@ namespace albetec
         /// Any nonzero native value counts as held.
         /// </summary>
         unsafe internal void pushHoldState(int held) {
-            Module1.pbMonitorEnter(monitor);
+            NativeMethods.pbMonitorEnter(monitor);
             albetecOnCallHoldStateChanged tempCbHoldStateChanged = cbHoldStateChanged;
             object tempContextHoldStateChanged = contextHoldStateChanged;
-            Module1.pbMonitorLeave(monitor);
+            NativeMethods.pbMonitorLeave(monitor);
             if (tempCbHoldStateChanged != null) {
                 if (held != 0) {
                     tempCbHoldStateChanged(this, true, tempContextHoldStateChanged);
@@ -210,12 +210,12 @@ namespace albetec
             }
         }
         unsafe internal void pushRedirection(pb___sort_PB_STRING * iri, long count) {
-            Module1.pbMonitorEnter(monitor);
+            NativeMethods.pbMonitorEnter(monitor);
             albetecOnCallRedirection tempCbRedirection = cbRedirection;
             object tempContextRedirection = contextRedirection;
-            Module1.pbMonitorLeave(monitor);
+            NativeMethods.pbMonitorLeave(monitor);
             if (tempCbRedirection != null) {
-                tempCbRedirection(this, Module1.nativeStringToManagedString(iri), count, tempContextRedirection);
+                tempCbRedirection(this, NativeMethods.nativeStringToManagedString(iri), count, tempContextRedirection);
             }
         }
         
@@ -223,12 +223,12 @@ namespace albetec
         /// Setup objects are built before the lock so the monitor is held only for the snapshot.
         /// </summary>
         unsafe internal void pushMediaChange(long rxCodec, long rxChannels, long rxSamplerate, long txCodec, long txChannels, long txSamplerate) {
-            albetecCallMediaSetupImp mediaSetupRx = new albetecCallMediaSetupImp(Module1.nativeAudioCodecToManagedType(rxCodec), rxSamplerate, rxChannels);
-            albetecCallMediaSetupImp mediaSetupTx = new albetecCallMediaSetupImp(Module1.nativeAudioCodecToManagedType(txCodec), txSamplerate, txChannels);
-            Module1.pbMonitorEnter(monitor);
+            albetecCallMediaSetupImp mediaSetupRx = new albetecCallMediaSetupImp(NativeMethods.nativeAudioCodecToManagedType(rxCodec), rxSamplerate, rxChannels);
+            albetecCallMediaSetupImp mediaSetupTx = new albetecCallMediaSetupImp(NativeMethods.nativeAudioCodecToManagedType(txCodec), txSamplerate, txChannels);
+            NativeMethods.pbMonitorEnter(monitor);
             albetecOnCallMediaChange tempCbMediaChange = cbMediaChange;
             object tempContextMediaChange = contextMediaChange;
-            Module1.pbMonitorLeave(monitor);
+            NativeMethods.pbMonitorLeave(monitor);
             if (tempCbMediaChange != null) {
                 tempCbMediaChange(this, mediaSetupRx, mediaSetupTx, tempContextMediaChange);
             }
@@ -244,14 +244,14 @@ namespace albetec
             _system = system;
             _stack = stack;
             albetec_native___sort_ALBETEC_NATIVE_CALL* call = null;
-            pb___sort_PB_STRING* nativeStack = Module1.managedStringToNativeString(stack);
-            long result = Module1.albetecNative___CallCreateWithStack(nativeStack, &call);
+            pb___sort_PB_STRING* nativeStack = NativeMethods.managedStringToNativeString(stack);
+            long result = NativeMethods.albetecNative___CallCreateWithStack(nativeStack, &call);
             albetecSystemImp.releaseObject(nativeStack);
             albetecSystemImp.checkError(result);
             nativeCall = call;
             ((albetecSystemImp)system).AddCall(nativeCall, this);
             listenMask = 1 << 2;
-            albetecSystemImp.checkError(Module1.albetecNativeCallSetListenMask(nativeCall, listenMask));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeCallSetListenMask(nativeCall, listenMask));
         }
 
         /// <summary>
@@ -262,14 +262,14 @@ namespace albetec
             albetecCallInit(albetecCallDirection.Outgoing);
             _system = system;
             albetec_native___sort_ALBETEC_NATIVE_CALL* call = null;
-            albetecSystemImp.checkError(Module1.albetecNative___CallCreate(&call));
+            albetecSystemImp.checkError(NativeMethods.albetecNative___CallCreate(&call));
             nativeCall = call;
             pb___sort_PB_STRING* nativeStack = null;
-            albetecSystemImp.checkError(Module1.albetecNativeCallStack(nativeCall, &nativeStack));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeCallStack(nativeCall, &nativeStack));
             _stack = albetecSystemImp.takeString(nativeStack);
             ((albetecSystemImp)system).AddCall(nativeCall, this);
             listenMask = 1 << 2;
-            albetecSystemImp.checkError(Module1.albetecNativeCallSetListenMask(nativeCall, listenMask));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeCallSetListenMask(nativeCall, listenMask));
         }
 
         /// <summary>
@@ -281,14 +281,14 @@ namespace albetec
             _system = system;
             this.nativeCall = nativeCall;
             pb___sort_PB_STRING* nativeIri = null;
-            albetecSystemImp.checkError(Module1.albetecNativeCallRemoteIri(nativeCall, &nativeIri));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeCallRemoteIri(nativeCall, &nativeIri));
             _remoteIri = albetecSystemImp.takeString(nativeIri);
             pb___sort_PB_STRING* nativeStack = null;
-            albetecSystemImp.checkError(Module1.albetecNativeCallStack(nativeCall, &nativeStack));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeCallStack(nativeCall, &nativeStack));
             _stack = albetecSystemImp.takeString(nativeStack);
             ((albetecSystemImp)system).AddCall(nativeCall, this);
             listenMask = 1 << 2;
-            albetecSystemImp.checkError(Module1.albetecNativeCallSetListenMask(nativeCall, listenMask));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeCallSetListenMask(nativeCall, listenMask));
         }
 
         /// <summary>
@@ -302,15 +302,15 @@ namespace albetec
             else {
                 listenMask &= ~(1L << eventType);
             }
-            return Module1.albetecNativeCallSetListenMask(nativeCall, listenMask);
+            return NativeMethods.albetecNativeCallSetListenMask(nativeCall, listenMask);
         }
 
         unsafe public override void addInviteHeader(String name, String contentLine)
         {
             checkDisposed(true);
-            pb___sort_PB_STRING* nativeName = Module1.managedStringToNativeString(name);
-            pb___sort_PB_STRING* nativeContentLine = Module1.managedStringToNativeString(contentLine);
-            long result = Module1.albetecNativeCallAddInviteHeader(nativeCall, nativeName, nativeContentLine);
+            pb___sort_PB_STRING* nativeName = NativeMethods.managedStringToNativeString(name);
+            pb___sort_PB_STRING* nativeContentLine = NativeMethods.managedStringToNativeString(contentLine);
+            long result = NativeMethods.albetecNativeCallAddInviteHeader(nativeCall, nativeName, nativeContentLine);
             albetecSystemImp.releaseObject(nativeName);
             albetecSystemImp.releaseObject(nativeContentLine);
             albetecSystemImp.checkError(result);
@@ -319,9 +319,9 @@ namespace albetec
         unsafe public override void establish(String destIri, String registration)
         {
             checkDisposed(true);
-            pb___sort_PB_STRING* nativeDestIri = Module1.managedStringToNativeString(destIri);
-            pb___sort_PB_STRING* nativeRegistration = Module1.managedStringToNativeString(registration);
-            long result = Module1.albetecNativeCallEstablish(nativeCall, nativeDestIri, nativeRegistration);
+            pb___sort_PB_STRING* nativeDestIri = NativeMethods.managedStringToNativeString(destIri);
+            pb___sort_PB_STRING* nativeRegistration = NativeMethods.managedStringToNativeString(registration);
+            long result = NativeMethods.albetecNativeCallEstablish(nativeCall, nativeDestIri, nativeRegistration);
             albetecSystemImp.releaseObject(nativeDestIri);
             albetecSystemImp.releaseObject(nativeRegistration);
             albetecSystemImp.checkError(result);
@@ -336,15 +336,15 @@ namespace albetec
         unsafe public override void terminate()
         {
             checkDisposed(true);
-            albetecSystemImp.checkError(Module1.albetecNativeCallTerminate(nativeCall));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeCallTerminate(nativeCall));
         }
 
         unsafe public override void terminateWithReason(long statusCode, String ReasonPhrase, long q850CauseValue, String q850CauseText)
         {
             checkDisposed(true);
-            pb___sort_PB_STRING* nativeReasonPhrase = Module1.managedStringToNativeString(ReasonPhrase);
-            pb___sort_PB_STRING* nativeCauseText = Module1.managedStringToNativeString(q850CauseText);
-            long result = Module1.albetecNativeCallTerminateWithReason(nativeCall, statusCode, nativeReasonPhrase, q850CauseValue, nativeCauseText);
+            pb___sort_PB_STRING* nativeReasonPhrase = NativeMethods.managedStringToNativeString(ReasonPhrase);
+            pb___sort_PB_STRING* nativeCauseText = NativeMethods.managedStringToNativeString(q850CauseText);
+            long result = NativeMethods.albetecNativeCallTerminateWithReason(nativeCall, statusCode, nativeReasonPhrase, q850CauseValue, nativeCauseText);
             albetecSystemImp.releaseObject(nativeReasonPhrase);
             albetecSystemImp.releaseObject(nativeCauseText);
             albetecSystemImp.checkError(result);
@@ -353,14 +353,14 @@ namespace albetec
         unsafe public override void accept()
         {
             checkDisposed(true);
-            albetecSystemImp.checkError(Module1.albetecNativeCallAccept(nativeCall));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeCallAccept(nativeCall));
         }
 
         unsafe public override void refer(String destinationIri)
         {
             checkDisposed(true);
-            pb___sort_PB_STRING* nativeDestinationIri = Module1.managedStringToNativeString(destinationIri);
-            long result = Module1.albetecNativeCallReferToIri(nativeCall, nativeDestinationIri);
+            pb___sort_PB_STRING* nativeDestinationIri = NativeMethods.managedStringToNativeString(destinationIri);
+            long result = NativeMethods.albetecNativeCallReferToIri(nativeCall, nativeDestinationIri);
             albetecSystemImp.releaseObject(nativeDestinationIri);
             albetecSystemImp.checkError(result);
         }
@@ -368,14 +368,14 @@ namespace albetec
         unsafe public override void refer(albetecCall otherCall)
         {
             checkDisposed(true);
-            albetecSystemImp.checkError(Module1.albetecNativeCallRefer(nativeCall, ((albetecCallImp)otherCall).nativeCall));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeCallRefer(nativeCall, ((albetecCallImp)otherCall).nativeCall));
         }
 
         unsafe public override void redirect(String destinationIri)
         {
             checkDisposed(true);
-            pb___sort_PB_STRING* nativeDestinationIri = Module1.managedStringToNativeString(destinationIri);
-            long result = Module1.albetecNativeCallRedirect(nativeCall, nativeDestinationIri);
+            pb___sort_PB_STRING* nativeDestinationIri = NativeMethods.managedStringToNativeString(destinationIri);
+            long result = NativeMethods.albetecNativeCallRedirect(nativeCall, nativeDestinationIri);
             albetecSystemImp.releaseObject(nativeDestinationIri);
             albetecSystemImp.checkError(result);
         }
@@ -383,20 +383,20 @@ namespace albetec
         unsafe public override void setRinging()
         {
             checkDisposed(true);
-            albetecSystemImp.checkError(Module1.albetecNativeCallSetRinging(nativeCall));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeCallSetRinging(nativeCall));
         }
 
         unsafe public override void setPrivacy()
         {
             checkDisposed(true);
-            albetecSystemImp.checkError(Module1.albetecNativeCallSetPrivacy(nativeCall));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeCallSetPrivacy(nativeCall));
         }
 
         unsafe public override long getRedirectionCount()
         {
             checkDisposed(true);
             long count = 0;
-            albetecSystemImp.checkError(Module1.albetecNativeCallRedirectionCount(nativeCall, &count));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeCallRedirectionCount(nativeCall, &count));
             return count;
         }
 
@@ -407,14 +407,14 @@ namespace albetec
         unsafe public override void sendSipInfo(String mimeType, byte[] data)
         {
             checkDisposed(true);
-            pb___sort_PB_STRING* nativeMimeType = Module1.managedStringToNativeString(mimeType);
+            pb___sort_PB_STRING* nativeMimeType = NativeMethods.managedStringToNativeString(mimeType);
             pb___sort_PB_BUFFER* nativeBuffer;
             fixed (byte* bytes = data) {
-                nativeBuffer = Module1.pbBufferCreateFromBytesCopy(bytes, data.Length);
+                nativeBuffer = NativeMethods.pbBufferCreateFromBytesCopy(bytes, data.Length);
             }
             long statusCode = 0;
             pb___sort_PB_STRING* nativeReasonPhrase = null;
-            long result = Module1.albetecNativeCallSendInfo2(nativeCall, nativeMimeType, nativeBuffer, &statusCode, &nativeReasonPhrase);
+            long result = NativeMethods.albetecNativeCallSendInfo2(nativeCall, nativeMimeType, nativeBuffer, &statusCode, &nativeReasonPhrase);
             albetecSystemImp.releaseObject(nativeMimeType);
             albetecSystemImp.releaseObject(nativeBuffer);
             albetecSystemImp.checkError(result);
@@ -427,8 +427,8 @@ namespace albetec
         unsafe public override void sendDtmf(String dtmf)
         {
             checkDisposed(true);
-            pb___sort_PB_STRING* nativeDtmf = Module1.managedStringToNativeString(dtmf);
-            long result = Module1.albetecNativeCallSendDtmf(nativeCall, nativeDtmf);
+            pb___sort_PB_STRING* nativeDtmf = NativeMethods.managedStringToNativeString(dtmf);
+            long result = NativeMethods.albetecNativeCallSendDtmf(nativeCall, nativeDtmf);
             albetecSystemImp.releaseObject(nativeDtmf);
             albetecSystemImp.checkError(result);
         }
@@ -437,7 +437,7 @@ namespace albetec
         {
             checkDisposed(true);
             long statusCode = 0;
-            albetecSystemImp.checkError(Module1.albetecNativeCallTerminationStatusCode(nativeCall, &statusCode));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeCallTerminationStatusCode(nativeCall, &statusCode));
             return statusCode;
         }
 
@@ -445,7 +445,7 @@ namespace albetec
         {
             checkDisposed(true);
             pb___sort_PB_STRING* nativeReasonPhrase = null;
-            albetecSystemImp.checkError(Module1.albetecNativeCallTerminationReasonPhrase(nativeCall, &nativeReasonPhrase));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeCallTerminationReasonPhrase(nativeCall, &nativeReasonPhrase));
             return albetecSystemImp.takeString(nativeReasonPhrase);
         }
 
@@ -453,7 +453,7 @@ namespace albetec
         {
             checkDisposed(true);
             long causeValue = 0;
-            albetecSystemImp.checkError(Module1.albetecNativeCallTerminationQ850CauseValue(nativeCall, &causeValue));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeCallTerminationQ850CauseValue(nativeCall, &causeValue));
             return causeValue;
         }
 
@@ -461,7 +461,7 @@ namespace albetec
         {
             checkDisposed(true);
             pb___sort_PB_STRING* nativeCauseText = null;
-            albetecSystemImp.checkError(Module1.albetecNativeCallTerminationQ850CauseText(nativeCall, &nativeCauseText));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeCallTerminationQ850CauseText(nativeCall, &nativeCauseText));
             return albetecSystemImp.takeString(nativeCauseText);
         }
 
@@ -469,7 +469,7 @@ namespace albetec
         {
             checkDisposed(true);
             pb___sort_PB_STRING* nativeRedirectionIri = null;
-            albetecSystemImp.checkError(Module1.albetecNativeCallTerminationRedirectionIri(nativeCall, &nativeRedirectionIri));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeCallTerminationRedirectionIri(nativeCall, &nativeRedirectionIri));
             return albetecSystemImp.takeString(nativeRedirectionIri);
         }
 
@@ -480,7 +480,7 @@ namespace albetec
         {
             checkDisposed(true);
             long location = 0;
-            albetecSystemImp.checkError(Module1.albetecNativeCallTerminationLocation(nativeCall, &location));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeCallTerminationLocation(nativeCall, &location));
             return (albetecCallTerminationLocation)location;
         }
 
@@ -491,94 +491,94 @@ namespace albetec
         unsafe public override void setCallStateChangedNotification(albetecOnCallStateChanged ntf, Object context)
         {
             checkDisposed(true);
-            Module1.pbMonitorEnter(monitor);
+            NativeMethods.pbMonitorEnter(monitor);
             cbCallStateChanged = ntf;
             contextCallStateChanged = context;
-            Module1.pbMonitorLeave(monitor);
+            NativeMethods.pbMonitorLeave(monitor);
         }
 
         unsafe public override void setRemoteIriChangedNotification(albetecOnCallRemoteIriChanged ntf, Object context)
         {
             checkDisposed(true);
-            Module1.pbMonitorEnter(monitor);
+            NativeMethods.pbMonitorEnter(monitor);
             cbRemoteIriChanged = ntf;
             contextRemoteIriChanged = context;
             long result = setListenBit(3, ntf != null);
-            Module1.pbMonitorLeave(monitor);
+            NativeMethods.pbMonitorLeave(monitor);
             albetecSystemImp.checkError(result);
         }
 
         unsafe public override void setRemoteDisplayNameChangedNotification(albetecOnCallRemoteDisplayNameChanged ntf, Object context)
         {
             checkDisposed(true);
-            Module1.pbMonitorEnter(monitor);
+            NativeMethods.pbMonitorEnter(monitor);
             cbRemoteDisplayNameChanged = ntf;
             contextRemoteDisplayNameChanged = context;
             long result = setListenBit(4, ntf != null);
-            Module1.pbMonitorLeave(monitor);
+            NativeMethods.pbMonitorLeave(monitor);
             albetecSystemImp.checkError(result);
         }
 
         unsafe public override void setDtmfReceivedNotification(albetecOnCallDtmfReceived ntf, Object context)
         {
             checkDisposed(true);
-            Module1.pbMonitorEnter(monitor);
+            NativeMethods.pbMonitorEnter(monitor);
             cbDtmfReceived = ntf;
             contextDtmfReceived = context;
             long result = setListenBit(5, ntf != null);
-            Module1.pbMonitorLeave(monitor);
+            NativeMethods.pbMonitorLeave(monitor);
             albetecSystemImp.checkError(result);
         }
 
         unsafe public override void setSipInfoReceivedNotification(albetecOnCallSipInfoReceived ntf, Object context)
         {
             checkDisposed(true);
-            Module1.pbMonitorEnter(monitor);
+            NativeMethods.pbMonitorEnter(monitor);
             cbSipInfoReceived = ntf;
             contextSipInfoReceived = context;
             long result = setListenBit(6, ntf != null);
-            Module1.pbMonitorLeave(monitor);
+            NativeMethods.pbMonitorLeave(monitor);
             albetecSystemImp.checkError(result);
         }
 
         unsafe public override void setHoldStateChangedNotification(albetecOnCallHoldStateChanged ntf, Object context)
         {
             checkDisposed(true);
-            Module1.pbMonitorEnter(monitor);
+            NativeMethods.pbMonitorEnter(monitor);
             cbHoldStateChanged = ntf;
             contextHoldStateChanged = context;
             long result = setListenBit(7, ntf != null);
-            Module1.pbMonitorLeave(monitor);
+            NativeMethods.pbMonitorLeave(monitor);
             albetecSystemImp.checkError(result);
         }
 
         unsafe public override void setRedirectionNotification(albetecOnCallRedirection ntf, Object context)
         {
             checkDisposed(true);
-            Module1.pbMonitorEnter(monitor);
+            NativeMethods.pbMonitorEnter(monitor);
             cbRedirection = ntf;
             contextRedirection = context;
             long result = setListenBit(8, ntf != null);
-            Module1.pbMonitorLeave(monitor);
+            NativeMethods.pbMonitorLeave(monitor);
             albetecSystemImp.checkError(result);
         }
 
         unsafe public override void setMediaChangeNotification(albetecOnCallMediaChange ntf, Object context)
         {
             checkDisposed(true);
-            Module1.pbMonitorEnter(monitor);
+            NativeMethods.pbMonitorEnter(monitor);
             cbMediaChange = ntf;
             contextMediaChange = context;
             long result = setListenBit(9, ntf != null);
-            Module1.pbMonitorLeave(monitor);
+            NativeMethods.pbMonitorLeave(monitor);
             albetecSystemImp.checkError(result);
         }
 
         unsafe public override void setLocalIri(String localIri)
         {
             checkDisposed(true);
-            pb___sort_PB_STRING* nativeLocalIri = Module1.managedStringToNativeString(localIri);
-            long result = Module1.albetecNativeCallSetLocalIri(nativeCall, nativeLocalIri);
+            pb___sort_PB_STRING* nativeLocalIri = NativeMethods.managedStringToNativeString(localIri);
+            long result = NativeMethods.albetecNativeCallSetLocalIri(nativeCall, nativeLocalIri);
             albetecSystemImp.releaseObject(nativeLocalIri);
             albetecSystemImp.checkError(result);
         }
@@ -586,8 +586,8 @@ namespace albetec
         unsafe public override void setLocalDisplayName(String localDisplayName)
         {
             checkDisposed(true);
-            pb___sort_PB_STRING* nativeLocalDisplayName = Module1.managedStringToNativeString(localDisplayName);
-            long result = Module1.albetecNativeCallSetLocalDisplayName(nativeCall, nativeLocalDisplayName);
+            pb___sort_PB_STRING* nativeLocalDisplayName = NativeMethods.managedStringToNativeString(localDisplayName);
+            long result = NativeMethods.albetecNativeCallSetLocalDisplayName(nativeCall, nativeLocalDisplayName);
             albetecSystemImp.releaseObject(nativeLocalDisplayName);
             albetecSystemImp.checkError(result);
         }
@@ -596,7 +596,7 @@ namespace albetec
         {
             checkDisposed(true);
             pb___sort_PB_STRING* nativeLocalIri = null;
-            albetecSystemImp.checkError(Module1.albetecNativeCallLocalIri(nativeCall, &nativeLocalIri));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeCallLocalIri(nativeCall, &nativeLocalIri));
             return albetecSystemImp.takeString(nativeLocalIri);
         }
 
@@ -604,7 +604,7 @@ namespace albetec
         {
             checkDisposed(true);
             pb___sort_PB_STRING* nativeLocalDisplayName = null;
-            albetecSystemImp.checkError(Module1.albetecNativeCallLocalDisplayName(nativeCall, &nativeLocalDisplayName));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeCallLocalDisplayName(nativeCall, &nativeLocalDisplayName));
             return albetecSystemImp.takeString(nativeLocalDisplayName);
         }
 
@@ -612,7 +612,7 @@ namespace albetec
         {
             checkDisposed(true);
             pb___sort_PB_STRING* nativeRemoteIri = null;
-            albetecSystemImp.checkError(Module1.albetecNativeCallRemoteIri(nativeCall, &nativeRemoteIri));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeCallRemoteIri(nativeCall, &nativeRemoteIri));
             return albetecSystemImp.takeString(nativeRemoteIri);
         }
 
@@ -620,7 +620,7 @@ namespace albetec
         {
             checkDisposed(true);
             pb___sort_PB_STRING* nativeRemoteDisplayName = null;
-            albetecSystemImp.checkError(Module1.albetecNativeCallRemoteDisplayName(nativeCall, &nativeRemoteDisplayName));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeCallRemoteDisplayName(nativeCall, &nativeRemoteDisplayName));
             return albetecSystemImp.takeString(nativeRemoteDisplayName);
         }
 
@@ -635,7 +635,7 @@ namespace albetec
         {
             checkDisposed(true);
             int held = 0;
-            albetecSystemImp.checkError(Module1.albetecNativeCallMediaHeld(nativeCall, &held));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeCallMediaHeld(nativeCall, &held));
             return held != 0;
         }
 
@@ -646,32 +646,32 @@ namespace albetec
             long rxLost = 0;
             long txPackets = 0;
             long txLost = 0;
-            albetecSystemImp.checkError(Module1.albetecNativeCallMediaStatistics(nativeCall, &rxPackets, &rxLost, &txPackets, &txLost));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeCallMediaStatistics(nativeCall, &rxPackets, &rxLost, &txPackets, &txLost));
             return new albetecCallMediaStatisticsImp(rxPackets, rxLost, txPackets, txLost);
         }
 
         unsafe public override void initAudioSourceSamplerate(long samplerate)
         {
             checkDisposed(true);
-            albetecSystemImp.checkError(Module1.albetecNativeCallInitAudioSourceSamplerate(nativeCall, samplerate));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeCallInitAudioSourceSamplerate(nativeCall, samplerate));
         }
 
         unsafe public override void initAudioSourceChannels(long channelCount)
         {
             checkDisposed(true);
-            albetecSystemImp.checkError(Module1.albetecNativeCallInitAudioSourceChannels(nativeCall, channelCount));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeCallInitAudioSourceChannels(nativeCall, channelCount));
         }
 
         unsafe public override void initAudioSinkSamplerate(long samplerate)
         {
             checkDisposed(true);
-            albetecSystemImp.checkError(Module1.albetecNativeCallInitAudioSinkSamplerate(nativeCall, samplerate));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeCallInitAudioSinkSamplerate(nativeCall, samplerate));
         }
 
         unsafe public override void initAudioSinkChannels(long channelCount)
         {
             checkDisposed(true);
-            albetecSystemImp.checkError(Module1.albetecNativeCallInitAudioSinkChannels(nativeCall, channelCount));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeCallInitAudioSinkChannels(nativeCall, channelCount));
         }
 
         /// <summary>
@@ -680,18 +680,18 @@ namespace albetec
         unsafe public override albetecAudioSource getAudioSource()
         {
             checkDisposed(true);
-            Module1.pbMonitorEnter(monitor);
+            NativeMethods.pbMonitorEnter(monitor);
             if (sourceImp == null) {
                 albetec_native___sort_ALBETEC_NATIVE_AUDIO_SOURCE* source = null;
-                long result = Module1.albetecNativeCallAudioSource(nativeCall, &source);
+                long result = NativeMethods.albetecNativeCallAudioSource(nativeCall, &source);
                 if (result != 0) {
-                    Module1.pbMonitorLeave(monitor);
+                    NativeMethods.pbMonitorLeave(monitor);
                     albetecSystemImp.checkError(result);
                 }
                 sourceImp = new albetecAudioSourceImp(_system, source);
             }
             albetecAudioSourceImp tempSourceImp = sourceImp;
-            Module1.pbMonitorLeave(monitor);
+            NativeMethods.pbMonitorLeave(monitor);
             return tempSourceImp;
         }
 
@@ -701,18 +701,18 @@ namespace albetec
         unsafe public override albetecAudioSink getAudioSink()
         {
             checkDisposed(true);
-            Module1.pbMonitorEnter(monitor);
+            NativeMethods.pbMonitorEnter(monitor);
             if (sinkImp == null) {
                 albetec_native___sort_ALBETEC_NATIVE_AUDIO_SINK* sink = null;
-                long result = Module1.albetecNativeCallAudioSink(nativeCall, &sink);
+                long result = NativeMethods.albetecNativeCallAudioSink(nativeCall, &sink);
                 if (result != 0) {
-                    Module1.pbMonitorLeave(monitor);
+                    NativeMethods.pbMonitorLeave(monitor);
                     albetecSystemImp.checkError(result);
                 }
                 sinkImp = new albetecAudioSinkImp(_system, sink);
             }
             albetecAudioSinkImp tempSinkImp = sinkImp;
-            Module1.pbMonitorLeave(monitor);
+            NativeMethods.pbMonitorLeave(monitor);
             return tempSinkImp;
         }
 
@@ -723,17 +723,17 @@ namespace albetec
         unsafe public override bool waitActive(long timeout)
         {
             checkDisposed(true);
-            if (Module1.pbSignalWaitTimed(terminatedSignal, 0) != 0) {
+            if (NativeMethods.pbSignalWaitTimed(terminatedSignal, 0) != 0) {
                 return false;
             }
-            return Module1.pbSignalWaitTimed(activeSignal, timeout) != 0;
+            return NativeMethods.pbSignalWaitTimed(activeSignal, timeout) != 0;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         unsafe public override bool waitTerminated(long timeout)
         {
             checkDisposed(true);
-            return Module1.pbSignalWaitTimed(terminatedSignal, timeout) != 0;
+            return NativeMethods.pbSignalWaitTimed(terminatedSignal, timeout) != 0;
         }
     
         private void deinit() {
@@ -747,15 +747,15 @@ namespace albetec
             this.direction = direction;         
             {
                 terminatedSignal = null;
-                terminatedSignal = Module1.pbSignalCreate();
+                terminatedSignal = NativeMethods.pbSignalCreate();
             }
             {
                 activeSignal = null;
-                activeSignal = Module1.pbSignalCreate();
+                activeSignal = NativeMethods.pbSignalCreate();
             }
             {
                 monitor = null;
-                monitor = Module1.pbMonitorCreate();
+                monitor = NativeMethods.pbMonitorCreate();
             }
             nativeCall = null;
             callState = albetecCallCallState.Idle;
@@ -787,7 +787,7 @@ namespace albetec
                 ((albetecSystemImp)_system).RemoveCall(nativeCall);
             }
             if (monitor != null) {
-                Module1.pbMonitorEnter(monitor);
+                NativeMethods.pbMonitorEnter(monitor);
                 cbCallStateChanged = null;
                 cbRemoteIriChanged = null;
                 cbRemoteDisplayNameChanged = null;
@@ -804,7 +804,7 @@ namespace albetec
                 contextHoldStateChanged = null;
                 contextRedirection = null;
                 contextMediaChange = null;
-                Module1.pbMonitorLeave(monitor);
+                NativeMethods.pbMonitorLeave(monitor);
             }
             if (sourceImp != null) {
                 sourceImp.Dispose();
@@ -824,7 +824,7 @@ namespace albetec
         /// </summary>
         unsafe private void finalizeNative() {
             if (nativeCall != null) {
-                Module1.albetecNativeCallHalt(nativeCall);
+                NativeMethods.albetecNativeCallHalt(nativeCall);
                 albetecSystemImp.releaseObject(nativeCall);
                 nativeCall = null;
             }

@@ -20,11 +20,11 @@ namespace albetec
             this.codecType = codecType;
             parameters = new List<albetecConfigurationParameter>();
             pb___sort_PB_VECTOR* vector = null;
-            check(Module1.albetecNativeConfigurationCodecParameters(codec, &vector));
-            long count = Module1.pbVectorLength(vector);
+            check(NativeMethods.albetecNativeConfigurationCodecParameters(codec, &vector));
+            long count = NativeMethods.pbVectorLength(vector);
             for (long i = 0; i < count; i++) {
-                albetec_native___sort_ALBETEC_NATIVE_CONFIGURATION_PARAMETER* parameter = Module1.albetecNativeConfigurationParameterFrom(Module1.pbVectorObjAt(vector, i));
-                Module1.pb___RetainCountIncrement((int*) (((byte*) parameter) + 24));
+                albetec_native___sort_ALBETEC_NATIVE_CONFIGURATION_PARAMETER* parameter = NativeMethods.albetecNativeConfigurationParameterFrom(NativeMethods.pbVectorObjAt(vector, i));
+                NativeMethods.pb___RetainCountIncrement((int*) (((byte*) parameter) + 24));
                 parameters.Add(new albetecConfigurationParameterImp(parameter));
             }
             albetecSystemImp.releaseObject(vector);
@@ -32,38 +32,38 @@ namespace albetec
 
         private void check(long result) {
             if (result != 0) {
-                throw new albetecConfigurationException(Module1.nativeConfigurationErrorToManagedError(result), null, this, null);
+                throw new albetecConfigurationException(NativeMethods.nativeConfigurationErrorToManagedError(result), null, this, null);
             }
         }
 
         public override unsafe string getFriendlySuffix() {
             pb___sort_PB_STRING* str = null;
-            check(Module1.albetecNativeConfigurationCodecFriendlySuffix(nativeCodec, &str));
+            check(NativeMethods.albetecNativeConfigurationCodecFriendlySuffix(nativeCodec, &str));
             return albetecSystemImp.takeString(str);
         }
 
         public override unsafe string getParameterGroupDescription(string group) {
-            pb___sort_PB_STRING* name = Module1.managedStringToNativeString(group);
+            pb___sort_PB_STRING* name = NativeMethods.managedStringToNativeString(group);
             pb___sort_PB_STRING* str = null;
-            long result = Module1.albetecNativeConfigurationCodecParameterGroupDescription(nativeCodec, name, &str);
+            long result = NativeMethods.albetecNativeConfigurationCodecParameterGroupDescription(nativeCodec, name, &str);
             albetecSystemImp.releaseObject(name);
             check(result);
             return albetecSystemImp.takeString(str);
         }
 
         public override unsafe string getParameterGroupFriendly(string group) {
-            pb___sort_PB_STRING* name = Module1.managedStringToNativeString(group);
+            pb___sort_PB_STRING* name = NativeMethods.managedStringToNativeString(group);
             pb___sort_PB_STRING* str = null;
-            long result = Module1.albetecNativeConfigurationCodecParameterGroupFriendly(nativeCodec, name, &str);
+            long result = NativeMethods.albetecNativeConfigurationCodecParameterGroupFriendly(nativeCodec, name, &str);
             albetecSystemImp.releaseObject(name);
             check(result);
             return albetecSystemImp.takeString(str);
         }
 
         public override unsafe long getParameterGroupIndex(string group) {
-            pb___sort_PB_STRING* name = Module1.managedStringToNativeString(group);
+            pb___sort_PB_STRING* name = NativeMethods.managedStringToNativeString(group);
             long index = 0;
-            long result = Module1.albetecNativeConfigurationCodecParameterGroupIndex(nativeCodec, name, &index);
+            long result = NativeMethods.albetecNativeConfigurationCodecParameterGroupIndex(nativeCodec, name, &index);
             albetecSystemImp.releaseObject(name);
             check(result);
             return index;
@@ -71,7 +71,7 @@ namespace albetec
 
         public override unsafe List<string> getParameterGroups() {
             pb___sort_PB_VECTOR* vector = null;
-            check(Module1.albetecNativeConfigurationCodecParameterGroups(nativeCodec, &vector));
+            check(NativeMethods.albetecNativeConfigurationCodecParameterGroups(nativeCodec, &vector));
             return albetecSystemImp.takeStrings(vector);
         }
 
@@ -91,8 +91,8 @@ namespace albetec
             if (temp != null) {
                 pb___sort_PB_OBJ * tempPb = (pb___sort_PB_OBJ *) temp;
                 // The native codec is freed only when this was the last reference.
-                if (Module1.pb___RetainCountDecrement((int*) (((byte*) tempPb) + 24)) == 0) {
-                    Module1.pb___ObjFree(tempPb);
+                if (NativeMethods.pb___RetainCountDecrement((int*) (((byte*) tempPb) + 24)) == 0) {
+                    NativeMethods.pb___ObjFree(tempPb);
                 }
             }
             nativeCodec = null;

@@ -26,20 +26,20 @@ namespace albetec
             parameters = new List<albetecConfigurationParameter>();
             codecs = new List<albetecConfigurationCodec>();
             pb___sort_PB_VECTOR* vector = null;
-            check(Module1.albetecNativeConfigurationEndpointParameters(endpoint, &vector));
-            long count = Module1.pbVectorLength(vector);
+            check(NativeMethods.albetecNativeConfigurationEndpointParameters(endpoint, &vector));
+            long count = NativeMethods.pbVectorLength(vector);
             for (long i = 0; i < count; i++) {
-                albetec_native___sort_ALBETEC_NATIVE_CONFIGURATION_PARAMETER* parameter = Module1.albetecNativeConfigurationParameterFrom(Module1.pbVectorObjAt(vector, i));
-                Module1.pb___RetainCountIncrement((int*) (((byte*) parameter) + 24));
+                albetec_native___sort_ALBETEC_NATIVE_CONFIGURATION_PARAMETER* parameter = NativeMethods.albetecNativeConfigurationParameterFrom(NativeMethods.pbVectorObjAt(vector, i));
+                NativeMethods.pb___RetainCountIncrement((int*) (((byte*) parameter) + 24));
                 parameters.Add(new albetecConfigurationParameterImp(parameter));
             }
             albetecSystemImp.releaseObject(vector);
             vector = null;
-            check(Module1.albetecNativeConfigurationEndpointCodecs(endpoint, &vector));
-            count = Module1.pbVectorLength(vector);
+            check(NativeMethods.albetecNativeConfigurationEndpointCodecs(endpoint, &vector));
+            count = NativeMethods.pbVectorLength(vector);
             for (long i = 0; i < count; i++) {
-                albetec_native___sort_ALBETEC_NATIVE_CONFIGURATION_CODEC* codec = (albetec_native___sort_ALBETEC_NATIVE_CONFIGURATION_CODEC*) Module1.pbVectorObjAt(vector, i);
-                Module1.pb___RetainCountIncrement((int*) (((byte*) codec) + 24));
+                albetec_native___sort_ALBETEC_NATIVE_CONFIGURATION_CODEC* codec = (albetec_native___sort_ALBETEC_NATIVE_CONFIGURATION_CODEC*) NativeMethods.pbVectorObjAt(vector, i);
+                NativeMethods.pb___RetainCountIncrement((int*) (((byte*) codec) + 24));
                 codecs.Add(new albetecConfigurationCodecImp(codec, ""));
             }
             albetecSystemImp.releaseObject(vector);
@@ -47,7 +47,7 @@ namespace albetec
 
         private void check(long result) {
             if (result != 0) {
-                throw new albetecConfigurationException(Module1.nativeConfigurationErrorToManagedError(result), this, null, null);
+                throw new albetecConfigurationException(NativeMethods.nativeConfigurationErrorToManagedError(result), this, null, null);
             }
         }
 
@@ -56,12 +56,12 @@ namespace albetec
         /// endpoint's codecs.
         /// </summary>
         public override unsafe albetecConfigurationCodec addCodec(string codecType) {
-            pb___sort_PB_STRING* typeString = Module1.managedStringToNativeString(codecType);
-            long type = Module1.albetecNativeConfigurationCodecTypeFromString(typeString);
+            pb___sort_PB_STRING* typeString = NativeMethods.managedStringToNativeString(codecType);
+            long type = NativeMethods.albetecNativeConfigurationCodecTypeFromString(typeString);
             albetecSystemImp.releaseObject(typeString);
             albetec_native___sort_ALBETEC_NATIVE_CONFIGURATION_CODEC* codec = null;
-            check(Module1.albetecNativeConfigurationCodecCreate(type, language, &codec));
-            long result = Module1.albetecNativeConfigurationEndpointAddCodec(nativeEndpoint, codec);
+            check(NativeMethods.albetecNativeConfigurationCodecCreate(type, language, &codec));
+            long result = NativeMethods.albetecNativeConfigurationEndpointAddCodec(nativeEndpoint, codec);
             if (result != 0) {
                 albetecSystemImp.releaseObject(codec);
                 check(result);
@@ -72,30 +72,30 @@ namespace albetec
         }
 
         public override unsafe void moveCodec(albetecConfigurationCodec codec, long index) {
-            check(Module1.albetecNativeConfigurationEndpointMoveCodec(nativeEndpoint, ((albetecConfigurationCodecImp) codec).nativeCodec, index));
+            check(NativeMethods.albetecNativeConfigurationEndpointMoveCodec(nativeEndpoint, ((albetecConfigurationCodecImp) codec).nativeCodec, index));
             codecs.Remove(codec);
             codecs.Insert((int) index, codec);
         }
 
         public override unsafe void removeCodec(albetecConfigurationCodec codec) {
-            check(Module1.albetecNativeConfigurationEndpointRemoveCodec(nativeEndpoint, ((albetecConfigurationCodecImp) codec).nativeCodec));
+            check(NativeMethods.albetecNativeConfigurationEndpointRemoveCodec(nativeEndpoint, ((albetecConfigurationCodecImp) codec).nativeCodec));
             codecs.Remove(codec);
             codec.Dispose();
         }
 
         public override unsafe string getCodecDescription(string codecType) {
-            pb___sort_PB_STRING* typeString = Module1.managedStringToNativeString(codecType);
+            pb___sort_PB_STRING* typeString = NativeMethods.managedStringToNativeString(codecType);
             pb___sort_PB_STRING* str = null;
-            long result = Module1.albetecNativeConfigurationEndpointCodecDescription(nativeEndpoint, typeString, &str);
+            long result = NativeMethods.albetecNativeConfigurationEndpointCodecDescription(nativeEndpoint, typeString, &str);
             albetecSystemImp.releaseObject(typeString);
             check(result);
             return albetecSystemImp.takeString(str);
         }
 
         public override unsafe string getCodecFriendly(string codecType) {
-            pb___sort_PB_STRING* typeString = Module1.managedStringToNativeString(codecType);
+            pb___sort_PB_STRING* typeString = NativeMethods.managedStringToNativeString(codecType);
             pb___sort_PB_STRING* str = null;
-            long result = Module1.albetecNativeConfigurationEndpointCodecFriendly(nativeEndpoint, typeString, &str);
+            long result = NativeMethods.albetecNativeConfigurationEndpointCodecFriendly(nativeEndpoint, typeString, &str);
             albetecSystemImp.releaseObject(typeString);
             check(result);
             return albetecSystemImp.takeString(str);
@@ -113,27 +113,27 @@ namespace albetec
         }
 
         public override unsafe string getParameterGroupDescription(string group) {
-            pb___sort_PB_STRING* groupString = Module1.managedStringToNativeString(group);
+            pb___sort_PB_STRING* groupString = NativeMethods.managedStringToNativeString(group);
             pb___sort_PB_STRING* str = null;
-            long result = Module1.albetecNativeConfigurationEndpointParameterGroupDescription(nativeEndpoint, groupString, &str);
+            long result = NativeMethods.albetecNativeConfigurationEndpointParameterGroupDescription(nativeEndpoint, groupString, &str);
             albetecSystemImp.releaseObject(groupString);
             check(result);
             return albetecSystemImp.takeString(str);
         }
 
         public override unsafe string getParameterGroupFriendly(string group) {
-            pb___sort_PB_STRING* groupString = Module1.managedStringToNativeString(group);
+            pb___sort_PB_STRING* groupString = NativeMethods.managedStringToNativeString(group);
             pb___sort_PB_STRING* str = null;
-            long result = Module1.albetecNativeConfigurationEndpointParameterGroupFriendly(nativeEndpoint, groupString, &str);
+            long result = NativeMethods.albetecNativeConfigurationEndpointParameterGroupFriendly(nativeEndpoint, groupString, &str);
             albetecSystemImp.releaseObject(groupString);
             check(result);
             return albetecSystemImp.takeString(str);
         }
 
         public override unsafe long getParameterGroupIndex(string group) {
-            pb___sort_PB_STRING* groupString = Module1.managedStringToNativeString(group);
+            pb___sort_PB_STRING* groupString = NativeMethods.managedStringToNativeString(group);
             long index = 0;
-            long result = Module1.albetecNativeConfigurationEndpointParameterGroupIndex(nativeEndpoint, groupString, &index);
+            long result = NativeMethods.albetecNativeConfigurationEndpointParameterGroupIndex(nativeEndpoint, groupString, &index);
             albetecSystemImp.releaseObject(groupString);
             check(result);
             return index;
@@ -141,30 +141,30 @@ namespace albetec
 
         public override unsafe List<string> getParameterGroups() {
             pb___sort_PB_VECTOR* vector = null;
-            check(Module1.albetecNativeConfigurationEndpointParameterGroups(nativeEndpoint, &vector));
+            check(NativeMethods.albetecNativeConfigurationEndpointParameterGroups(nativeEndpoint, &vector));
             return albetecSystemImp.takeStrings(vector);
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
         public override unsafe bool isEnabled() {
             int enabled = 0;
-            check(Module1.albetecNativeConfigurationEndpointEnabled(nativeEndpoint, &enabled));
+            check(NativeMethods.albetecNativeConfigurationEndpointEnabled(nativeEndpoint, &enabled));
             return enabled != 0;
         }
 
         public override unsafe void setEnabled([MarshalAs(UnmanagedType.U1)] bool enabled) {
-            check(Module1.albetecNativeConfigurationEndpointSetEnabled(nativeEndpoint, enabled ? 1 : 0));
+            check(NativeMethods.albetecNativeConfigurationEndpointSetEnabled(nativeEndpoint, enabled ? 1 : 0));
         }
 
         public override unsafe string getComment() {
             pb___sort_PB_STRING* str = null;
-            check(Module1.albetecNativeConfigurationEndpointComment(nativeEndpoint, &str));
+            check(NativeMethods.albetecNativeConfigurationEndpointComment(nativeEndpoint, &str));
             return albetecSystemImp.takeString(str);
         }
 
         public override unsafe void setComment(string comment) {
-            pb___sort_PB_STRING* commentString = Module1.managedStringToNativeString(comment);
-            long result = Module1.albetecNativeConfigurationEndpointSetComment(nativeEndpoint, commentString);
+            pb___sort_PB_STRING* commentString = NativeMethods.managedStringToNativeString(comment);
+            long result = NativeMethods.albetecNativeConfigurationEndpointSetComment(nativeEndpoint, commentString);
             albetecSystemImp.releaseObject(commentString);
             check(result);
         }
@@ -191,8 +191,8 @@ namespace albetec
             if (temp != null) {
                 pb___sort_PB_OBJ * tempPb = (pb___sort_PB_OBJ *) temp;
                 // Frees the native endpoint only when the reference count drops to zero.
-                if (Module1.pb___RetainCountDecrement((int*) (((byte*) tempPb) + 24)) == 0) {
-                    Module1.pb___ObjFree(tempPb);
+                if (NativeMethods.pb___RetainCountDecrement((int*) (((byte*) tempPb) + 24)) == 0) {
+                    NativeMethods.pb___ObjFree(tempPb);
                 }
             }
             nativeEndpoint = null;

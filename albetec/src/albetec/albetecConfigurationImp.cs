@@ -24,7 +24,7 @@ namespace albetec
         {
             this.language = language;
             endpoints = new Dictionary<string, albetecConfigurationEndpoint>();
-            nativeConfiguration = Module1.albetecNativeConfigurationCreate(language);
+            nativeConfiguration = NativeMethods.albetecNativeConfigurationCreate(language);
             ((albetecSystemImp)system).AddConfig(nativeConfiguration, this);
         }
 
@@ -32,7 +32,7 @@ namespace albetec
         {
             if (result != 0)
             {
-                throw new albetecConfigurationException(Module1.nativeConfigurationErrorToManagedError(result));
+                throw new albetecConfigurationException(NativeMethods.nativeConfigurationErrorToManagedError(result));
             }
         }
 
@@ -47,17 +47,17 @@ namespace albetec
             {
                 port = getNextFreeNetworkSignalingPort();
             }
-            pb___sort_PB_STRING* typeString = Module1.managedStringToNativeString(endpointType);
-            Int64 type = Module1.albetecNativeConfigurationEndpointTypeFromString(typeString);
+            pb___sort_PB_STRING* typeString = NativeMethods.managedStringToNativeString(endpointType);
+            Int64 type = NativeMethods.albetecNativeConfigurationEndpointTypeFromString(typeString);
             albetecSystemImp.releaseObject(typeString);
-            pb___sort_PB_STRING* stackString = Module1.managedStringToNativeString(stack);
-            pb___sort_PB_STRING* commentString = Module1.managedStringToNativeString(stackComment);
+            pb___sort_PB_STRING* stackString = NativeMethods.managedStringToNativeString(stack);
+            pb___sort_PB_STRING* commentString = NativeMethods.managedStringToNativeString(stackComment);
             albetec_native___sort_ALBETEC_NATIVE_CONFIGURATION_ENDPOINT* endpoint = null;
-            Int64 result = Module1.albetecNativeConfigurationEndpointCreate(type, stackString, commentString, language, port, &endpoint);
+            Int64 result = NativeMethods.albetecNativeConfigurationEndpointCreate(type, stackString, commentString, language, port, &endpoint);
             albetecSystemImp.releaseObject(commentString);
             if (result == 0)
             {
-                result = Module1.albetecNativeConfigurationAddEndpoint(nativeConfiguration, stackString, endpoint);
+                result = NativeMethods.albetecNativeConfigurationAddEndpoint(nativeConfiguration, stackString, endpoint);
                 if (result != 0)
                 {
                     albetecSystemImp.releaseObject(endpoint);
@@ -72,8 +72,8 @@ namespace albetec
 
         public override unsafe void removeEndpoint(string stack)
         {
-            pb___sort_PB_STRING* stackString = Module1.managedStringToNativeString(stack);
-            Int64 result = Module1.albetecNativeConfigurationRemoveEndpoint(nativeConfiguration, stackString);
+            pb___sort_PB_STRING* stackString = NativeMethods.managedStringToNativeString(stack);
+            Int64 result = NativeMethods.albetecNativeConfigurationRemoveEndpoint(nativeConfiguration, stackString);
             albetecSystemImp.releaseObject(stackString);
             check(result);
             albetecConfigurationEndpoint endpoint;
@@ -87,15 +87,15 @@ namespace albetec
         public override unsafe List<string> getEndpoints()
         {
             pb___sort_PB_VECTOR* vector = null;
-            check(Module1.albetecNativeConfigurationEndpoints(nativeConfiguration, &vector));
+            check(NativeMethods.albetecNativeConfigurationEndpoints(nativeConfiguration, &vector));
             return albetecSystemImp.takeStrings(vector);
         }
 
         public override unsafe string getEndpointDescription(string endpointType)
         {
-            pb___sort_PB_STRING* typeString = Module1.managedStringToNativeString(endpointType);
+            pb___sort_PB_STRING* typeString = NativeMethods.managedStringToNativeString(endpointType);
             pb___sort_PB_STRING* str = null;
-            Int64 result = Module1.albetecNativeConfigurationEndpointDescription(nativeConfiguration, typeString, &str);
+            Int64 result = NativeMethods.albetecNativeConfigurationEndpointDescription(nativeConfiguration, typeString, &str);
             albetecSystemImp.releaseObject(typeString);
             check(result);
             return albetecSystemImp.takeString(str);
@@ -103,9 +103,9 @@ namespace albetec
 
         public override unsafe string getEndpointFriendly(string endpointType)
         {
-            pb___sort_PB_STRING* typeString = Module1.managedStringToNativeString(endpointType);
+            pb___sort_PB_STRING* typeString = NativeMethods.managedStringToNativeString(endpointType);
             pb___sort_PB_STRING* str = null;
-            Int64 result = Module1.albetecNativeConfigurationEndpointFriendly(nativeConfiguration, typeString, &str);
+            Int64 result = NativeMethods.albetecNativeConfigurationEndpointFriendly(nativeConfiguration, typeString, &str);
             albetecSystemImp.releaseObject(typeString);
             check(result);
             return albetecSystemImp.takeString(str);
@@ -116,20 +116,20 @@ namespace albetec
         /// </summary>
         public override unsafe List<string> getEndpointFlags(string endpointType)
         {
-            pb___sort_PB_STRING* typeString = Module1.managedStringToNativeString(endpointType);
+            pb___sort_PB_STRING* typeString = NativeMethods.managedStringToNativeString(endpointType);
             Int64 flags = 0;
-            Int64 result = Module1.albetecNativeConfigurationEndpointFlags(nativeConfiguration, typeString, &flags);
+            Int64 result = NativeMethods.albetecNativeConfigurationEndpointFlags(nativeConfiguration, typeString, &flags);
             albetecSystemImp.releaseObject(typeString);
             check(result);
-            string text = albetecSystemImp.takeString(Module1.albetecNativeConfigurationEndpointFlagsToString(flags));
+            string text = albetecSystemImp.takeString(NativeMethods.albetecNativeConfigurationEndpointFlagsToString(flags));
             return new List<string>(text.Split(new string[] { ", " }, StringSplitOptions.RemoveEmptyEntries));
         }
 
         public override unsafe RegionInfo getEndpointCountry(string endpointType)
         {
-            pb___sort_PB_STRING* typeString = Module1.managedStringToNativeString(endpointType);
+            pb___sort_PB_STRING* typeString = NativeMethods.managedStringToNativeString(endpointType);
             pb___sort_PB_STRING* str = null;
-            Int64 result = Module1.albetecNativeConfigurationEndpointCountry(nativeConfiguration, typeString, &str);
+            Int64 result = NativeMethods.albetecNativeConfigurationEndpointCountry(nativeConfiguration, typeString, &str);
             albetecSystemImp.releaseObject(typeString);
             check(result);
             string country = albetecSystemImp.takeString(str);
@@ -143,15 +143,15 @@ namespace albetec
         public override unsafe List<string> getFlags()
         {
             pb___sort_PB_VECTOR* vector = null;
-            check(Module1.albetecNativeConfigurationFlags(nativeConfiguration, &vector));
+            check(NativeMethods.albetecNativeConfigurationFlags(nativeConfiguration, &vector));
             return albetecSystemImp.takeStrings(vector);
         }
 
         public override unsafe string getFlagDescription(string flag)
         {
-            pb___sort_PB_STRING* flagString = Module1.managedStringToNativeString(flag);
+            pb___sort_PB_STRING* flagString = NativeMethods.managedStringToNativeString(flag);
             pb___sort_PB_STRING* str = null;
-            Int64 result = Module1.albetecNativeConfigurationFlagDescription(nativeConfiguration, flagString, &str);
+            Int64 result = NativeMethods.albetecNativeConfigurationFlagDescription(nativeConfiguration, flagString, &str);
             albetecSystemImp.releaseObject(flagString);
             check(result);
             return albetecSystemImp.takeString(str);
@@ -159,9 +159,9 @@ namespace albetec
 
         public override unsafe string getFlagFriendly(string flag)
         {
-            pb___sort_PB_STRING* flagString = Module1.managedStringToNativeString(flag);
+            pb___sort_PB_STRING* flagString = NativeMethods.managedStringToNativeString(flag);
             pb___sort_PB_STRING* str = null;
-            Int64 result = Module1.albetecNativeConfigurationFlagFriendly(nativeConfiguration, flagString, &str);
+            Int64 result = NativeMethods.albetecNativeConfigurationFlagFriendly(nativeConfiguration, flagString, &str);
             albetecSystemImp.releaseObject(flagString);
             check(result);
             return albetecSystemImp.takeString(str);
@@ -173,11 +173,11 @@ namespace albetec
         /// </summary>
         public override unsafe void writeToFile(string filename)
         {
-            pb___sort_PB_STRING* fileString = Module1.managedStringToNativeString(filename);
+            pb___sort_PB_STRING* fileString = NativeMethods.managedStringToNativeString(filename);
             pb___sort_PB_STRING* stackString = null;
             albetec_native___sort_ALBETEC_NATIVE_CONFIGURATION_CODEC* nativeCodec = null;
             pb___sort_PB_STRING* parameterString = null;
-            Int64 result = Module1.albetecNativeConfigurationWriteToFile(nativeConfiguration, fileString, &stackString, &nativeCodec, &parameterString);
+            Int64 result = NativeMethods.albetecNativeConfigurationWriteToFile(nativeConfiguration, fileString, &stackString, &nativeCodec, &parameterString);
             albetecSystemImp.releaseObject(fileString);
             if (result == 0)
             {
@@ -188,7 +188,7 @@ namespace albetec
             albetecConfigurationParameter parameter = null;
             if (stackString != null)
             {
-                endpoints.TryGetValue(Module1.nativeStringToManagedString(stackString), out endpoint);
+                endpoints.TryGetValue(NativeMethods.nativeStringToManagedString(stackString), out endpoint);
             }
             if (endpoint != null && nativeCodec != null)
             {
@@ -196,7 +196,7 @@ namespace albetec
             }
             if (parameterString != null)
             {
-                string parameterName = Module1.nativeStringToManagedString(parameterString);
+                string parameterName = NativeMethods.nativeStringToManagedString(parameterString);
                 try
                 {
                     if (codec != null)
@@ -216,7 +216,7 @@ namespace albetec
             albetecSystemImp.releaseObject(stackString);
             albetecSystemImp.releaseObject(nativeCodec);
             albetecSystemImp.releaseObject(parameterString);
-            throw new albetecConfigurationException(Module1.nativeConfigurationErrorToManagedError(result), endpoint, codec, parameter);
+            throw new albetecConfigurationException(NativeMethods.nativeConfigurationErrorToManagedError(result), endpoint, codec, parameter);
         }
 
         /// <summary>
@@ -250,9 +250,9 @@ namespace albetec
                 pb___sort_PB_OBJ* obj = (pb___sort_PB_OBJ*)native;
                 // The native object is freed only when this release brings the reference count at
                 // offset 24 to zero.
-                if (Module1.pb___RetainCountDecrement((int*)((nint)obj + 24)) == 0)
+                if (NativeMethods.pb___RetainCountDecrement((int*)((nint)obj + 24)) == 0)
                 {
-                    Module1.pb___ObjFree(obj);
+                    NativeMethods.pb___ObjFree(obj);
                 }
             }
             // Cleared so a second call does not release the native object again.

@@ -27,13 +27,13 @@ namespace albetec
 
         private void check(long result) {
             if (result != 0) {
-                throw new albetecConfigurationException(Module1.nativeConfigurationErrorToManagedError(result), null, null, this);
+                throw new albetecConfigurationException(NativeMethods.nativeConfigurationErrorToManagedError(result), null, null, this);
             }
         }
 
         unsafe private void setValueText(string value) {
-            pb___sort_PB_STRING* str = Module1.managedStringToNativeString(value);
-            long result = Module1.albetecNativeConfigurationParameterSetValue(nativeParameter, str);
+            pb___sort_PB_STRING* str = NativeMethods.managedStringToNativeString(value);
+            long result = NativeMethods.albetecNativeConfigurationParameterSetValue(nativeParameter, str);
             albetecSystemImp.releaseObject(str);
             check(result);
         }
@@ -41,47 +41,47 @@ namespace albetec
         [return: MarshalAs(UnmanagedType.U1)]
         public override unsafe bool getBoolValue() {
             int value = 0;
-            check(Module1.albetecNativeConfigurationParameterBoolValue(nativeParameter, &value));
+            check(NativeMethods.albetecNativeConfigurationParameterBoolValue(nativeParameter, &value));
             return value != 0;
         }
 
         public override unsafe string getDescription() {
             pb___sort_PB_STRING* str = null;
-            check(Module1.albetecNativeConfigurationParameterDescription(nativeParameter, &str));
+            check(NativeMethods.albetecNativeConfigurationParameterDescription(nativeParameter, &str));
             return albetecSystemImp.takeString(str);
         }
 
         public override unsafe double getDoubleMax() {
             double value = 0;
-            check(Module1.albetecNativeConfigurationParameterRealMax(nativeParameter, &value));
+            check(NativeMethods.albetecNativeConfigurationParameterRealMax(nativeParameter, &value));
             return value;
         }
 
         public override unsafe double getDoubleMin() {
             double value = 0;
-            check(Module1.albetecNativeConfigurationParameterRealMin(nativeParameter, &value));
+            check(NativeMethods.albetecNativeConfigurationParameterRealMin(nativeParameter, &value));
             return value;
         }
 
         public override unsafe double getDoubleValue() {
             double value = 0;
-            check(Module1.albetecNativeConfigurationParameterRealValue(nativeParameter, &value));
+            check(NativeMethods.albetecNativeConfigurationParameterRealValue(nativeParameter, &value));
             return value;
         }
 
         public override unsafe string getEnumDescription(string enumValue) {
-            pb___sort_PB_STRING* value = Module1.managedStringToNativeString(enumValue);
+            pb___sort_PB_STRING* value = NativeMethods.managedStringToNativeString(enumValue);
             pb___sort_PB_STRING* str = null;
-            long result = Module1.albetecNativeConfigurationParameterEnumDescription(nativeParameter, value, &str);
+            long result = NativeMethods.albetecNativeConfigurationParameterEnumDescription(nativeParameter, value, &str);
             albetecSystemImp.releaseObject(value);
             check(result);
             return albetecSystemImp.takeString(str);
         }
 
         public override unsafe string getEnumFriendly(string enumValue) {
-            pb___sort_PB_STRING* value = Module1.managedStringToNativeString(enumValue);
+            pb___sort_PB_STRING* value = NativeMethods.managedStringToNativeString(enumValue);
             pb___sort_PB_STRING* str = null;
-            long result = Module1.albetecNativeConfigurationParameterEnumFriendly(nativeParameter, value, &str);
+            long result = NativeMethods.albetecNativeConfigurationParameterEnumFriendly(nativeParameter, value, &str);
             albetecSystemImp.releaseObject(value);
             check(result);
             return albetecSystemImp.takeString(str);
@@ -89,49 +89,49 @@ namespace albetec
 
         public override unsafe List<string> getEnumValues() {
             pb___sort_PB_VECTOR* vector = null;
-            check(Module1.albetecNativeConfigurationParameterEnumValues(nativeParameter, &vector));
+            check(NativeMethods.albetecNativeConfigurationParameterEnumValues(nativeParameter, &vector));
             return albetecSystemImp.takeStrings(vector);
         }
 
         public override unsafe albetecParameterFlags getFlags() {
             long flags = 0;
-            check(Module1.albetecNativeConfigurationParameterFlags(nativeParameter, &flags));
+            check(NativeMethods.albetecNativeConfigurationParameterFlags(nativeParameter, &flags));
             return (albetecParameterFlags) flags;
         }
 
         public override unsafe string getFriendly() {
             pb___sort_PB_STRING* str = null;
-            check(Module1.albetecNativeConfigurationParameterFriendly(nativeParameter, &str));
+            check(NativeMethods.albetecNativeConfigurationParameterFriendly(nativeParameter, &str));
             return albetecSystemImp.takeString(str);
         }
 
         public override unsafe string getGroup() {
             pb___sort_PB_STRING* str = null;
-            check(Module1.albetecNativeConfigurationParameterGroup(nativeParameter, &str));
+            check(NativeMethods.albetecNativeConfigurationParameterGroup(nativeParameter, &str));
             return albetecSystemImp.takeString(str);
         }
 
         public override unsafe long getGroupIndex() {
             long value = 0;
-            check(Module1.albetecNativeConfigurationParameterGroupIndex(nativeParameter, &value));
+            check(NativeMethods.albetecNativeConfigurationParameterGroupIndex(nativeParameter, &value));
             return value;
         }
 
         public override unsafe long getLongMax() {
             long value = 0;
-            check(Module1.albetecNativeConfigurationParameterIntMax(nativeParameter, &value));
+            check(NativeMethods.albetecNativeConfigurationParameterIntMax(nativeParameter, &value));
             return value;
         }
 
         public override unsafe long getLongMin() {
             long value = 0;
-            check(Module1.albetecNativeConfigurationParameterIntMin(nativeParameter, &value));
+            check(NativeMethods.albetecNativeConfigurationParameterIntMin(nativeParameter, &value));
             return value;
         }
 
         public override unsafe long getLongValue() {
             long value = 0;
-            check(Module1.albetecNativeConfigurationParameterIntValue(nativeParameter, &value));
+            check(NativeMethods.albetecNativeConfigurationParameterIntValue(nativeParameter, &value));
             return value;
         }
 
@@ -140,37 +140,37 @@ namespace albetec
         /// </summary>
         public override unsafe string getName() {
             long name = 0;
-            check(Module1.albetecNativeConfigurationParameterName(nativeParameter, &name));
-            return albetecSystemImp.takeString(Module1.albetecNativeConfigurationParameterNameToString(name));
+            check(NativeMethods.albetecNativeConfigurationParameterName(nativeParameter, &name));
+            return albetecSystemImp.takeString(NativeMethods.albetecNativeConfigurationParameterNameToString(name));
         }
 
         public override unsafe albetecParameterPresence getPresence() {
             long presence = 0;
-            check(Module1.albetecNativeConfigurationParameterPresence(nativeParameter, &presence));
-            return Module1.nativeParameterPresenceToManagedPresence(presence);
+            check(NativeMethods.albetecNativeConfigurationParameterPresence(nativeParameter, &presence));
+            return NativeMethods.nativeParameterPresenceToManagedPresence(presence);
         }
 
         public override unsafe string getRange() {
             pb___sort_PB_STRING* str = null;
-            check(Module1.albetecNativeConfigurationParameterRange(nativeParameter, &str));
+            check(NativeMethods.albetecNativeConfigurationParameterRange(nativeParameter, &str));
             return albetecSystemImp.takeString(str);
         }
 
         public override unsafe albetecParameterType getType() {
             long type = 0;
-            check(Module1.albetecNativeConfigurationParameterType(nativeParameter, &type));
-            return Module1.nativeParameterTypeToManagedType(type);
+            check(NativeMethods.albetecNativeConfigurationParameterType(nativeParameter, &type));
+            return NativeMethods.nativeParameterTypeToManagedType(type);
         }
 
         public override unsafe string getValue() {
             pb___sort_PB_STRING* str = null;
-            check(Module1.albetecNativeConfigurationParameterValue(nativeParameter, &str));
+            check(NativeMethods.albetecNativeConfigurationParameterValue(nativeParameter, &str));
             return albetecSystemImp.takeString(str);
         }
 
         public override unsafe string getValueHint() {
             pb___sort_PB_STRING* str = null;
-            check(Module1.albetecNativeConfigurationParameterValueHint(nativeParameter, &str));
+            check(NativeMethods.albetecNativeConfigurationParameterValueHint(nativeParameter, &str));
             return albetecSystemImp.takeString(str);
         }
 
@@ -184,7 +184,7 @@ namespace albetec
         }
 
         public override unsafe void setDefault() {
-            check(Module1.albetecNativeConfigurationParameterSetDefault(nativeParameter));
+            check(NativeMethods.albetecNativeConfigurationParameterSetDefault(nativeParameter));
         }
 
         public override void setDoubleValue(double value) {

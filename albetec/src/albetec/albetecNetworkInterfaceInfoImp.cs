@@ -23,22 +23,22 @@ namespace albetec
         internal unsafe albetecNetworkInterfaceInfoImp(albetec_native___sort_ALBETEC_NATIVE_NETWORK_INTERFACE* nativeInterface)
         {
             pb___sort_PB_STRING* str = null;
-            albetecSystemImp.checkError(Module1.albetecNativeNetworkInterfaceIdentifier(nativeInterface, &str));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeNetworkInterfaceIdentifier(nativeInterface, &str));
             id = albetecSystemImp.takeString(str);
             str = null;
-            albetecSystemImp.checkError(Module1.albetecNativeNetworkInterfaceDisplayName(nativeInterface, &str));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeNetworkInterfaceDisplayName(nativeInterface, &str));
             name = albetecSystemImp.takeString(str);
             int isLoopback = 0;
-            albetecSystemImp.checkError(Module1.albetecNativeNetworkInterfaceLoopback(nativeInterface, &isLoopback));
+            albetecSystemImp.checkError(NativeMethods.albetecNativeNetworkInterfaceLoopback(nativeInterface, &isLoopback));
             loopback = isLoopback != 0;
             addresses = new List<string>();
             pb___sort_PB_VECTOR* vector = null;
-            albetecSystemImp.checkError(Module1.albetecNativeNetworkInterfaceAdresses(nativeInterface, &vector));
-            long count = Module1.pbVectorLength(vector);
+            albetecSystemImp.checkError(NativeMethods.albetecNativeNetworkInterfaceAdresses(nativeInterface, &vector));
+            long count = NativeMethods.pbVectorLength(vector);
             for (long i = 0; i < count; i++)
             {
-                in___sort_IN_ADDRESS* address = (in___sort_IN_ADDRESS*)Module1.pbVectorObjAt(vector, i);
-                addresses.Add(Module1.nativeAddressToManagedIPAddress(address).ToString());
+                in___sort_IN_ADDRESS* address = (in___sort_IN_ADDRESS*)NativeMethods.pbVectorObjAt(vector, i);
+                addresses.Add(NativeMethods.nativeAddressToManagedIPAddress(address).ToString());
             }
             albetecSystemImp.releaseObject(vector);
         }

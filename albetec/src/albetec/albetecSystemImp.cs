@@ -37,27 +37,27 @@ class albetecAudioDeviceInfoImp : albetecAudioDeviceInfo
 	/// </summary>
 	unsafe public albetecAudioDeviceInfoImp(albetec_native___sort_ALBETEC_NATIVE_AUDIO_DEVICE_INFO* info) {
 		pb___sort_PB_STRING* str = null;
-		albetecSystemImp.checkError(Module1.albetecNativeAudioDeviceInfoId(info, &str));
+		albetecSystemImp.checkError(NativeMethods.albetecNativeAudioDeviceInfoId(info, &str));
 		this.id = albetecSystemImp.takeString(str);
 
 		str = null;
-		albetecSystemImp.checkError(Module1.albetecNativeAudioDeviceInfoName(info, &str));
+		albetecSystemImp.checkError(NativeMethods.albetecNativeAudioDeviceInfoName(info, &str));
 		this.name = albetecSystemImp.takeString(str);
 
 		long value = 0;
-		albetecSystemImp.checkError(Module1.albetecNativeAudioDeviceInfoFramework(info, &value));
-		this.framework = Module1.nativeAudioDeviceFrameworkToManagedType(value);
+		albetecSystemImp.checkError(NativeMethods.albetecNativeAudioDeviceInfoFramework(info, &value));
+		this.framework = NativeMethods.nativeAudioDeviceFrameworkToManagedType(value);
 
 		value = 0;
-		albetecSystemImp.checkError(Module1.albetecNativeAudioDeviceInfoApi(info, &value));
-		this.api = Module1.nativeAudioDeviceApiToManagedType(value);
+		albetecSystemImp.checkError(NativeMethods.albetecNativeAudioDeviceInfoApi(info, &value));
+		this.api = NativeMethods.nativeAudioDeviceApiToManagedType(value);
 
 		value = 0;
-		albetecSystemImp.checkError(Module1.albetecNativeAudioDeviceInfoSamplerates(info, &value));
+		albetecSystemImp.checkError(NativeMethods.albetecNativeAudioDeviceInfoSamplerates(info, &value));
 		this.samplerates = (albetecSamplerates)value;
 
 		int supported = 0;
-		albetecSystemImp.checkError(Module1.albetecNativeAudioDeviceInfoChannelMapSupported(info, &supported));
+		albetecSystemImp.checkError(NativeMethods.albetecNativeAudioDeviceInfoChannelMapSupported(info, &supported));
 		this.channelMapSupported = supported != 0;
 
 		this.inChannels = readChannelNames(info, (long)albetecAudioDeviceDirection.In);
@@ -67,10 +67,10 @@ class albetecAudioDeviceInfoImp : albetecAudioDeviceInfo
 	unsafe private static List<String> readChannelNames(albetec_native___sort_ALBETEC_NATIVE_AUDIO_DEVICE_INFO* info, long direction) {
 		List<String> names = new List<String>();
 		long count = 0;
-		albetecSystemImp.checkError(Module1.albetecNativeAudioDeviceInfoChannels(info, direction, &count));
+		albetecSystemImp.checkError(NativeMethods.albetecNativeAudioDeviceInfoChannels(info, direction, &count));
 		for (long i = 0; i < count; i++) {
 			pb___sort_PB_STRING* str = null;
-			albetecSystemImp.checkError(Module1.albetecNativeAudioDeviceInfoChannelName(info, direction, i, &str));
+			albetecSystemImp.checkError(NativeMethods.albetecNativeAudioDeviceInfoChannelName(info, direction, i, &str));
 			names.Add(albetecSystemImp.takeString(str));
 		}
 		return names;
@@ -251,8 +251,8 @@ partial class albetecSystemImp : albetecSystem
 		this.configLanguages = new Dictionary<CultureInfo, String>();
 		this.audioDeviceInfos = new List<albetecAudioDeviceInfo>();
 
-		this.monitor = Module1.pbMonitorCreate();
-		this.abortSignal = Module1.pbSignalCreate();
+		this.monitor = NativeMethods.pbMonitorCreate();
+		this.abortSignal = NativeMethods.pbSignalCreate();
 		this.systemStartupEvent = new ManualResetEvent(false);
 		this.systemShutdownEvent = new ManualResetEvent(false);
 
@@ -287,37 +287,37 @@ partial class albetecSystemImp : albetecSystem
 	/// </summary>
 	unsafe private void systemThreadProc() {
 		try {
-			checkError(Module1.albetecNativeSystemCheckVersion(2, 5, 8));
+			checkError(NativeMethods.albetecNativeSystemCheckVersion(2, 5, 8));
 
 			// runtime flags from the startup flags, as words ("NoDiagnostics, ExceptionHandler")
-			pb___sort_PB_STRING* flagsText = Module1.managedStringToNativeString(((albetecStartupFlags)this.startupFlags).ToString());
-			long runtimeFlags = Module1.pbRuntimeFlagsFromString(flagsText);
+			pb___sort_PB_STRING* flagsText = NativeMethods.managedStringToNativeString(((albetecStartupFlags)this.startupFlags).ToString());
+			long runtimeFlags = NativeMethods.pbRuntimeFlagsFromString(flagsText);
 			releaseObject(flagsText);
 			if (diag)
 				Debug.WriteLine("albetecSystemImp: runtime flags " + runtimeFlags);
 
 			byte[] modules = System.Text.Encoding.ASCII.GetBytes("albetec_native");
 			fixed (byte* m = modules) {
-				if (Module1.pbRuntimeTryLoadModulesCstr((sbyte*)m, modules.Length) == 0)
+				if (NativeMethods.pbRuntimeTryLoadModulesCstr((sbyte*)m, modules.Length) == 0)
 					throw new albetecException(albetecError.Error);
 			}
 
 			pb___sort_PB_VECTOR* infos = null;
-			checkError(Module1.albetecNativeSystemAudioDeviceInfos(&infos));
-			long count = Module1.pbVectorLength(infos);
+			checkError(NativeMethods.albetecNativeSystemAudioDeviceInfos(&infos));
+			long count = NativeMethods.pbVectorLength(infos);
 			for (long i = 0; i < count; i++) {
-				audioDeviceInfos.Add(new albetecAudioDeviceInfoImp(Module1.albetecNativeAudioDeviceInfoFrom(Module1.pbVectorObjAt(infos, i))));
+				audioDeviceInfos.Add(new albetecAudioDeviceInfoImp(NativeMethods.albetecNativeAudioDeviceInfoFrom(NativeMethods.pbVectorObjAt(infos, i))));
 			}
 			releaseObject(infos);
 
 			pb___sort_PB_VECTOR* languages = null;
-			checkError(Module1.albetecNativeConfigurationLanguages(&languages));
-			count = Module1.pbVectorLength(languages);
+			checkError(NativeMethods.albetecNativeConfigurationLanguages(&languages));
+			count = NativeMethods.pbVectorLength(languages);
 			for (long i = 0; i < count; i++) {
-				pb___sort_PB_STRING* language = Module1.pbStringFrom(Module1.pbVectorObjAt(languages, i));
+				pb___sort_PB_STRING* language = NativeMethods.pbStringFrom(NativeMethods.pbVectorObjAt(languages, i));
 				pb___sort_PB_STRING* iso = null;
-				checkError(Module1.albetecNativeConfigurationLanguageIso(language, &iso));
-				configLanguages[new CultureInfo(Module1.nativeStringToManagedString(iso))] = Module1.nativeStringToManagedString(language);
+				checkError(NativeMethods.albetecNativeConfigurationLanguageIso(language, &iso));
+				configLanguages[new CultureInfo(NativeMethods.nativeStringToManagedString(iso))] = NativeMethods.nativeStringToManagedString(language);
 				releaseObject(iso);
 			}
 			releaseObject(languages);
@@ -339,11 +339,11 @@ partial class albetecSystemImp : albetecSystem
 		this.systemShutdownEvent.WaitOne();
 
 		// the abort signal ends the event wait with type 0
-		Module1.pbSignalAssert(this.abortSignal);
+		NativeMethods.pbSignalAssert(this.abortSignal);
 		this.eventThread.Join();
 
-		Module1.albetecNativeSystemShutdown();
-		Module1.pbRuntimeShutdown();
+		NativeMethods.albetecNativeSystemShutdown();
+		NativeMethods.pbRuntimeShutdown();
 
 		if (diag)
 			Debug.WriteLine("albetecSystemImp: shut down");
@@ -357,7 +357,7 @@ partial class albetecSystemImp : albetecSystem
 		while (true) {
 			long type = 0;
 			pb___sort_PB_OBJ* obj = null;
-			Module1.albetecNativeSystemEventWait(&type, &obj, this.abortSignal);
+			NativeMethods.albetecNativeSystemEventWait(&type, &obj, this.abortSignal);
 			if (type != 0) {
 				handleEvent(type, obj);
 			}
@@ -376,92 +376,92 @@ partial class albetecSystemImp : albetecSystem
 		switch (type) {
 			case 1: {
 				// incoming call: the wrapper takes over one reference of its own
-				albetec_native___sort_ALBETEC_NATIVE_CALL* nativeCall = Module1.albetecNativeCallFrom(obj);
-				Module1.pb___RetainCountIncrement((int*)(((byte*)nativeCall) + 24));
+				albetec_native___sort_ALBETEC_NATIVE_CALL* nativeCall = NativeMethods.albetecNativeCallFrom(obj);
+				NativeMethods.pb___RetainCountIncrement((int*)(((byte*)nativeCall) + 24));
 				// the constructor adds the call to callDict
 				albetecCall call = new albetecCallImp(this, nativeCall);
-				Module1.pbMonitorEnter(this.monitor);
+				NativeMethods.pbMonitorEnter(this.monitor);
 				albetecOnSystemIncomingCall notification = this.cbIncomingCall;
 				Object context = this.contextIncomingCall;
-				Module1.pbMonitorLeave(this.monitor);
+				NativeMethods.pbMonitorLeave(this.monitor);
 				if (notification != null) {
 					notification(this, call, context);
 				}
 				break;
 			}
 			case 2: {
-				albetec_native___sort_ALBETEC_NATIVE_SYSTEM_EVENT_CALL_STATE* ev = Module1.albetecNativeSystemEventCallStateFrom(obj);
-				albetecCallImp call = findCall(Module1.albetecNativeSystemEventCallStateCall(ev));
+				albetec_native___sort_ALBETEC_NATIVE_SYSTEM_EVENT_CALL_STATE* ev = NativeMethods.albetecNativeSystemEventCallStateFrom(obj);
+				albetecCallImp call = findCall(NativeMethods.albetecNativeSystemEventCallStateCall(ev));
 				if (call != null) {
-					call.pushCallState(Module1.albetecNativeSystemEventCallStateState(ev));
+					call.pushCallState(NativeMethods.albetecNativeSystemEventCallStateState(ev));
 				}
 				break;
 			}
 			case 3: {
-				albetec_native___sort_ALBETEC_NATIVE_SYSTEM_EVENT_REMOTE_IRI* ev = Module1.albetecNativeSystemEventRemoteIriFrom(obj);
-				albetecCallImp call = findCall(Module1.albetecNativeSystemEventRemoteIriCall(ev));
+				albetec_native___sort_ALBETEC_NATIVE_SYSTEM_EVENT_REMOTE_IRI* ev = NativeMethods.albetecNativeSystemEventRemoteIriFrom(obj);
+				albetecCallImp call = findCall(NativeMethods.albetecNativeSystemEventRemoteIriCall(ev));
 				if (call != null) {
-					call.pushRemoteIriChanged(Module1.albetecNativeSystemEventRemoteIriIri(ev));
+					call.pushRemoteIriChanged(NativeMethods.albetecNativeSystemEventRemoteIriIri(ev));
 				}
 				break;
 			}
 			case 4: {
-				albetec_native___sort_ALBETEC_NATIVE_SYSTEM_EVENT_REMOTE_DISPLAY_NAME* ev = Module1.albetecNativeSystemEventRemoteDisplayNameFrom(obj);
-				albetecCallImp call = findCall(Module1.albetecNativeSystemEventRemoteDisplayNameCall(ev));
+				albetec_native___sort_ALBETEC_NATIVE_SYSTEM_EVENT_REMOTE_DISPLAY_NAME* ev = NativeMethods.albetecNativeSystemEventRemoteDisplayNameFrom(obj);
+				albetecCallImp call = findCall(NativeMethods.albetecNativeSystemEventRemoteDisplayNameCall(ev));
 				if (call != null) {
-					call.pushRemoteDisplayChanged(Module1.albetecNativeSystemEventRemoteDisplayNameName(ev));
+					call.pushRemoteDisplayChanged(NativeMethods.albetecNativeSystemEventRemoteDisplayNameName(ev));
 				}
 				break;
 			}
 			case 5: {
-				albetec_native___sort_ALBETEC_NATIVE_SYSTEM_EVENT_DTMF* ev = Module1.albetecNativeSystemEventDtmfFrom(obj);
-				albetecCallImp call = findCall(Module1.albetecNativeSystemEventDtmfCall(ev));
+				albetec_native___sort_ALBETEC_NATIVE_SYSTEM_EVENT_DTMF* ev = NativeMethods.albetecNativeSystemEventDtmfFrom(obj);
+				albetecCallImp call = findCall(NativeMethods.albetecNativeSystemEventDtmfCall(ev));
 				if (call != null) {
-					call.pushDTMFReceived(Module1.albetecNativeSystemEventDtmfDtmf(ev));
+					call.pushDTMFReceived(NativeMethods.albetecNativeSystemEventDtmfDtmf(ev));
 				}
 				break;
 			}
 			case 6: {
-				albetec_native___sort_ALBETEC_NATIVE_SYSTEM_EVENT_SIP_INFO* ev = Module1.albetecNativeSystemEventSipInfoFrom(obj);
-				albetecCallImp call = findCall(Module1.albetecNativeSystemEventSipInfoCall(ev));
+				albetec_native___sort_ALBETEC_NATIVE_SYSTEM_EVENT_SIP_INFO* ev = NativeMethods.albetecNativeSystemEventSipInfoFrom(obj);
+				albetecCallImp call = findCall(NativeMethods.albetecNativeSystemEventSipInfoCall(ev));
 				if (call != null) {
-					call.pushSipInfoReceived(Module1.albetecNativeSystemEventSipInfoMimeType(ev), Module1.albetecNativeSystemEventSipInfoData(ev));
+					call.pushSipInfoReceived(NativeMethods.albetecNativeSystemEventSipInfoMimeType(ev), NativeMethods.albetecNativeSystemEventSipInfoData(ev));
 				}
 				break;
 			}
 			case 7: {
-				albetec_native___sort_ALBETEC_NATIVE_SYSTEM_EVENT_HOLD_STATE* ev = Module1.albetecNativeSystemEventHoldStateFrom(obj);
-				albetecCallImp call = findCall(Module1.albetecNativeSystemEventHoldStateCall(ev));
+				albetec_native___sort_ALBETEC_NATIVE_SYSTEM_EVENT_HOLD_STATE* ev = NativeMethods.albetecNativeSystemEventHoldStateFrom(obj);
+				albetecCallImp call = findCall(NativeMethods.albetecNativeSystemEventHoldStateCall(ev));
 				if (call != null) {
-					call.pushHoldState(Module1.albetecNativeSystemEventHoldStateState(ev));
+					call.pushHoldState(NativeMethods.albetecNativeSystemEventHoldStateState(ev));
 				}
 				break;
 			}
 			case 8: {
-				albetec_native___sort_ALBETEC_NATIVE_SYSTEM_EVENT_REDIRECTION* ev = Module1.albetecNativeSystemEventRedirectionFrom(obj);
-				albetecCallImp call = findCall(Module1.albetecNativeSystemEventRedirectionCall(ev));
+				albetec_native___sort_ALBETEC_NATIVE_SYSTEM_EVENT_REDIRECTION* ev = NativeMethods.albetecNativeSystemEventRedirectionFrom(obj);
+				albetecCallImp call = findCall(NativeMethods.albetecNativeSystemEventRedirectionCall(ev));
 				if (call != null) {
-					call.pushRedirection(Module1.albetecNativeSystemEventRedirectionIri(ev), Module1.albetecNativeSystemEventRedirectionCount(ev));
+					call.pushRedirection(NativeMethods.albetecNativeSystemEventRedirectionIri(ev), NativeMethods.albetecNativeSystemEventRedirectionCount(ev));
 				}
 				break;
 			}
 			case 9: {
-				albetec_native___sort_ALBETEC_NATIVE_SYSTEM_EVENT_MEDIA_CHANGE* ev = Module1.albetecNativeSystemEventMediaChangeFrom(obj);
-				albetecCallImp call = findCall(Module1.albetecNativeSystemEventMediaChangeCall(ev));
+				albetec_native___sort_ALBETEC_NATIVE_SYSTEM_EVENT_MEDIA_CHANGE* ev = NativeMethods.albetecNativeSystemEventMediaChangeFrom(obj);
+				albetecCallImp call = findCall(NativeMethods.albetecNativeSystemEventMediaChangeCall(ev));
 				if (call != null) {
-					call.pushMediaChange(Module1.albetecNativeSystemEventMediaChangeRxCodec(ev), Module1.albetecNativeSystemEventMediaChangeRxChannels(ev), Module1.albetecNativeSystemEventMediaChangeRxSamplerate(ev),
-						Module1.albetecNativeSystemEventMediaChangeTxCodec(ev), Module1.albetecNativeSystemEventMediaChangeTxChannels(ev), Module1.albetecNativeSystemEventMediaChangeTxSamplerate(ev));
+					call.pushMediaChange(NativeMethods.albetecNativeSystemEventMediaChangeRxCodec(ev), NativeMethods.albetecNativeSystemEventMediaChangeRxChannels(ev), NativeMethods.albetecNativeSystemEventMediaChangeRxSamplerate(ev),
+						NativeMethods.albetecNativeSystemEventMediaChangeTxCodec(ev), NativeMethods.albetecNativeSystemEventMediaChangeTxChannels(ev), NativeMethods.albetecNativeSystemEventMediaChangeTxSamplerate(ev));
 				}
 				break;
 			}
 			case 10: {
-				albetec_native___sort_ALBETEC_NATIVE_SYSTEM_EVENT_REGISTRATION_STATE* ev = Module1.albetecNativeSystemEventRegistrationStateFrom(obj);
-				String registration = Module1.nativeStringToManagedString(Module1.albetecNativeSystemEventRegistrationStateRegistration(ev));
-				albetecRegistrationState state = Module1.nativeRegistrationStateToManagedRegistrationState(Module1.albetecNativeSystemEventRegistrationStateState(ev));
-				Module1.pbMonitorEnter(this.monitor);
+				albetec_native___sort_ALBETEC_NATIVE_SYSTEM_EVENT_REGISTRATION_STATE* ev = NativeMethods.albetecNativeSystemEventRegistrationStateFrom(obj);
+				String registration = NativeMethods.nativeStringToManagedString(NativeMethods.albetecNativeSystemEventRegistrationStateRegistration(ev));
+				albetecRegistrationState state = NativeMethods.nativeRegistrationStateToManagedRegistrationState(NativeMethods.albetecNativeSystemEventRegistrationStateState(ev));
+				NativeMethods.pbMonitorEnter(this.monitor);
 				albetecOnSystemRegistrationChanged notification = this.cbRegistrationChanged;
 				Object context = this.contextRegistrationChanged;
-				Module1.pbMonitorLeave(this.monitor);
+				NativeMethods.pbMonitorLeave(this.monitor);
 				if (notification != null) {
 					notification(this, registration, state, context);
 				}
@@ -469,9 +469,9 @@ partial class albetecSystemImp : albetecSystem
 			}
 			case 11: {
 				albetecAudioDevice device = null;
-				Module1.pbMonitorEnter(this.monitor);
-				audioDeviceDict.TryGetValue((IntPtr)Module1.albetecNativeAudioDeviceFrom(obj), out device);
-				Module1.pbMonitorLeave(this.monitor);
+				NativeMethods.pbMonitorEnter(this.monitor);
+				audioDeviceDict.TryGetValue((IntPtr)NativeMethods.albetecNativeAudioDeviceFrom(obj), out device);
+				NativeMethods.pbMonitorLeave(this.monitor);
 				if (device != null) {
 					((albetecAudioDeviceImp)device).pushEnded();
 				}
@@ -479,9 +479,9 @@ partial class albetecSystemImp : albetecSystem
 			}
 			case 12: {
 				albetecBdsoundAudioDevice device = null;
-				Module1.pbMonitorEnter(this.monitor);
-				bdsoundAudioDeviceDict.TryGetValue((IntPtr)Module1.albetecNativeBdsoundAudioDeviceFrom(obj), out device);
-				Module1.pbMonitorLeave(this.monitor);
+				NativeMethods.pbMonitorEnter(this.monitor);
+				bdsoundAudioDeviceDict.TryGetValue((IntPtr)NativeMethods.albetecNativeBdsoundAudioDeviceFrom(obj), out device);
+				NativeMethods.pbMonitorLeave(this.monitor);
 				if (device != null) {
 					((albetecBdsoundAudioDeviceImp)device).pushEnded();
 				}
@@ -489,9 +489,9 @@ partial class albetecSystemImp : albetecSystem
 			}
 			case 13: {
 				albetecAudioFileReader reader = null;
-				Module1.pbMonitorEnter(this.monitor);
-				fileReaderDict.TryGetValue((IntPtr)Module1.albetecNativeAudioFileReaderFrom(obj), out reader);
-				Module1.pbMonitorLeave(this.monitor);
+				NativeMethods.pbMonitorEnter(this.monitor);
+				fileReaderDict.TryGetValue((IntPtr)NativeMethods.albetecNativeAudioFileReaderFrom(obj), out reader);
+				NativeMethods.pbMonitorLeave(this.monitor);
 				if (reader != null) {
 					((albetecAudioFileReaderImp)reader).pushEnded();
 				}
@@ -499,29 +499,29 @@ partial class albetecSystemImp : albetecSystem
 			}
 			case 14: {
 				albetecAudioFileWriter writer = null;
-				Module1.pbMonitorEnter(this.monitor);
-				fileWriterDict.TryGetValue((IntPtr)Module1.albetecNativeAudioFileWriterFrom(obj), out writer);
-				Module1.pbMonitorLeave(this.monitor);
+				NativeMethods.pbMonitorEnter(this.monitor);
+				fileWriterDict.TryGetValue((IntPtr)NativeMethods.albetecNativeAudioFileWriterFrom(obj), out writer);
+				NativeMethods.pbMonitorLeave(this.monitor);
 				if (writer != null) {
 					((albetecAudioFileWriterImp)writer).pushEnded();
 				}
 				break;
 			}
 			case 15: {
-				Module1.pbMonitorEnter(this.monitor);
+				NativeMethods.pbMonitorEnter(this.monitor);
 				albetecOnSystemSoundcardsChanged notification = this.cbSoundcardsChanged;
 				Object context = this.contextSoundcardsChanged;
-				Module1.pbMonitorLeave(this.monitor);
+				NativeMethods.pbMonitorLeave(this.monitor);
 				if (notification != null) {
 					notification(this, context);
 				}
 				break;
 			}
 			case 16: {
-				Module1.pbMonitorEnter(this.monitor);
+				NativeMethods.pbMonitorEnter(this.monitor);
 				albetecOnSystemNetworkChanged notification = this.cbNetworkChanged;
 				Object context = this.contextNetworkChanged;
-				Module1.pbMonitorLeave(this.monitor);
+				NativeMethods.pbMonitorLeave(this.monitor);
 				if (notification != null) {
 					notification(this, context);
 				}
@@ -532,9 +532,9 @@ partial class albetecSystemImp : albetecSystem
 
 	unsafe private albetecCallImp findCall(albetec_native___sort_ALBETEC_NATIVE_CALL* nativeCall) {
 		albetecCall call = null;
-		Module1.pbMonitorEnter(this.monitor);
+		NativeMethods.pbMonitorEnter(this.monitor);
 		callDict.TryGetValue((IntPtr)nativeCall, out call);
-		Module1.pbMonitorLeave(this.monitor);
+		NativeMethods.pbMonitorLeave(this.monitor);
 		return (albetecCallImp)call;
 	}
 
@@ -543,15 +543,15 @@ partial class albetecSystemImp : albetecSystem
 	/// </summary>
 	internal static void checkError(long error) {
 		if (error != 0)
-			throw new albetecException(Module1.nativeErrorToManagedError(error));
+			throw new albetecException(NativeMethods.nativeErrorToManagedError(error));
 	}
 
 	/// <summary>
 	/// Releases one reference of an engine object; null is ignored.
 	/// </summary>
 	unsafe internal static void releaseObject(void* obj) {
-		if (obj != null && Module1.pb___RetainCountDecrement((int*)(((byte*)obj) + 24)) == 0)
-			Module1.pb___ObjFree((pb___sort_PB_OBJ*)obj);
+		if (obj != null && NativeMethods.pb___RetainCountDecrement((int*)(((byte*)obj) + 24)) == 0)
+			NativeMethods.pb___ObjFree((pb___sort_PB_OBJ*)obj);
 	}
 
 	/// <summary>
@@ -560,7 +560,7 @@ partial class albetecSystemImp : albetecSystem
 	/// </summary>
 	internal static void checkAudioDeviceError(long result, long error) {
 		if (result != 0)
-			throw new albetecAudioDeviceException(Module1.nativeAudioDeviceErrorToManagedType(error));
+			throw new albetecAudioDeviceException(NativeMethods.nativeAudioDeviceErrorToManagedType(error));
 	}
 
 	/// <summary>
@@ -568,7 +568,7 @@ partial class albetecSystemImp : albetecSystem
 	/// releases it.
 	/// </summary>
 	unsafe internal static String takeString(pb___sort_PB_STRING* str) {
-		String result = Module1.nativeStringToManagedString(str);
+		String result = NativeMethods.nativeStringToManagedString(str);
 		releaseObject(str);
 		return result;
 	}
@@ -578,9 +578,9 @@ partial class albetecSystemImp : albetecSystem
 	/// </summary>
 	unsafe internal static List<String> takeStrings(pb___sort_PB_VECTOR* vector) {
 		List<String> list = new List<String>();
-		long count = Module1.pbVectorLength(vector);
+		long count = NativeMethods.pbVectorLength(vector);
 		for (long i = 0; i < count; i++) {
-			list.Add(Module1.nativeStringToManagedString(Module1.pbStringFrom(Module1.pbVectorObjAt(vector, i))));
+			list.Add(NativeMethods.nativeStringToManagedString(NativeMethods.pbStringFrom(NativeMethods.pbVectorObjAt(vector, i))));
 		}
 		releaseObject(vector);
 		return list;
@@ -600,8 +600,8 @@ partial class albetecSystemImp : albetecSystem
 		if (disposed)
 			throw new Exception("albetecSystem instance already disposed!");
 
-		pb___sort_PB_STRING* file = Module1.managedStringToNativeString(configFile);
-		long error = Module1.albetecNativeSystemConfigLoadFile(file);
+		pb___sort_PB_STRING* file = NativeMethods.managedStringToNativeString(configFile);
+		long error = NativeMethods.albetecNativeSystemConfigLoadFile(file);
 		releaseObject(file);
 		checkError(error);
 	}
@@ -610,8 +610,8 @@ partial class albetecSystemImp : albetecSystem
 		if (disposed)
 			throw new Exception("albetecSystem instance already disposed!");
 
-		pb___sort_PB_STRING* file = Module1.managedStringToNativeString(licenseFile);
-		long error = Module1.albetecNativeSystemLicenseLoadFile(file);
+		pb___sort_PB_STRING* file = NativeMethods.managedStringToNativeString(licenseFile);
+		long error = NativeMethods.albetecNativeSystemLicenseLoadFile(file);
 		releaseObject(file);
 		checkError(error);
 	}
@@ -621,7 +621,7 @@ partial class albetecSystemImp : albetecSystem
 			throw new Exception("albetecSystem instance already disposed!");
 
 		long value = 0;
-		checkError(Module1.albetecNativeSystemLicenseSessionsTotal(&value));
+		checkError(NativeMethods.albetecNativeSystemLicenseSessionsTotal(&value));
 		return value;
 	}
 
@@ -630,7 +630,7 @@ partial class albetecSystemImp : albetecSystem
 			throw new Exception("albetecSystem instance already disposed!");
 
 		long value = 0;
-		checkError(Module1.albetecNativeSystemLicenseSessionsUsed(&value));
+		checkError(NativeMethods.albetecNativeSystemLicenseSessionsUsed(&value));
 		return value;
 	}
 
@@ -639,7 +639,7 @@ partial class albetecSystemImp : albetecSystem
 			throw new Exception("albetecSystem instance already disposed!");
 
 		long value = 0;
-		checkError(Module1.albetecNativeSystemLicenseAudioDeviceRxChannelsTotal(&value));
+		checkError(NativeMethods.albetecNativeSystemLicenseAudioDeviceRxChannelsTotal(&value));
 		return value;
 	}
 
@@ -648,7 +648,7 @@ partial class albetecSystemImp : albetecSystem
 			throw new Exception("albetecSystem instance already disposed!");
 
 		long value = 0;
-		checkError(Module1.albetecNativeSystemLicenseAudioDeviceRxChannelsUsed(&value));
+		checkError(NativeMethods.albetecNativeSystemLicenseAudioDeviceRxChannelsUsed(&value));
 		return value;
 	}
 
@@ -657,7 +657,7 @@ partial class albetecSystemImp : albetecSystem
 			throw new Exception("albetecSystem instance already disposed!");
 
 		long value = 0;
-		checkError(Module1.albetecNativeSystemLicenseAudioDeviceTxChannelsTotal(&value));
+		checkError(NativeMethods.albetecNativeSystemLicenseAudioDeviceTxChannelsTotal(&value));
 		return value;
 	}
 
@@ -666,7 +666,7 @@ partial class albetecSystemImp : albetecSystem
 			throw new Exception("albetecSystem instance already disposed!");
 
 		long value = 0;
-		checkError(Module1.albetecNativeSystemLicenseAudioDeviceTxChannelsUsed(&value));
+		checkError(NativeMethods.albetecNativeSystemLicenseAudioDeviceTxChannelsUsed(&value));
 		return value;
 	}
 
@@ -674,8 +674,8 @@ partial class albetecSystemImp : albetecSystem
 		if (disposed)
 			throw new Exception("albetecSystem instance already disposed!");
 
-		pb___sort_PB_STRING* file = Module1.managedStringToNativeString(traceFile);
-		long error = Module1.albetecNativeSystemSetTraceFileWithFlags(file, ignoreHighVolume ? 1 : 0, ignorePayload ? 1 : 0);
+		pb___sort_PB_STRING* file = NativeMethods.managedStringToNativeString(traceFile);
+		long error = NativeMethods.albetecNativeSystemSetTraceFileWithFlags(file, ignoreHighVolume ? 1 : 0, ignorePayload ? 1 : 0);
 		releaseObject(file);
 		checkError(error);
 	}
@@ -684,8 +684,8 @@ partial class albetecSystemImp : albetecSystem
 		if (disposed)
 			throw new Exception("albetecSystem instance already disposed!");
 
-		pb___sort_PB_STRING* file = Module1.managedStringToNativeString(traceFile);
-		long error = Module1.albetecNativeSystemSetTraceFile(file);
+		pb___sort_PB_STRING* file = NativeMethods.managedStringToNativeString(traceFile);
+		long error = NativeMethods.albetecNativeSystemSetTraceFile(file);
 		releaseObject(file);
 		checkError(error);
 	}
@@ -697,8 +697,8 @@ partial class albetecSystemImp : albetecSystem
 		if (disposed)
 			throw new Exception("albetecSystem instance already disposed!");
 
-		pb___sort_PB_STRING* file = Module1.pbStringCreate();
-		long error = Module1.albetecNativeSystemSetTraceFile(file);
+		pb___sort_PB_STRING* file = NativeMethods.pbStringCreate();
+		long error = NativeMethods.albetecNativeSystemSetTraceFile(file);
 		releaseObject(file);
 		checkError(error);
 	}
@@ -718,13 +718,13 @@ partial class albetecSystemImp : albetecSystem
 		if (disposed)
 			throw new Exception("albetecSystem instance already disposed!");
 
-		Module1.pbMonitorEnter(this.monitor);
+		NativeMethods.pbMonitorEnter(this.monitor);
 		this.cbIncomingCall = ntf;
 		this.contextIncomingCall = context;
-		Module1.pbMonitorLeave(this.monitor);
+		NativeMethods.pbMonitorLeave(this.monitor);
 
-		pb___sort_PB_STRING* nativeStack = Module1.managedStringToNativeString(stack);
-		long error = Module1.albetecNativeSystemSetCallListen(nativeStack, ntf != null ? 1 : 0);
+		pb___sort_PB_STRING* nativeStack = NativeMethods.managedStringToNativeString(stack);
+		long error = NativeMethods.albetecNativeSystemSetCallListen(nativeStack, ntf != null ? 1 : 0);
 		releaseObject(nativeStack);
 		checkError(error);
 	}
@@ -733,10 +733,10 @@ partial class albetecSystemImp : albetecSystem
 		if (disposed)
 			throw new Exception("albetecSystem instance already disposed!");
 
-		Module1.pbMonitorEnter(this.monitor);
+		NativeMethods.pbMonitorEnter(this.monitor);
 		this.cbSoundcardsChanged = ntf;
 		this.contextSoundcardsChanged = context;
-		Module1.pbMonitorLeave(this.monitor);
+		NativeMethods.pbMonitorLeave(this.monitor);
 	}
 
 	/// <summary>
@@ -747,13 +747,13 @@ partial class albetecSystemImp : albetecSystem
 		if (disposed)
 			throw new Exception("albetecSystem instance already disposed!");
 
-		Module1.pbMonitorEnter(this.monitor);
+		NativeMethods.pbMonitorEnter(this.monitor);
 		this.cbRegistrationChanged = ntf;
 		this.contextRegistrationChanged = context;
-		Module1.pbMonitorLeave(this.monitor);
+		NativeMethods.pbMonitorLeave(this.monitor);
 
-		pb___sort_PB_STRING* nativeRegistration = Module1.managedStringToNativeString(registration);
-		long error = Module1.albetecNativeSystemSetRegistrationListen(nativeRegistration, ntf != null ? 1 : 0);
+		pb___sort_PB_STRING* nativeRegistration = NativeMethods.managedStringToNativeString(registration);
+		long error = NativeMethods.albetecNativeSystemSetRegistrationListen(nativeRegistration, ntf != null ? 1 : 0);
 		releaseObject(nativeRegistration);
 		checkError(error);
 	}
@@ -762,19 +762,19 @@ partial class albetecSystemImp : albetecSystem
 		if (disposed)
 			throw new Exception("albetecSystem instance already disposed!");
 
-		Module1.pbMonitorEnter(this.monitor);
+		NativeMethods.pbMonitorEnter(this.monitor);
 		this.cbNetworkChanged = ntf;
 		this.contextNetworkChanged = context;
-		Module1.pbMonitorLeave(this.monitor);
+		NativeMethods.pbMonitorLeave(this.monitor);
 	}
 
 	unsafe override public String getRegistration(String stack) {
 		if (disposed)
 			throw new Exception("albetecSystem instance already disposed!");
 
-		pb___sort_PB_STRING* nativeStack = Module1.managedStringToNativeString(stack);
+		pb___sort_PB_STRING* nativeStack = NativeMethods.managedStringToNativeString(stack);
 		pb___sort_PB_STRING* registration = null;
-		long error = Module1.albetecNativeSystemNativeStackRegistration(nativeStack, &registration);
+		long error = NativeMethods.albetecNativeSystemNativeStackRegistration(nativeStack, &registration);
 		releaseObject(nativeStack);
 		checkError(error);
 		return takeString(registration);
@@ -784,12 +784,12 @@ partial class albetecSystemImp : albetecSystem
 		if (disposed)
 			throw new Exception("albetecSystem instance already disposed!");
 
-		pb___sort_PB_STRING* nativeRegistration = Module1.managedStringToNativeString(registration);
+		pb___sort_PB_STRING* nativeRegistration = NativeMethods.managedStringToNativeString(registration);
 		long state = 0;
-		long error = Module1.albetecNativeSystemRegistrationState(nativeRegistration, &state);
+		long error = NativeMethods.albetecNativeSystemRegistrationState(nativeRegistration, &state);
 		releaseObject(nativeRegistration);
 		checkError(error);
-		return Module1.nativeRegistrationStateToManagedRegistrationState(state);
+		return NativeMethods.nativeRegistrationStateToManagedRegistrationState(state);
 	}
 
 	/// <summary>
@@ -800,9 +800,9 @@ partial class albetecSystemImp : albetecSystem
 		if (disposed)
 			throw new Exception("albetecSystem instance already disposed!");
 
-		pb___sort_PB_STRING* nativeRegistration = Module1.managedStringToNativeString(registration);
+		pb___sort_PB_STRING* nativeRegistration = NativeMethods.managedStringToNativeString(registration);
 		int active = 0;
-		long error = Module1.albetecNativeSystemRegistrationActiveWaitTimed(nativeRegistration, timeout, &active);
+		long error = NativeMethods.albetecNativeSystemRegistrationActiveWaitTimed(nativeRegistration, timeout, &active);
 		releaseObject(nativeRegistration);
 		checkError(error);
 		return active != 0;
@@ -812,8 +812,8 @@ partial class albetecSystemImp : albetecSystem
 		if (disposed)
 			throw new Exception("albetecSystem instance already disposed!");
 
-		pb___sort_PB_STRING* nativeStack = Module1.managedStringToNativeString(stack);
-		long error = Module1.albetecNativeSystemSetDefaultStack(nativeStack);
+		pb___sort_PB_STRING* nativeStack = NativeMethods.managedStringToNativeString(stack);
+		long error = NativeMethods.albetecNativeSystemSetDefaultStack(nativeStack);
 		releaseObject(nativeStack);
 		checkError(error);
 	}
@@ -823,7 +823,7 @@ partial class albetecSystemImp : albetecSystem
 			throw new Exception("albetecSystem instance already disposed!");
 
 		pb___sort_PB_STRING* version = null;
-		checkError(Module1.albetecNativeSystemVersion(&version));
+		checkError(NativeMethods.albetecNativeSystemVersion(&version));
 		return takeString(version);
 	}
 
@@ -832,7 +832,7 @@ partial class albetecSystemImp : albetecSystem
 			throw new Exception("albetecSystem instance already disposed!");
 
 		pb___sort_PB_STRING* product = null;
-		checkError(Module1.albetecNativeSystemProduct(&product));
+		checkError(NativeMethods.albetecNativeSystemProduct(&product));
 		return takeString(product);
 	}
 
@@ -845,7 +845,7 @@ partial class albetecSystemImp : albetecSystem
 
 		pb___sort_PB_VECTOR* playback = null;
 		pb___sort_PB_VECTOR* record = null;
-		checkError(Module1.albetecNativeSystemBdsoundAudioIds(&playback, &record));
+		checkError(NativeMethods.albetecNativeSystemBdsoundAudioIds(&playback, &record));
 		playbackIds.AddRange(takeStrings(playback));
 		recordIds.AddRange(takeStrings(record));
 	}
@@ -855,11 +855,11 @@ partial class albetecSystemImp : albetecSystem
 			throw new Exception("albetecSystem instance already disposed!");
 
 		pb___sort_PB_VECTOR* interfaces = null;
-		checkError(Module1.albetecNativeSystemNetworkInterfaces(&interfaces));
+		checkError(NativeMethods.albetecNativeSystemNetworkInterfaces(&interfaces));
 		List<albetecNetworkInterfaceInfo> list = new List<albetecNetworkInterfaceInfo>();
-		long count = Module1.pbVectorLength(interfaces);
+		long count = NativeMethods.pbVectorLength(interfaces);
 		for (long i = 0; i < count; i++) {
-			list.Add(new albetecNetworkInterfaceInfoImp(Module1.albetecNativeNetworkInterfaceFrom(Module1.pbVectorObjAt(interfaces, i))));
+			list.Add(new albetecNetworkInterfaceInfoImp(NativeMethods.albetecNativeNetworkInterfaceFrom(NativeMethods.pbVectorObjAt(interfaces, i))));
 		}
 		releaseObject(interfaces);
 		return list;
@@ -870,7 +870,7 @@ partial class albetecSystemImp : albetecSystem
 			throw new Exception("albetecSystem instance already disposed!");
 
 		pb___sort_PB_VECTOR* ids = null;
-		checkError(Module1.albetecNativeSystemSystemIds(&ids));
+		checkError(NativeMethods.albetecNativeSystemSystemIds(&ids));
 		return takeStrings(ids);
 	}
 
@@ -878,9 +878,9 @@ partial class albetecSystemImp : albetecSystem
 		if (disposed)
 			throw new Exception("albetecSystem instance already disposed!");
 
-		pb___sort_PB_STRING* nativeId = Module1.managedStringToNativeString(id);
+		pb___sort_PB_STRING* nativeId = NativeMethods.managedStringToNativeString(id);
 		pb___sort_PB_STRING* description = null;
-		long error = Module1.albetecNativeSystemSystemIdDescription(nativeId, &description);
+		long error = NativeMethods.albetecNativeSystemSystemIdDescription(nativeId, &description);
 		releaseObject(nativeId);
 		checkError(error);
 		return takeString(description);
@@ -891,7 +891,7 @@ partial class albetecSystemImp : albetecSystem
 			throw new Exception("albetecSystem instance already disposed!");
 
 		pb___sort_PB_VECTOR* stacks = null;
-		checkError(Module1.albetecNativeSystemStacks(&stacks));
+		checkError(NativeMethods.albetecNativeSystemStacks(&stacks));
 		return takeStrings(stacks);
 	}
 
@@ -899,9 +899,9 @@ partial class albetecSystemImp : albetecSystem
 		if (disposed)
 			throw new Exception("albetecSystem instance already disposed!");
 
-		pb___sort_PB_STRING* nativeStack = Module1.managedStringToNativeString(stack);
+		pb___sort_PB_STRING* nativeStack = NativeMethods.managedStringToNativeString(stack);
 		pb___sort_PB_STRING* comment = null;
-		long error = Module1.albetecNativeSystemStackComment(nativeStack, &comment);
+		long error = NativeMethods.albetecNativeSystemStackComment(nativeStack, &comment);
 		releaseObject(nativeStack);
 		checkError(error);
 		return takeString(comment);
@@ -914,8 +914,8 @@ partial class albetecSystemImp : albetecSystem
 		if (disposed)
 			throw new Exception("albetecSystem instance already disposed!");
 
-		pb___sort_PB_STRING* nativeLanguage = Module1.managedStringToNativeString(configLanguages[language]);
-		Int64 languageNumber = Module1.albetecNativeConfigurationLanguageFromString(nativeLanguage);
+		pb___sort_PB_STRING* nativeLanguage = NativeMethods.managedStringToNativeString(configLanguages[language]);
+		Int64 languageNumber = NativeMethods.albetecNativeConfigurationLanguageFromString(nativeLanguage);
 		releaseObject(nativeLanguage);
 		return new albetecConfigurationImp(this, languageNumber);
 	}
@@ -1027,7 +1027,7 @@ partial class albetecSystemImp : albetecSystem
 		if (disposed)
 			throw new Exception("albetecSystem instance already disposed!");
 
-		Module1.albetecNativeSystemSystemAbort(null);
+		NativeMethods.albetecNativeSystemSystemAbort(null);
 	}
 
 	/// <summary>
@@ -1067,113 +1067,113 @@ partial class albetecSystemImp : albetecSystem
 		// The containment check makes removal idempotent, so a handle that is missing or was
 		// already removed is ignored. pbMonitorLeave is not in a finally block, so an exception
 		// between Enter and Leave would leave the monitor held.
-		Module1.pbMonitorEnter(this.monitor);
+		NativeMethods.pbMonitorEnter(this.monitor);
 		IntPtr key = (IntPtr)nativeCall;
 		if (callDict.ContainsKey(key)) {
 			callDict.Remove(key);
 		}
-		Module1.pbMonitorLeave(this.monitor);
+		NativeMethods.pbMonitorLeave(this.monitor);
 	}
 
 	unsafe internal void AddCall(albetec_native___sort_ALBETEC_NATIVE_CALL* nativeCall, albetecCall call) {
-		Module1.pbMonitorEnter(this.monitor);
+		NativeMethods.pbMonitorEnter(this.monitor);
 		IntPtr key = (IntPtr)nativeCall;
 		// Dictionary.Add throws on a duplicate key, so registering the same native call twice
 		// fails. Because the throw comes before pbMonitorLeave, the monitor is then left held.
 		callDict.Add(key, call);
-		Module1.pbMonitorLeave(this.monitor);
+		NativeMethods.pbMonitorLeave(this.monitor);
 	}
 
 	unsafe internal void RemoveFileReader(albetec_native___sort_ALBETEC_NATIVE_AUDIO_FILE_READER* nativeReader) {
-		Module1.pbMonitorEnter(this.monitor);
+		NativeMethods.pbMonitorEnter(this.monitor);
 		IntPtr key = (IntPtr)nativeReader;
 		// A reader that is missing or was already removed is skipped, so calling this twice is
 		// harmless.
 		if (fileReaderDict.ContainsKey(key)) {
 			fileReaderDict.Remove(key);
 		}
-		Module1.pbMonitorLeave(this.monitor);
+		NativeMethods.pbMonitorLeave(this.monitor);
 	}
 
 	unsafe internal void AddFileReader(albetec_native___sort_ALBETEC_NATIVE_AUDIO_FILE_READER* nativeReader, albetecAudioFileReader reader) {
-		Module1.pbMonitorEnter(this.monitor);
+		NativeMethods.pbMonitorEnter(this.monitor);
 		IntPtr key = (IntPtr)nativeReader;
 		// Add throws if the native reader is already registered, and that throw skips the monitor
 		// release.
 		fileReaderDict.Add(key, reader);
-		Module1.pbMonitorLeave(this.monitor);
+		NativeMethods.pbMonitorLeave(this.monitor);
 	}
 
 	unsafe internal void RemoveFileWriter(albetec_native___sort_ALBETEC_NATIVE_AUDIO_FILE_WRITER* nativeWriter) {
-		Module1.pbMonitorEnter(this.monitor);
+		NativeMethods.pbMonitorEnter(this.monitor);
 		IntPtr key = (IntPtr)nativeWriter;
 		// Removal is idempotent for writers that are missing or were already removed.
 		if (fileWriterDict.ContainsKey(key)) {
 			fileWriterDict.Remove(key);
 		}
-		Module1.pbMonitorLeave(this.monitor); 
+		NativeMethods.pbMonitorLeave(this.monitor); 
 	}
 
 	unsafe internal void AddFileWriter(albetec_native___sort_ALBETEC_NATIVE_AUDIO_FILE_WRITER* nativeWriter, albetecAudioFileWriter writer) {
-		Module1.pbMonitorEnter(this.monitor);
+		NativeMethods.pbMonitorEnter(this.monitor);
 		IntPtr key = (IntPtr)nativeWriter;
 		// A duplicate native writer handle makes Add throw before pbMonitorLeave is reached.
 		fileWriterDict.Add(key, writer);
-		Module1.pbMonitorLeave(this.monitor);
+		NativeMethods.pbMonitorLeave(this.monitor);
 	}
 
 	unsafe internal void RemoveAudioDevice(albetec_native___sort_ALBETEC_NATIVE_AUDIO_DEVICE* nativeAudioDevice) {
-		Module1.pbMonitorEnter(this.monitor);
+		NativeMethods.pbMonitorEnter(this.monitor);
 		IntPtr key = (IntPtr)nativeAudioDevice;
 		// Removal is idempotent: a device that is missing or was already removed is ignored.
 		if (audioDeviceDict.ContainsKey(key)) {
 			audioDeviceDict.Remove(key);
 		}
-		Module1.pbMonitorLeave(this.monitor);
+		NativeMethods.pbMonitorLeave(this.monitor);
 	}
 
 	unsafe internal void AddAudioDevice(albetec_native___sort_ALBETEC_NATIVE_AUDIO_DEVICE* nativeAudioDevice, albetecAudioDevice device) {
-		Module1.pbMonitorEnter(this.monitor);
+		NativeMethods.pbMonitorEnter(this.monitor);
 		IntPtr key = (IntPtr)nativeAudioDevice;
 		// A duplicate device handle makes Add throw while the monitor is still held.
 		audioDeviceDict.Add(key, device);
-		Module1.pbMonitorLeave(this.monitor);
+		NativeMethods.pbMonitorLeave(this.monitor);
 	}
 
 	unsafe internal void RemoveBdsoundAudioDevice(albetec_native___sort_ALBETEC_NATIVE_BDSOUND_AUDIO_DEVICE* nativeAudioDevice) {
-		Module1.pbMonitorEnter(this.monitor);
+		NativeMethods.pbMonitorEnter(this.monitor);
 		IntPtr key = (IntPtr)nativeAudioDevice;
 		if (bdsoundAudioDeviceDict.ContainsKey(key)) {
 			bdsoundAudioDeviceDict.Remove(key);
 		}
-		Module1.pbMonitorLeave(this.monitor);
+		NativeMethods.pbMonitorLeave(this.monitor);
 	}
 
 	unsafe internal void AddBdsoundAudioDevice(albetec_native___sort_ALBETEC_NATIVE_BDSOUND_AUDIO_DEVICE* nativeAudioDevice, albetecBdsoundAudioDevice device) {
-		Module1.pbMonitorEnter(this.monitor);
+		NativeMethods.pbMonitorEnter(this.monitor);
 		IntPtr key = (IntPtr)nativeAudioDevice;
 		// Add throws on a duplicate handle before pbMonitorLeave runs, so the monitor stays held.
 		bdsoundAudioDeviceDict.Add(key, device);
-		Module1.pbMonitorLeave(this.monitor);
+		NativeMethods.pbMonitorLeave(this.monitor);
 	}
 
 	unsafe internal void RemoveConfig(albetec_native___sort_ALBETEC_NATIVE_CONFIGURATION* nativeConfig) {
-		Module1.pbMonitorEnter(this.monitor);
+		NativeMethods.pbMonitorEnter(this.monitor);
 		IntPtr key = (IntPtr)nativeConfig;
 		if (configurationDict.ContainsKey(key)) {
 			configurationDict.Remove(key);
 		}
-		Module1.pbMonitorLeave(this.monitor);
+		NativeMethods.pbMonitorLeave(this.monitor);
 	}
 
 	/// <summary>
 	/// A duplicate configuration handle makes Add throw with the monitor still held.
 	/// </summary>
 	unsafe internal void AddConfig(albetec_native___sort_ALBETEC_NATIVE_CONFIGURATION* nativeConfig, albetecConfiguration config) {
-		Module1.pbMonitorEnter(this.monitor);
+		NativeMethods.pbMonitorEnter(this.monitor);
 		IntPtr key = (IntPtr)nativeConfig;
 		configurationDict.Add(key, config);
-		Module1.pbMonitorLeave(this.monitor);
+		NativeMethods.pbMonitorLeave(this.monitor);
 	}
 
 	#endregion
@@ -1202,27 +1202,27 @@ partial class albetecAudioSourceImp : albetecAudioSource
 	unsafe public override long getSamplerate() {
 		checkDisposed(true);
 		long samplerate = 0;
-		albetecSystemImp.checkError(Module1.albetecNativeAudioSourceSamplerate(this.source, &samplerate));
+		albetecSystemImp.checkError(NativeMethods.albetecNativeAudioSourceSamplerate(this.source, &samplerate));
 		return samplerate;
 	}
 
 	unsafe public override long getChannels() {
 		checkDisposed(true);
 		long channels = 0;
-		albetecSystemImp.checkError(Module1.albetecNativeAudioSourceChannels(this.source, &channels));
+		albetecSystemImp.checkError(NativeMethods.albetecNativeAudioSourceChannels(this.source, &channels));
 		return channels;
 	}
 
 	unsafe public override double getVolumeFactor() {
 		checkDisposed(true);
 		double factor = 0;
-		albetecSystemImp.checkError(Module1.albetecNativeAudioSourceVolumeFactor(this.source, &factor));
+		albetecSystemImp.checkError(NativeMethods.albetecNativeAudioSourceVolumeFactor(this.source, &factor));
 		return factor;
 	}
 
 	unsafe public override void setVolumeFactor(double factor) {
 		checkDisposed(true);
-		albetecSystemImp.checkError(Module1.albetecNativeAudioSourceSetVolumeFactor(this.source, factor));
+		albetecSystemImp.checkError(NativeMethods.albetecNativeAudioSourceSetVolumeFactor(this.source, factor));
 	}
 
 	/// <summary>
@@ -1231,11 +1231,11 @@ partial class albetecAudioSourceImp : albetecAudioSource
 	/// </summary>
 	unsafe public override double[] getVolumeFactors(long channelMask) {
 		checkDisposed(true);
-		double[] factors = new double[Module1.pbIntBitCount(channelMask)];
+		double[] factors = new double[NativeMethods.pbIntBitCount(channelMask)];
 		if (factors.Length == 0)
 			return factors;
 		fixed (double* nativeFactors = factors) {
-			albetecSystemImp.checkError(Module1.albetecNativeAudioSourceVolumeFactors(this.source, nativeFactors, factors.Length));
+			albetecSystemImp.checkError(NativeMethods.albetecNativeAudioSourceVolumeFactors(this.source, nativeFactors, factors.Length));
 		}
 		return factors;
 	}
@@ -1246,13 +1246,13 @@ partial class albetecAudioSourceImp : albetecAudioSource
 	/// </summary>
 	unsafe public override void setVolumeFactors(double[] factors, long channelMask) {
 		checkDisposed(true);
-		long count = Module1.pbIntBitCount(channelMask);
+		long count = NativeMethods.pbIntBitCount(channelMask);
 		if (factors.Length < count)
 			throw new albetecException(albetecError.InvalidArgument);
 		if (count == 0)
 			return;
 		fixed (double* nativeFactors = factors) {
-			albetecSystemImp.checkError(Module1.albetecNativeAudioSourceSetVolumeFactors(this.source, nativeFactors, count));
+			albetecSystemImp.checkError(NativeMethods.albetecNativeAudioSourceSetVolumeFactors(this.source, nativeFactors, count));
 		}
 	}
 
@@ -1261,11 +1261,11 @@ partial class albetecAudioSourceImp : albetecAudioSource
 	/// </summary>
 	unsafe public override double[] getPeaks(long channelMask) {
 		checkDisposed(true);
-		double[] peaks = new double[Module1.pbIntBitCount(channelMask)];
+		double[] peaks = new double[NativeMethods.pbIntBitCount(channelMask)];
 		if (peaks.Length == 0)
 			return peaks;
 		fixed (double* nativePeaks = peaks) {
-			albetecSystemImp.checkError(Module1.albetecNativeAudioSourcePeaks(this.source, nativePeaks, peaks.Length));
+			albetecSystemImp.checkError(NativeMethods.albetecNativeAudioSourcePeaks(this.source, nativePeaks, peaks.Length));
 		}
 		return peaks;
 	}
@@ -1357,27 +1357,27 @@ partial class albetecAudioSinkImp : albetecAudioSink
 	unsafe public override long getSamplerate() {
 		checkDisposed(true);
 		long samplerate = 0;
-		albetecSystemImp.checkError(Module1.albetecNativeAudioSinkSamplerate(this.sink, &samplerate));
+		albetecSystemImp.checkError(NativeMethods.albetecNativeAudioSinkSamplerate(this.sink, &samplerate));
 		return samplerate;
 	}
 
 	unsafe public override long getChannels() {
 		checkDisposed(true);
 		long channels = 0;
-		albetecSystemImp.checkError(Module1.albetecNativeAudioSinkChannels(this.sink, &channels));
+		albetecSystemImp.checkError(NativeMethods.albetecNativeAudioSinkChannels(this.sink, &channels));
 		return channels;
 	}
 
 	unsafe public override double getVolumeFactor() {
 		checkDisposed(true);
 		double factor = 0;
-		albetecSystemImp.checkError(Module1.albetecNativeAudioSinkVolumeFactor(this.sink, &factor));
+		albetecSystemImp.checkError(NativeMethods.albetecNativeAudioSinkVolumeFactor(this.sink, &factor));
 		return factor;
 	}
 
 	unsafe public override void setVolumeFactor(double factor) {
 		checkDisposed(true);
-		albetecSystemImp.checkError(Module1.albetecNativeAudioSinkSetVolumeFactor(this.sink, factor));
+		albetecSystemImp.checkError(NativeMethods.albetecNativeAudioSinkSetVolumeFactor(this.sink, factor));
 	}
 
 	/// <summary>
@@ -1386,11 +1386,11 @@ partial class albetecAudioSinkImp : albetecAudioSink
 	/// </summary>
 	unsafe public override double[] getVolumeFactors(long channelMask) {
 		checkDisposed(true);
-		double[] factors = new double[Module1.pbIntBitCount(channelMask)];
+		double[] factors = new double[NativeMethods.pbIntBitCount(channelMask)];
 		if (factors.Length == 0)
 			return factors;
 		fixed (double* nativeFactors = factors) {
-			albetecSystemImp.checkError(Module1.albetecNativeAudioSinkVolumeFactors(this.sink, nativeFactors, factors.Length));
+			albetecSystemImp.checkError(NativeMethods.albetecNativeAudioSinkVolumeFactors(this.sink, nativeFactors, factors.Length));
 		}
 		return factors;
 	}
@@ -1401,13 +1401,13 @@ partial class albetecAudioSinkImp : albetecAudioSink
 	/// </summary>
 	unsafe public override void setVolumeFactors(double[] factors, long channelMask) {
 		checkDisposed(true);
-		long count = Module1.pbIntBitCount(channelMask);
+		long count = NativeMethods.pbIntBitCount(channelMask);
 		if (factors.Length < count)
 			throw new albetecException(albetecError.InvalidArgument);
 		if (count == 0)
 			return;
 		fixed (double* nativeFactors = factors) {
-			albetecSystemImp.checkError(Module1.albetecNativeAudioSinkSetVolumeFactors(this.sink, nativeFactors, count));
+			albetecSystemImp.checkError(NativeMethods.albetecNativeAudioSinkSetVolumeFactors(this.sink, nativeFactors, count));
 		}
 	}
 
@@ -1416,11 +1416,11 @@ partial class albetecAudioSinkImp : albetecAudioSink
 	/// </summary>
 	unsafe public override double[] getPeaks(long channelMask) {
 		checkDisposed(true);
-		double[] peaks = new double[Module1.pbIntBitCount(channelMask)];
+		double[] peaks = new double[NativeMethods.pbIntBitCount(channelMask)];
 		if (peaks.Length == 0)
 			return peaks;
 		fixed (double* nativePeaks = peaks) {
-			albetecSystemImp.checkError(Module1.albetecNativeAudioSinkPeaks(this.sink, nativePeaks, peaks.Length));
+			albetecSystemImp.checkError(NativeMethods.albetecNativeAudioSinkPeaks(this.sink, nativePeaks, peaks.Length));
 		}
 		return peaks;
 	}
@@ -1514,8 +1514,8 @@ partial class albetecAudioDeviceImp : albetecAudioDevice
 	unsafe internal albetecAudioDeviceImp(albetecSystem system, String deviceId, long samplerate) {
 		albetec_native___sort_ALBETEC_NATIVE_AUDIO_DEVICE* nativeDevice = null;
 		long error = 0;
-		pb___sort_PB_STRING* nativeDeviceId = Module1.managedStringToNativeString(deviceId);
-		long result = Module1.albetecNativeAudioDeviceCreate(nativeDeviceId, samplerate, &nativeDevice, &error);
+		pb___sort_PB_STRING* nativeDeviceId = NativeMethods.managedStringToNativeString(deviceId);
+		long result = NativeMethods.albetecNativeAudioDeviceCreate(nativeDeviceId, samplerate, &nativeDevice, &error);
 		albetecSystemImp.releaseObject(nativeDeviceId);
 		albetecAudioDeviceInit(system, deviceId, samplerate, result, error, nativeDevice);
 	}
@@ -1526,8 +1526,8 @@ partial class albetecAudioDeviceImp : albetecAudioDevice
 	unsafe internal albetecAudioDeviceImp(albetecSystem system, String deviceId, long samplerate, long rxChannelCount, long txChannelCount) {
 		albetec_native___sort_ALBETEC_NATIVE_AUDIO_DEVICE* nativeDevice = null;
 		long error = 0;
-		pb___sort_PB_STRING* nativeDeviceId = Module1.managedStringToNativeString(deviceId);
-		long result = Module1.albetecNativeAudioDeviceCreateWithCount(nativeDeviceId, samplerate, rxChannelCount, txChannelCount, &nativeDevice, &error);
+		pb___sort_PB_STRING* nativeDeviceId = NativeMethods.managedStringToNativeString(deviceId);
+		long result = NativeMethods.albetecNativeAudioDeviceCreateWithCount(nativeDeviceId, samplerate, rxChannelCount, txChannelCount, &nativeDevice, &error);
 		albetecSystemImp.releaseObject(nativeDeviceId);
 		albetecAudioDeviceInit(system, deviceId, samplerate, result, error, nativeDevice);
 	}
@@ -1540,9 +1540,9 @@ partial class albetecAudioDeviceImp : albetecAudioDevice
 		albetec_native___sort_ALBETEC_NATIVE_AUDIO_DEVICE* nativeDevice = null;
 		long error = 0;
 		long result;
-		pb___sort_PB_STRING* nativeDeviceId = Module1.managedStringToNativeString(deviceId);
+		pb___sort_PB_STRING* nativeDeviceId = NativeMethods.managedStringToNativeString(deviceId);
 		fixed (long* rxMap = rxChannelMap, txMap = txChannelMap) {
-			result = Module1.albetecNativeAudioDeviceCreateWithMap(nativeDeviceId, samplerate,
+			result = NativeMethods.albetecNativeAudioDeviceCreateWithMap(nativeDeviceId, samplerate,
 				rxMap, rxChannelMap == null ? 0 : rxChannelMap.Length,
 				txMap, txChannelMap == null ? 0 : txChannelMap.Length,
 				&nativeDevice, &error);
@@ -1558,20 +1558,20 @@ partial class albetecAudioDeviceImp : albetecAudioDevice
 	/// </summary>
 	unsafe public override albetecAudioSource getAudioSource() {
 		checkDisposed(true);
-		Module1.pbMonitorEnter(this.monitor);
+		NativeMethods.pbMonitorEnter(this.monitor);
 		if (this.sourceImp == null) {
 			if (this.source == null) {
 				albetec_native___sort_ALBETEC_NATIVE_AUDIO_SOURCE* nativeSource = null;
-				if (Module1.albetecNativeAudioDeviceSource(this.device, &nativeSource) == 0)
+				if (NativeMethods.albetecNativeAudioDeviceSource(this.device, &nativeSource) == 0)
 					this.source = nativeSource;
 			}
 			if (this.source != null) {
-				Module1.pb___RetainCountIncrement((int*)(((byte*)this.source) + 24));
+				NativeMethods.pb___RetainCountIncrement((int*)(((byte*)this.source) + 24));
 				this.sourceImp = new albetecAudioSourceImp(this._system, this.source);
 			}
 		}
 		albetecAudioSourceImp audioSource = this.sourceImp;
-		Module1.pbMonitorLeave(this.monitor);
+		NativeMethods.pbMonitorLeave(this.monitor);
 		return audioSource;
 	}
 
@@ -1580,44 +1580,44 @@ partial class albetecAudioDeviceImp : albetecAudioDevice
 	/// </summary>
 	unsafe public override albetecAudioSink getAudioSink() {
 		checkDisposed(true);
-		Module1.pbMonitorEnter(this.monitor);
+		NativeMethods.pbMonitorEnter(this.monitor);
 		if (this.sinkImp == null) {
 			if (this.sink == null) {
 				albetec_native___sort_ALBETEC_NATIVE_AUDIO_SINK* nativeSink = null;
-				if (Module1.albetecNativeAudioDeviceSink(this.device, &nativeSink) == 0)
+				if (NativeMethods.albetecNativeAudioDeviceSink(this.device, &nativeSink) == 0)
 					this.sink = nativeSink;
 			}
 			if (this.sink != null) {
-				Module1.pb___RetainCountIncrement((int*)(((byte*)this.sink) + 24));
+				NativeMethods.pb___RetainCountIncrement((int*)(((byte*)this.sink) + 24));
 				this.sinkImp = new albetecAudioSinkImp(this._system, this.sink);
 			}
 		}
 		albetecAudioSinkImp audioSink = this.sinkImp;
-		Module1.pbMonitorLeave(this.monitor);
+		NativeMethods.pbMonitorLeave(this.monitor);
 		return audioSink;
 	}
 
 	unsafe public override albetecAudioDeviceError getError() {
 		checkDisposed(true);
 		long error = 0;
-		albetecSystemImp.checkError(Module1.albetecNativeAudioDeviceError(this.device, &error));
-		return Module1.nativeAudioDeviceErrorToManagedType(error);
+		albetecSystemImp.checkError(NativeMethods.albetecNativeAudioDeviceError(this.device, &error));
+		return NativeMethods.nativeAudioDeviceErrorToManagedType(error);
 	}
 
 	[return: MarshalAs(UnmanagedType.U1)]
 	unsafe public override Boolean isEnded() {
 		checkDisposed(true);
 		int ended = 0;
-		albetecSystemImp.checkError(Module1.albetecNativeAudioDeviceEnd(this.device, &ended));
+		albetecSystemImp.checkError(NativeMethods.albetecNativeAudioDeviceEnd(this.device, &ended));
 		return ended != 0;
 	}
 
 	unsafe public override void setEndedNotification(albetecOnAudioDeviceEnded ntf, Object context) {
 		checkDisposed(true);
-		Module1.pbMonitorEnter(this.monitor);
+		NativeMethods.pbMonitorEnter(this.monitor);
 		this.cbAudioDeviceEnded = ntf;
 		this.contextAudioDeviceEnded = context;
-		Module1.pbMonitorLeave(this.monitor);
+		NativeMethods.pbMonitorLeave(this.monitor);
 	}
 
 	/// <summary>
@@ -1649,10 +1649,10 @@ partial class albetecAudioDeviceImp : albetecAudioDevice
 	/// just after the copy is not called.
 	/// </summary>
 	unsafe internal void pushEnded() {
-		Module1.pbMonitorEnter(this.monitor);
+		NativeMethods.pbMonitorEnter(this.monitor);
 		albetecOnAudioDeviceEnded notification = this.cbAudioDeviceEnded;
 		Object context = this.contextAudioDeviceEnded;
-		Module1.pbMonitorLeave(this.monitor);
+		NativeMethods.pbMonitorLeave(this.monitor);
 
 		if (notification != null) {
 			notification(this, context);
@@ -1710,7 +1710,7 @@ partial class albetecAudioDeviceImp : albetecAudioDevice
 		this.sink = null;
 		this.sourceImp = null;
 		this.sinkImp = null;
-		this.monitor = Module1.pbMonitorCreate();
+		this.monitor = NativeMethods.pbMonitorCreate();
 		this.cbAudioDeviceEnded = null;
 		this.contextAudioDeviceEnded = null;
 		this._deviceId = deviceId;
@@ -1730,7 +1730,7 @@ partial class albetecAudioDeviceImp : albetecAudioDevice
 			return;
 		if (!((albetecSystemImp)this._system).checkDisposed(false))
 			((albetecSystemImp)this._system).RemoveAudioDevice(this.device);
-		Module1.albetecNativeAudioDeviceTerminate(this.device);
+		NativeMethods.albetecNativeAudioDeviceTerminate(this.device);
 		if (this.sourceImp != null) {
 			this.sourceImp.Dispose();
 			this.sourceImp = null;

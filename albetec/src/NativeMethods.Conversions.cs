@@ -7,7 +7,7 @@ using System.IO;
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 
-internal partial class Module1
+internal partial class NativeMethods
 {
     [SpecialName]
     internal static unsafe std._Exception_ptr* exceptionPtrCopyConstruct(std._Exception_ptr* _this, std._Exception_ptr* _Rhs)

@@ -5,7 +5,7 @@ using System.Runtime.ConstrainedExecution;
 using std;
 using CrtImplementationDetails;
 
-internal partial class Module1
+internal partial class NativeMethods
 {
 	/// <summary>
 	/// [FixedAddressValueType] keeps a single instance of each of these statics at a fixed address,
