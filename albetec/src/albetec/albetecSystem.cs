@@ -58,9 +58,9 @@ namespace albetec
             return parameter;
         }
         // implementation details
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 Destruct();
             }
@@ -101,9 +101,9 @@ namespace albetec
         /// </summary>
         public abstract void writeToFile(string filename);
         // implementation details
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 Destruct();
             }
@@ -152,9 +152,9 @@ namespace albetec
         public abstract string? getComment();
         public abstract void setComment(string? comment);
         // implementation details
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 Destruct();
             }
@@ -188,9 +188,9 @@ namespace albetec
         public abstract List<string>? getParameterGroups();
         public abstract List<albetecConfigurationParameter>? getParameters();
         // implementation details
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 Destruct();
             }
@@ -252,9 +252,9 @@ namespace albetec
         public abstract void setLongValue(long value);
         public abstract void setValue(string value);
         // implementation details
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 Destruct();
             }
@@ -294,9 +294,9 @@ namespace albetec
             return errorCode;
         }
         // implementation details
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 Destruct();
             }
@@ -332,7 +332,8 @@ namespace albetec
 
         }
         /// <summary>
-        /// Without a reason phrase, the message comes from NativeMethods.mw for ResultCode.
+        /// Without a reason phrase, the message comes from NativeMethods.albetecErrorToString for
+        /// ResultCode.
         /// </summary>
         public albetecExceptionReason(long sipStatusCode) : base(albetecError.ResultCode)
         {
@@ -358,9 +359,9 @@ namespace albetec
         }
         // implementation details
         [HandleProcessCorruptedStateExceptions]
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 try
                 {
@@ -409,9 +410,9 @@ namespace albetec
         }
         // implementation details
         [HandleProcessCorruptedStateExceptions]
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 try
                 {
@@ -460,9 +461,9 @@ namespace albetec
         }
         // implementation details
         [HandleProcessCorruptedStateExceptions]
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 try
                 {
@@ -632,9 +633,9 @@ namespace albetec
             return singleton;
         }
         // implementation details
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 Destruct();
             }
