@@ -44,8 +44,9 @@ internal partial class NativeMethods
     {
         *(((int*)_this + 0)) = 0;
         *(((int*)_this + 1)) = 0;
-        // ll receives the zeroed _this together with _Right and does the rest of the copy.
-        ll(_this, _Right);
+        // iteratorBaseAssign receives the zeroed _this together with _Right and does the rest of
+        // the copy.
+        iteratorBaseAssign(_this, _Right);
         return _this;
     }
 
@@ -61,46 +62,49 @@ internal partial class NativeMethods
 
     internal static unsafe void runtimeErrorDestruct(std.runtime_error* _this)
     {
-        // The destructor does nothing of its own and hands the base exception part to ql.
-        ql(((std.exception*)_this));
+        // The destructor does nothing of its own and hands the base exception part to
+        // exceptionDestruct.
+        exceptionDestruct(((std.exception*)_this));
     }
 
     [SpecialName]
     internal static unsafe std.locale* localeCopyConstruct(std.locale* _this, std.locale* _Right)
     {
         *((int*)_this) = *((int*)_Right);
-        // The handle is copied first and then passed to qe, so qe always gets the value that now
-        // sits in _this.
-        qe((std.locale.facet*)*((int*)_this));
+        // The handle is copied first and then passed to facetIncref, so facetIncref always gets the
+        // value that now sits in _this.
+        facetIncref((std.locale.facet*)*((int*)_this));
         return _this;
     }
 
     internal static unsafe void systemErrorDestruct(std.system_error* _this)
     {
-        // Same pattern as runtimeErrorDestruct: only the base exception part is handed to ql.
-        ql(((std.exception*)_this));
+        // Same pattern as runtimeErrorDestruct: only the base exception part is handed to
+        // exceptionDestruct.
+        exceptionDestruct(((std.exception*)_this));
     }
 
     internal static unsafe void iosFailureDestruct(std.ios_base.failure* _this)
     {
-        // Same pattern as runtimeErrorDestruct: only the base exception part is handed to ql.
-        ql(((std.exception*)_this));
+        // Same pattern as runtimeErrorDestruct: only the base exception part is handed to
+        // exceptionDestruct.
+        exceptionDestruct(((std.exception*)_this));
     }
 
     [SpecialName]
-    internal static unsafe std.bh* wstringCopyConstruct(std.bh* _this, std.bh* _Right)
+    internal static unsafe std.wstring* wstringCopyConstruct(std.wstring* _this, std.wstring* _Right)
     {
         *(((int*)_this + 5)) = 7;
         *(((int*)_this + 4)) = 0;
         *(((short*)_this + 0)) = 0;
-        // The layout fields are reset before md runs: slot 5 holds 7, slot 4 holds 0 and the first
-        // char is 0, so the string starts empty and in-place. uint.MaxValue as the count takes all
-        // of _Right starting at 0.
-        md(_this, _Right, 0, uint.MaxValue);
+        // The layout fields are reset before wstringAssign runs: slot 5 holds 7, slot 4 holds 0 and
+        // the first char is 0, so the string starts empty and in-place. uint.MaxValue as the count
+        // takes all of _Right starting at 0.
+        wstringAssign(_this, _Right, 0, uint.MaxValue);
         return _this;
     }
 
-    internal static unsafe void wstringTidy(std.bh* _this)
+    internal static unsafe void wstringTidy(std.wstring* _this)
     {
         // A value of 8 or more in slot 5 means the text lives in a heap block whose address is in
         // slot 0. Below 8 the chars sit inline inside the object and must not be freed.
@@ -118,7 +122,7 @@ internal partial class NativeMethods
     /// <summary>
     /// Slot 4 holds the current length in chars, not counting the terminating zero.
     /// </summary>
-    internal static unsafe uint wstringSize(std.bh* _this)
+    internal static unsafe uint wstringSize(std.wstring* _this)
     {
         return (uint)*(((int*)_this + 4));
     }
@@ -129,17 +133,17 @@ internal partial class NativeMethods
         return _this;
     }
 
-    internal static unsafe std.cn* stringAllocConstruct(std.cn* _this, std.ch* _Al)
+    internal static unsafe std._String_alloc* stringAllocConstruct(std._String_alloc* _this, std.allocator* _Al)
     {
         return _this;
     }
 
-    internal static unsafe void stringAllocDestruct(std.cn* _this)
+    internal static unsafe void stringAllocDestruct(std._String_alloc* _this)
     {
     }
 
     [SpecialName]
-    internal static unsafe std.ch* allocatorCopyConstruct(std.ch* _this, std.ch* _Al)
+    internal static unsafe std.allocator* allocatorCopyConstruct(std.allocator* _this, std.allocator* _Al)
     {
         return _this;
     }
@@ -148,7 +152,7 @@ internal partial class NativeMethods
     /// Records the new length and writes a zero terminator right after it. For example, _Newsize 3
     /// puts the zero at char index 3.
     /// </summary>
-    internal static unsafe void wstringEos(std.bh* _this, uint _Newsize)
+    internal static unsafe void wstringEos(std.wstring* _this, uint _Newsize)
     {
         *(((int*)_this + 4)) = (int)_Newsize;
         // Uses the same slot-5 test as wstringTidy to choose between the heap buffer and the
@@ -157,26 +161,26 @@ internal partial class NativeMethods
         *((short*)(ptr + _Newsize)) = 0;
     }
 
-    internal static unsafe void allocatorDeallocate(std.ch* _this, char* _Ptr, uint _Bytes)
+    internal static unsafe void allocatorDeallocate(std.allocator* _this, char* _Ptr, uint _Bytes)
     {
         // _Bytes is ignored, because the block goes back through @delete no matter what its size
         // is.
         @delete(((void*)(_Ptr)));
     }
 
-    internal static unsafe uint wstringMaxSize(std.bh* _this)
+    internal static unsafe uint wstringMaxSize(std.wstring* _this)
     {
         // This is one less than allocatorMaxSize, which leaves room for the terminating zero char.
         return 2147483646;
     }
 
-    internal static unsafe char* allocatorAllocate(std.ch* _this, uint _Count)
+    internal static unsafe char* allocatorAllocate(std.allocator* _this, uint _Count)
     {
-        // Allocation is delegated to mt, with 0 as its second argument.
-        return mt(_Count, 0);
+        // Allocation is delegated to the native allocate, with 0 as its second argument.
+        return allocate(_Count, 0);
     }
 
-    internal static unsafe uint allocatorMaxSize(std.ch* _this)
+    internal static unsafe uint allocatorMaxSize(std.allocator* _this)
     {
         return 2147483647;
     }
@@ -222,7 +226,7 @@ internal partial class NativeMethods
     /// Returns 0 when the endpoint has no network signalling port parameter, so the caller cannot
     /// tell that case apart from an explicit port 0.
     /// </summary>
-    internal static Int64 getAgentListeningOnPortAnonPort(albetec.albetecConfigurationEndpoint endpoint)
+    internal static Int64 getNetworkSignalingPort(albetec.albetecConfigurationEndpoint endpoint)
     {
         Int64 port = 0;
 
@@ -271,15 +275,15 @@ internal partial class NativeMethods
     /// </summary>
     internal static unsafe void consoleOutput(byte* value) {
         unsafe {
-            byte* ptr4 = value;
+            byte* end = value;
             // Scans to the terminating zero to find the byte length, for example "ab\0" gives 2.
             // An empty string gives 0.
-            if (*ptr4 != 0) {
+            if (*end != 0) {
                 do {
-                ptr4 = (ptr4 + 1);
-                } while (*ptr4 != 0);
+                end = (end + 1);
+                } while (*end != 0);
             }
-            Int32 length = ((Int32)(ptr4 - value));
+            Int32 length = ((Int32)(end - value));
             System.Diagnostics.Debug.WriteLine(new String(((sbyte*)value), 0, length, Encoding.UTF8));
         }
     }
@@ -1257,13 +1261,13 @@ internal partial class NativeMethods
             return "";
         }
         byte* cString = pbStringConvertToUtf8(pbString, 1, null);
-        byte* ptr4 = cString;
-        if (*ptr4 != 0) {
+        byte* end = cString;
+        if (*end != 0) {
             do {
-            ptr4 = (ptr4 + 1);
-            } while (*ptr4 != 0);
+            end = (end + 1);
+            } while (*end != 0);
         }
-        Int32 length = ((Int32)(ptr4 - cString));
+        Int32 length = ((Int32)(end - cString));
         String managedString = new String(((sbyte*)cString), 0, length, Encoding.UTF8);
         // The UTF-8 copy is freed only after the managed string has been built from it. pbString
         // itself is not released here.

@@ -109,7 +109,7 @@ internal partial class NativeMethods
 	[DllImport("albetec_native", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern void qe(std.locale.facet* p0);
+	internal unsafe static extern void facetIncref(std.locale.facet* p0);
 
 	[DllImport("albetec_native", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
@@ -213,7 +213,7 @@ internal partial class NativeMethods
 	[DllImport("albetec_native", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern void ql(exception* p0);
+	internal unsafe static extern void exceptionDestruct(exception* p0);
 
 	[DllImport("albetec_native", CallingConvention = CallingConvention.ThisCall, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]

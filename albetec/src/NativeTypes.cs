@@ -60,10 +60,10 @@ namespace std
 	internal struct _Iterator_base12 { }
 	internal struct _Lockit { }
 	internal struct aw { }
-	internal struct bh { }
+	internal struct wstring { }
 	internal struct cf { }
-	internal struct ch { }
-	internal struct cn { }
+	internal struct allocator { }
+	internal struct _String_alloc { }
 	internal struct exception { }
 	internal struct runtime_error { }
 	internal struct system_error { }
@@ -127,15 +127,15 @@ internal partial class NativeMethods
 	[DllImport("albetec_native", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern void ll(std._Iterator_base12* p0, std._Iterator_base12* p1);
+	internal unsafe static extern void iteratorBaseAssign(std._Iterator_base12* p0, std._Iterator_base12* p1);
 
 	[DllImport("albetec_native", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern std.bh* md(std.bh* p0, std.bh* p1, uint p2, uint p3);
+	internal unsafe static extern std.wstring* wstringAssign(std.wstring* p0, std.wstring* p1, uint p2, uint p3);
 
 	[DllImport("albetec_native", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	internal unsafe static extern char* mt(uint p0, int p1);
+	internal unsafe static extern char* allocate(uint p0, int p1);
 }

@@ -223,26 +223,26 @@ namespace albetec
         /// Tears down the configuration: deregisters the native pointer, disposes every endpoint,
         /// then drops this wrapper's reference to the native object.
         /// </summary>
-        unsafe void si()
+        unsafe void deinit()
         {
 
             // Keys are copied first because entries are removed from the dictionary while looping.
-            List<string> neo = new List<string>(endpoints.Keys);
+            List<string> keys = new List<string>(endpoints.Keys);
             ((albetecSystemImp)albetecSystem.singleton).RemoveConfig(nativeConfiguration);
-            if (neo.Count > 0)
+            if (keys.Count > 0)
             {
                 do
                 {
-                    albetecConfigurationEndpoint item = endpoints[neo[0]];
-                    endpoints.Remove(neo[0]);
-                    neo.RemoveAt(0);
+                    albetecConfigurationEndpoint item = endpoints[keys[0]];
+                    endpoints.Remove(keys[0]);
+                    keys.RemoveAt(0);
                     // Null entries are removed from the dictionary but not disposed.
                     if (item != null)
                     {
                         item.Dispose();
                     }
                 }
-                while (neo.Count > 0);
+                while (keys.Count > 0);
             }
             albetec_native___sort_ALBETEC_NATIVE_CONFIGURATION* native = nativeConfiguration;
             if (native != null)
@@ -326,8 +326,8 @@ namespace albetec
                 {
                     parameter = null;
                 }
-                var spec = parameter != null ? parameter.getLongValue() : 0L;
-                if (spec == port)
+                var portValue = parameter != null ? parameter.getLongValue() : 0L;
+                if (portValue == port)
                 {
                     return true;
                 }
@@ -344,7 +344,7 @@ namespace albetec
             {
                 try
                 {
-                    si();
+                    deinit();
                 }
                 finally
                 {

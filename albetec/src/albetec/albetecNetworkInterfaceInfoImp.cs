@@ -43,7 +43,7 @@ namespace albetec
             albetecSystemImp.releaseObject(vector);
         }
 
-        void sj()
+        void deinit()
         {
         }
 
