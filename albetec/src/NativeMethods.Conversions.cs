@@ -12,7 +12,7 @@ internal partial class NativeMethods
     [SpecialName]
     internal static unsafe std._Exception_ptr* exceptionPtrCopyConstruct(std._Exception_ptr* _this, std._Exception_ptr* _Rhs)
     {
-        __ExceptionPtrCopy(((void*)(_this)), ((void*)(_Rhs)));
+        __ExceptionPtrCopy(_this, _Rhs);
         return _this;
     }
 
@@ -20,14 +20,14 @@ internal partial class NativeMethods
     {
         // Converts the element count to a byte count at two bytes per char, so 5 chars moves 10
         // bytes. The multiply is unsigned 32-bit and wraps for counts of 2^31 or more.
-        return ((char*)memmove(((void*)(_S1)), ((void*)(_S2)), _N * 2));
+        return ((char*)memmove(_S1, _S2, _N * 2));
     }
 
     internal static unsafe char* charTraitsMove(char* _First1, char* _First2, uint _Count)
     {
         // Same byte conversion as wmemmove: _Count chars move _Count * 2 bytes, for example 3
         // chars move 6 bytes. memmove allows the source and target ranges to overlap.
-        return ((char*)memmove(((void*)(_First1)), ((void*)(_First2)), _Count * 2));
+        return ((char*)memmove(_First1, _First2, _Count * 2));
     }
 
     /// <summary>
@@ -165,7 +165,7 @@ internal partial class NativeMethods
     {
         // _Bytes is ignored, because the block goes back through @delete no matter what its size
         // is.
-        @delete(((void*)(_Ptr)));
+        @delete(_Ptr);
     }
 
     internal static unsafe uint wstringMaxSize(std.wstring* _this)
@@ -259,7 +259,7 @@ internal partial class NativeMethods
             // cString has to be written before pbMemFree below, because after that call the buffer
             // is no longer valid.
             consoleOutput(cString);
-            pbMemFree(((void*)(cString)));
+            pbMemFree(cString);
             if (pbString != null) {
                 // Drops this function's reference. The object is freed only when the count reaches
                 // zero, since another holder may still keep it alive.
@@ -1238,7 +1238,7 @@ internal partial class NativeMethods
             // size and make the array allocation throw.
             Int32 length = ((Int32)pbBufferLength(buffer));
             Byte[] array = new Byte[length];
-            IntPtr unmanagedPtr = new IntPtr((void*)pbBufferBacking(buffer));
+            IntPtr unmanagedPtr = new IntPtr(pbBufferBacking(buffer));
             // Copies the bytes into managed memory, so the returned array does not depend on the
             // native buffer staying alive.
             Marshal.Copy(unmanagedPtr, array, 0, length);
@@ -1247,7 +1247,7 @@ internal partial class NativeMethods
     }
     internal static unsafe System.Net.IPAddress nativeAddressToManagedIPAddress(in___sort_IN_ADDRESS* ina) {
         unsafe {
-            IntPtr backing = new IntPtr((void*)inAddressBacking(ina));
+            IntPtr backing = new IntPtr(inAddressBacking(ina));
             // The byte count sets the address family. 4 bytes give IPv4 and 16 give IPv6, and
             // IPAddress throws for any other length.
             Byte[] address = new Byte[(Int32)inAddressLength(ina)];
@@ -1271,7 +1271,7 @@ internal partial class NativeMethods
         String managedString = new String(((sbyte*)cString), 0, length, Encoding.UTF8);
         // The UTF-8 copy is freed only after the managed string has been built from it. pbString
         // itself is not released here.
-        pbMemFree(((void*)(cString)));
+        pbMemFree(cString);
         return managedString;
     }
     /// <summary>
@@ -1319,7 +1319,7 @@ internal partial class NativeMethods
     [return: MarshalAs(UnmanagedType.U1)]
     internal static Boolean isThreadAttached() {
         // 0xFFFFFFFF marks that no DllMain notification is currently being handled on this path.
-        return ((__native_dllmain_reason != 0xFFFFFFFF) ? 1 : 0) != 0;
+        return __native_dllmain_reason != 0xFFFFFFFF;
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal static Boolean isNativeLoadThread() {
@@ -1331,7 +1331,7 @@ internal partial class NativeMethods
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal static Boolean didThreadMarshalDllMainNotification() {
-        return ((__native_vcclrit_reason != 0xFFFFFFFF) ? 1 : 0) != 0;
+        return __native_vcclrit_reason != 0xFFFFFFFF;
     }
     [return: MarshalAs(UnmanagedType.U1)]
     internal static Boolean isSafeForManagedCode() {

@@ -198,10 +198,9 @@ namespace albetec
         unsafe internal void pushEnded() {
             pb___sort_PB_SIGNAL * tempEndSignal;
             albetecOnFileWriterEnded tempCbFileWriterEnded;
-            pb___sort_PB_SIGNAL * ep = endSignal;
-            if (ep != null) {
-                NativeMethods.pb___RetainCountIncrement((int*) (((byte*) ep) + 24));
-                tempEndSignal = (pb___sort_PB_SIGNAL *) endSignal;
+            if (endSignal != null) {
+                NativeMethods.pb___RetainCountIncrement((int*) (((byte*) endSignal) + 24));
+                tempEndSignal = endSignal;
             }
             else {
                 tempEndSignal = null;

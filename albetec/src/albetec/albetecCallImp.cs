@@ -109,19 +109,17 @@ namespace albetec
             // Both signals are retained before the callback, so they outlive a dispose that
             // happens inside the handler.
             pb___sort_PB_SIGNAL * tempActiveSignal;
-            pb___sort_PB_SIGNAL * ep = activeSignal;
-            if (ep != null) {
-                NativeMethods.pb___RetainCountIncrement((int*) (((byte*) ep) + 24));
-                tempActiveSignal = (pb___sort_PB_SIGNAL *) activeSignal;
+            if (activeSignal != null) {
+                NativeMethods.pb___RetainCountIncrement((int*) (((byte*) activeSignal) + 24));
+                tempActiveSignal = activeSignal;
             }
             else {
                 tempActiveSignal = null;
             }
             pb___sort_PB_SIGNAL * tempTerminatedSignal;
-            pb___sort_PB_SIGNAL * ep2 = terminatedSignal;
-            if (ep2 != null) {
-                NativeMethods.pb___RetainCountIncrement((int*) (((byte*) ep2) + 24));
-                tempTerminatedSignal = (pb___sort_PB_SIGNAL *) terminatedSignal;
+            if (terminatedSignal != null) {
+                NativeMethods.pb___RetainCountIncrement((int*) (((byte*) terminatedSignal) + 24));
+                tempTerminatedSignal = terminatedSignal;
             }
             else {
                 tempTerminatedSignal = null;
@@ -745,18 +743,9 @@ namespace albetec
         /// </summary>
         unsafe private void albetecCallInit(albetecCallDirection direction) {
             this.direction = direction;         
-            {
-                terminatedSignal = null;
-                terminatedSignal = NativeMethods.pbSignalCreate();
-            }
-            {
-                activeSignal = null;
-                activeSignal = NativeMethods.pbSignalCreate();
-            }
-            {
-                monitor = null;
-                monitor = NativeMethods.pbMonitorCreate();
-            }
+            terminatedSignal = NativeMethods.pbSignalCreate();
+            activeSignal = NativeMethods.pbSignalCreate();
+            monitor = NativeMethods.pbMonitorCreate();
             nativeCall = null;
             callState = albetecCallCallState.Idle;
             cbCallStateChanged = null;

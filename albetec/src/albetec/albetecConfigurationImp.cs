@@ -303,8 +303,7 @@ namespace albetec
                 result += 2L;
             }
             while (result < 65535L);
-            result = 0L;
-            return result;
+            return 0L;
         }
 
         /// <summary>
@@ -316,7 +315,7 @@ namespace albetec
             Dictionary<string, albetecConfigurationEndpoint>.ValueCollection.Enumerator enumerator = endpoints.Values.GetEnumerator();
             while (enumerator.MoveNext())
             {
-                albetecConfigurationEndpoint current = (albetecConfigurationEndpoint)enumerator.Current;
+                albetecConfigurationEndpoint current = enumerator.Current;
                 albetecConfigurationParameter parameter;
                 try
                 {
