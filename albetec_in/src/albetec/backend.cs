@@ -205,11 +205,11 @@ namespace albetec
                 // call, each only if the device has that side.
                 if (device.getAudioSink() != null)
                 {
-                    audioOutStream = system.newAudioStream(inCall.getAudioSource(), 0, device.getAudioSink(), 0);
+                    audioOutStream = system.newAudioStream(inCall.getAudioSource(), ALBETEC_AUDIO_STREAM_ALL_CHANNELS, device.getAudioSink(), ALBETEC_AUDIO_STREAM_ALL_CHANNELS);
                 }
                 if (device.getAudioSource() != null)
                 {
-                    audioInStream = system.newAudioStream(device.getAudioSource(), 0, inCall.getAudioSink(), 0);
+                    audioInStream = system.newAudioStream(device.getAudioSource(), ALBETEC_AUDIO_STREAM_ALL_CHANNELS, inCall.getAudioSink(), ALBETEC_AUDIO_STREAM_ALL_CHANNELS);
                 }
             }
         }
@@ -233,7 +233,7 @@ namespace albetec
             if (audioFile.Length > 0)
             {
                 reader = system.newFileReader(audioFile, false);
-                fileReaderStream = system.newAudioStream(reader.getAudioSource(), 0, inCall.getAudioSink(), 0);
+                fileReaderStream = system.newAudioStream(reader.getAudioSource(), ALBETEC_AUDIO_STREAM_ALL_CHANNELS, inCall.getAudioSink(), ALBETEC_AUDIO_STREAM_ALL_CHANNELS);
             }
         }
 
@@ -257,7 +257,7 @@ namespace albetec
             {
                 // Recording is written as 8 kHz mono A-law WAV.
                 writer = system.newFileWriterFormat(audioFile, albetecAudioFileType.WAV, 8000, 1, albetecAudioFileEncoding.ALAW, 0, false);
-                fileWriterStream = system.newAudioStream(inCall.getAudioSource(), 0, writer.getAudioSink(), 0);
+                fileWriterStream = system.newAudioStream(inCall.getAudioSource(), ALBETEC_AUDIO_STREAM_ALL_CHANNELS, writer.getAudioSink(), ALBETEC_AUDIO_STREAM_ALL_CHANNELS);
             }
         }
         public void stateChange(albetecCallCallState state)
