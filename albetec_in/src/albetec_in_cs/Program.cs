@@ -38,19 +38,19 @@ namespace albetec_in_cs
             // Frame is one length byte then the ASCII digits, e.g. "1234" goes out as 04 31 32 33
             // 34. The length is cast to a byte, so numbers longer than 255 characters get a wrong
             // prefix.
-            Byte[] data2 = new Byte[data.Length+1];
-            data2[0] = (Byte)data.Length;
-            data.CopyTo(data2, 1);
+            Byte[] frame = new Byte[data.Length+1];
+            frame[0] = (Byte)data.Length;
+            data.CopyTo(frame, 1);
             Console.WriteLine("Sending : " + msg);
-            stream.Write(data2, 0, data2.Length);
+            stream.Write(frame, 0, frame.Length);
             client.Close();
             }
             catch (Exception e) {
                 Console.WriteLine(e.Message);
             }
-            // The backend keeps itself alive by adding itself to a static list, so the local
-            // variable is not needed afterwards.
-            backend backend = new backend(sender, call, audioDevice, audioFile, index++);
+            // The backend keeps itself alive by adding itself to a static list, so no reference
+            // to it is kept here.
+            new backend(sender, call, audioDevice, audioFile, index++);
         }
 
         /// <summary>
