@@ -87,8 +87,8 @@ namespace albetec
         /// </summary>
         unsafe internal void pushCallState(long callState) {
             NativeMethods.pbMonitorEnter(monitor);
-            albetecCallCallState xCallState = NativeMethods.nativeCallStateToManagedCallState(callState);
-            if (this.callState == xCallState) {
+            albetecCallCallState newCallState = NativeMethods.nativeCallStateToManagedCallState(callState);
+            if (this.callState == newCallState) {
                 NativeMethods.pbMonitorLeave(monitor);
                 return;
             }
@@ -96,13 +96,13 @@ namespace albetec
             // Idle, Establishing or Ringing is dropped, while Terminating (4) also Active, while
             // Terminated (5) also Terminating, while Ringing (2) Idle or Establishing, and while
             // Establishing (1) Idle. Every early return must leave the monitor.
-            if (((this.callState == albetecCallCallState.Active) && ((xCallState == albetecCallCallState.Idle) || (xCallState == albetecCallCallState.Establishing) || (xCallState == albetecCallCallState.Ringing))) || ((this.callState == albetecCallCallState.Terminating) && ((xCallState == albetecCallCallState.Idle) || (xCallState == albetecCallCallState.Establishing) || (xCallState == albetecCallCallState.Ringing) || (xCallState == albetecCallCallState.Active))) || ((this.callState == albetecCallCallState.Terminated) && ((xCallState == albetecCallCallState.Idle) || (xCallState == albetecCallCallState.Establishing) || (xCallState == albetecCallCallState.Ringing) || (xCallState == albetecCallCallState.Active) || (xCallState == albetecCallCallState.Terminating))) || ((this.callState == albetecCallCallState.Ringing) && ((xCallState == albetecCallCallState.Idle) || (xCallState == albetecCallCallState.Establishing))) || ((this.callState == albetecCallCallState.Establishing) && (xCallState == albetecCallCallState.Idle))) {
+            if (((this.callState == albetecCallCallState.Active) && ((newCallState == albetecCallCallState.Idle) || (newCallState == albetecCallCallState.Establishing) || (newCallState == albetecCallCallState.Ringing))) || ((this.callState == albetecCallCallState.Terminating) && ((newCallState == albetecCallCallState.Idle) || (newCallState == albetecCallCallState.Establishing) || (newCallState == albetecCallCallState.Ringing) || (newCallState == albetecCallCallState.Active))) || ((this.callState == albetecCallCallState.Terminated) && ((newCallState == albetecCallCallState.Idle) || (newCallState == albetecCallCallState.Establishing) || (newCallState == albetecCallCallState.Ringing) || (newCallState == albetecCallCallState.Active) || (newCallState == albetecCallCallState.Terminating))) || ((this.callState == albetecCallCallState.Ringing) && ((newCallState == albetecCallCallState.Idle) || (newCallState == albetecCallCallState.Establishing))) || ((this.callState == albetecCallCallState.Establishing) && (newCallState == albetecCallCallState.Idle))) {
                 NativeMethods.pbMonitorLeave(monitor);
                 return;
             }
             // State and callback are captured under one lock, so the callback receives exactly the
             // state that was stored.
-            this.callState = xCallState;
+            this.callState = newCallState;
             albetecOnCallStateChanged tempCbCallStateChanged = cbCallStateChanged;
             object tempContextCallStateChanged = contextCallStateChanged;
             NativeMethods.pbMonitorLeave(monitor);
@@ -125,13 +125,13 @@ namespace albetec
                 tempTerminatedSignal = null;
             }
             if (tempCbCallStateChanged != null) {
-                tempCbCallStateChanged(this, xCallState, tempContextCallStateChanged);
+                tempCbCallStateChanged(this, newCallState, tempContextCallStateChanged);
             }
             // Active and Terminated each wake their own signal, after the callback has run.
-            if (xCallState == albetecCallCallState.Active) {
+            if (newCallState == albetecCallCallState.Active) {
                 NativeMethods.pbSignalAssert(tempActiveSignal);
             }
-            else if (xCallState == albetecCallCallState.Terminated) {
+            else if (newCallState == albetecCallCallState.Terminated) {
                 NativeMethods.pbSignalAssert(tempTerminatedSignal);
             }
             // Releases the references taken above, in any order; each is freed only when its count

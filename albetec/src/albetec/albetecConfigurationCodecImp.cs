@@ -81,10 +81,10 @@ namespace albetec
         /// </summary>
         unsafe private void deinit() {
             for (int i = 0; i < parameters.Count; i++) {
-                albetecConfigurationParameter temp2 = parameters[i];
+                albetecConfigurationParameter parameter = parameters[i];
                 parameters[i] = null;
-                if (temp2 != null) {
-                    temp2.Dispose();
+                if (parameter != null) {
+                    parameter.Dispose();
                 }
             }
             albetec_native___sort_ALBETEC_NATIVE_CONFIGURATION_CODEC * temp = nativeCodec;

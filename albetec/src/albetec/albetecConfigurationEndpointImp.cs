@@ -174,17 +174,17 @@ namespace albetec
         /// </summary>
         unsafe private void deinit() {
             for (int i = 0; i < parameters.Count; i++) {
-                albetecConfigurationParameter temp2 = parameters[i];
+                albetecConfigurationParameter parameter = parameters[i];
                 parameters[i] = null;
-                if (temp2 != null) {
-                    temp2.Dispose();
+                if (parameter != null) {
+                    parameter.Dispose();
                 }
             }
             for (int i = 0; i < codecs.Count; i++) {
-                albetecConfigurationCodec temp2 = codecs[i];
+                albetecConfigurationCodec codec = codecs[i];
                 codecs[i] = null;
-                if (temp2 != null) {
-                    temp2.Dispose();
+                if (codec != null) {
+                    codec.Dispose();
                 }
             }
             albetec_native___sort_ALBETEC_NATIVE_CONFIGURATION_ENDPOINT * temp = nativeEndpoint;
