@@ -37,7 +37,7 @@ namespace albetec
             backend backend = (backend)context;
             backend.stateChange(state);
 
-            // stateChange clears inCall on TERMINATED, so isEnd is true only after that and
+            // stateChange clears inCall on Terminated, so isEnd is true only after that and
             // disposal happens once per call.
             if (backend.isEnd())
             {
@@ -48,7 +48,7 @@ namespace albetec
 
             if (state == albetecCallCallState.Active)
             {
-                // Runs after Dispose on a terminated call, but only for TALKING, so the sender is
+                // Runs after Dispose on a terminated call, but only for Active, so the sender is
                 // still live here.
                 Console.WriteLine(sender.getRemoteIri().ToString());
             }
@@ -139,7 +139,7 @@ namespace albetec
             }
 
 
-            // inCall is already null after TERMINATED, so the call is not disposed twice on that
+            // inCall is already null after Terminated, so the call is not disposed twice on that
             // path.
             if (inCall != null)
             {
